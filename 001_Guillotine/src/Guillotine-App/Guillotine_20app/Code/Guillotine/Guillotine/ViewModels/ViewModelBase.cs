@@ -1,0 +1,11 @@
+using MvvmHelpers;
+
+namespace Guillotine.ViewModels
+{
+    public class ViewModelBase : BaseViewModel
+    {
+        public ViewModelBase()
+        {
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Guillotine.Services;
+using Guillotine.ViewModels;
+using Syncfusion.ListView.XForms;
+using Xamarin.CommunityToolkit.Extensions;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Guillotine.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class NewsPage : ContentPage
+    {
+        public NewsPage()
+        {
+            InitializeComponent();
+            BindingContext = App.NewsViewModel;
+        }
+    }
+}

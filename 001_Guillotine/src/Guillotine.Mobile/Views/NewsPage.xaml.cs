@@ -1,0 +1,9 @@
+using Guillotine.Shared.Models;
+using Xamarin.Forms;
+
+namespace Guillotine.Views
+{
+    public partial class NewsPage : ContentPage
+    {
+    }
+}

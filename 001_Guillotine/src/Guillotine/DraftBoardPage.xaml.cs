@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Guillotine.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class DraftBoardPage : ContentPage
+    {
+        public DraftBoardPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

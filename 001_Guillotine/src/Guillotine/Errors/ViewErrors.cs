@@ -1,0 +1,13 @@
+using Guillotine.ViewModels;
+using Xamarin.Forms;
+
+namespace Guillotine.Errors
+{
+    public class ViewErrors : ContentPage
+    {
+        public ViewErrors()
+        {
+            NavigationPage.SetTitleView(this, new TitleBar());
+        }
+    }
+}

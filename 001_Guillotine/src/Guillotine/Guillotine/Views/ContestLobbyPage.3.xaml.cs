@@ -1,0 +1,14 @@
+using Guillotine.Models;
+using Guillotine.Models.Contests;
+using Guillotine.Utils;
+using System.Runtime.CompilerServices;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Guillotine.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ContestLobbyPage : ContentPage
+    {
+    }
+}

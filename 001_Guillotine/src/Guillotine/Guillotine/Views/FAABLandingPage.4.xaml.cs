@@ -1,0 +1,16 @@
+using Guillotine.FAAB.ViewModels;
+using Guillotine.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Guillotine.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FAABLandingPage : ContentPage
+    {
+        public FAABLandingPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

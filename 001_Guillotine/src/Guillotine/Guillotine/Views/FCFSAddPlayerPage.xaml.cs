@@ -1,0 +1,21 @@
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Guillotine.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FCFSAddPlayerPage : ContentPage
+    {
+        public FCFSAddPlayerPage()
+        {
+            try
+            {
+                InitializeComponent();
+            }
+            catch (Exception)
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+namespace Guillotine.Views
+{
+    using Guillotine.Interfaces;
+    using Guillotine.ISupabase;
+    using Guillotine.Models;
+    using Guillotine.Objects;
+    using Guillotine.Objects.Enums;
+    using Guillotine.Utilities;
+    using Guillotine.ViewModels;
+
+    using MvvmHelpers;
+
+    using Plugin.FirebasePushNotification;
+
+    using Xamarin.Forms;
+    using Xamarin.Forms.Xaml;
+
+    /// <summary>
+    /// The FAAB Add Player Page
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FAABAddPlayerPage : ContentPage
+    {
+        public FAABAddPlayerPage()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

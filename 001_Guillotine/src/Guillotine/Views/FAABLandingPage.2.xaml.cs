@@ -1,0 +1,89 @@
+using Guillotine.Helpers;
+using Guillotine.Libraries;
+using Guillotine.Shared.Services.HttpService;
+using Guillotine.ViewModels;
+using Guillotine.Shared.ViewModels;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Guillotine.Helpers.Services;
+using Syncfusion.SfPicker.XForms;
+using Guillotine.Events;
+using Guillotine.Shared.Models;
+using Guillotine.Shared;
+using Guillotine.Shared.EventArguments;
+using FFImageLoading.Forms;
+
+namespace Guillotine.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FAABLandingPage : ContentPage
+    {
+        private DataTemplate CreateBidGroupItemTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var positionBar = new BoxView { WidthRequest = 4 };
+                positionBar.SetBinding(BoxView.ColorProperty, "PrimaryPlayer.PositionColor");
+
+                var headshot = new CachedImage { HeightRequest = 40, WidthRequest = 40 };
+                headshot.SetBinding(CachedImage.SourceProperty, "BidGroupRequestedPlayers[0].HeadshotImageUrl");
+
+                var nameLabel = new Label();
+                nameLabel.SetBinding(Label.TextProperty, "PrimaryPlayer.FullName");
+
+                var injuryLabel = new Label();
+                injuryLabel.SetBinding(Label.TextProperty, "PrimaryPlayer.InjuryStatus");
+
+                var positionLabel = new Label();
+                positionLabel.SetBinding(Label.TextColorProperty, "PrimaryPlayer.PositionColor");
+                positionLabel.SetBinding(Label.TextProperty, "PrimaryPlayer.PositionCode");
+
+                var teamLogo = new CachedImage { HeightRequest = 20, WidthRequest = 20 };
+                teamLogo.SetBinding(CachedImage.SourceProperty, "PrimaryPlayer.NFLTeamLogoSourceFilename");
+
+                var bidAmountLabel = new Label();
+                bidAmountLabel.SetBinding(Label.TextProperty, "PrimaryPlayer.BidAmount");
+
+                var contingencyPlayers = new StackLayout();
+                contingencyPlayers.SetBinding(BindableLayout.ItemsSourceProperty, "ContingencyPlayers");
+
+                var dropPlayers = new StackLayout();
+                dropPlayers.SetBinding(BindableLayout.ItemsSourceProperty, "BidGroupDropPlayers");
+
+                var headshotTap = new TapGestureRecognizer();
+                headshotTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
+                headshot.GestureRecognizers.Add(headshotTap);
+
+                var nameTap = new TapGestureRecognizer();
+                nameTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
+                nameLabel.GestureRecognizers.Add(nameTap);
+
+                var bidTap = new TapGestureRecognizer();
+                bidTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
+                bidAmountLabel.GestureRecognizers.Add(bidTap);
+
+                var details = new StackLayout
+                {
+                    Children =
+                    {
+                        nameLabel,
+                        new StackLayout
+                        {
+                            Orientation = StackOrientation.Horizontal,
+                            Children = { positionLabel, teamLogo, injuryLabel }
+                        },
+                        contingencyPlayers,
+                        dropPlayers
+                    }
+                };
+
+                return new StackLayout
+                {
+                    Orientation = StackOrientation.Horizontal,
+                    Children = { positionBar, headshot, details, bidAmountLabel }
+                };
+            });
+        }
+    }
+}

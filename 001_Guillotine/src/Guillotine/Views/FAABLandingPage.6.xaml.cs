@@ -1,0 +1,13 @@
+using Guillotine.ViewModels;
+using Guillotine.ViewModels.FAAB;
+using Xamarin.CommunityToolkit.Extensions;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Guillotine.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FAABLandingPage : ContentPage
+    {
+    }
+}

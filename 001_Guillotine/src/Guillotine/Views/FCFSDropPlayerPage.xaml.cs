@@ -1,0 +1,15 @@
+namespace Guillotine.Views
+{
+    using Guillotine.ViewModels;
+    using Xamarin.Forms;
+    using Xamarin.Forms.Xaml;
+
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FCFSDropPlayerPage : ContentPage
+    {
+        public FCFSDropPlayerPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

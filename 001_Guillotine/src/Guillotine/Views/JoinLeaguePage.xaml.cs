@@ -1,0 +1,32 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Guillotine.ViewModels;
+using Rg.Plugins.Popup.Services;
+using Guillotine.Helpers;
+
+namespace Guillotine.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class JoinLeaguePage : ContentPage
+    {
+        public JoinLeaguePage()
+        {
+            InitializeComponent();
+        }
+
+        public JoinLeaguePage(JoinLeagueViewModel view)
+        {
+            InitializeComponent();
+            this.BindingContext = view;
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            var _vm = this.BindingContext as JoinLeagueViewModel;
+
+            _vm.CloseCommand.Execute(null);
+
+            return true;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Guillotine.Controls;
+using Guillotine.Helpers;
+using Guillotine.Resources;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.PancakeView;
+using Xamarin.Forms.Xaml;
+
+namespace Guillotine.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MyAccountPage : ContentPage
+    {
+        public MyAccountPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

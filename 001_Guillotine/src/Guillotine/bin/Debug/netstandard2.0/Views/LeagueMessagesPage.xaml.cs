@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Guillotine.Views {
+
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class LeagueMessagesPage : ContentPage {
+
+        public LeagueMessagesPage() {
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Guillotine.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Guillotine.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MyTeamsPage : ContentPage
+    {
+        public MyTeamsPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

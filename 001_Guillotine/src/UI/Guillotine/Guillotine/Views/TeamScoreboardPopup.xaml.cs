@@ -1,0 +1,14 @@
+using Guillotine.ViewModels;
+
+using Rg.Plugins.Popup.Pages;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Guillotine.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class TeamScoreboardPopup : PopupPage
+    {
+    }
+}

@@ -1,0 +1,59 @@
+using Guillotine.Shared.Models;
+using Xamarin.Forms;
+
+namespace Guillotine.Views
+{
+    public partial class FAABLandingPage
+    {
+        private DataTemplate CreateTradeOfferTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var otherTeamNameLabel = new Label();
+                otherTeamNameLabel.SetBinding(Label.TextProperty, nameof(TradeOffer.OtherTeamName));
+
+                var playersFromOtherTeam = new StackLayout();
+                playersFromOtherTeam.SetBinding(BindableLayout.ItemsSourceProperty, nameof(TradeOffer.PlayersTradedAwayByOtherTeam));
+
+                var faabFromOtherTeamLabel = new Label();
+                faabFromOtherTeamLabel.SetBinding(VisualElement.IsVisibleProperty, nameof(TradeOffer.ShowFAABDollarsByOtherTeam));
+                faabFromOtherTeamLabel.SetBinding(Label.TextProperty, nameof(TradeOffer.FAABDollarsTradedAwayByOtherTeam));
+
+                var playersFromOfferingTeam = new StackLayout();
+                playersFromOfferingTeam.SetBinding(BindableLayout.ItemsSourceProperty, nameof(TradeOffer.PlayersTradedAwayByOfferingTeam));
+
+                var faabFromOfferingTeamLabel = new Label();
+                faabFromOfferingTeamLabel.SetBinding(VisualElement.IsVisibleProperty, nameof(TradeOffer.ShowFAABDollarsByOfferingTeam));
+                faabFromOfferingTeamLabel.SetBinding(Label.TextProperty, nameof(TradeOffer.FAABDollarsTradedAwayByOfferingTeam));
+
+                var dateSentLabel = new Label();
+                dateSentLabel.SetBinding(Label.TextProperty, nameof(TradeOffer.DateSentLabel));
+
+                var expiryDateLabel = new Label();
+                expiryDateLabel.SetBinding(Label.TextProperty, nameof(TradeOffer.ExpiryDateLabel));
+
+                var firstOfferButton = new Button();
+                firstOfferButton.SetBinding(Button.CommandParameterProperty, ".");
+
+                var secondOfferButton = new Button();
+                secondOfferButton.SetBinding(Button.CommandParameterProperty, ".");
+
+                return new StackLayout
+                {
+                    Children =
+                    {
+                        otherTeamNameLabel,
+                        playersFromOtherTeam,
+                        faabFromOtherTeamLabel,
+                        playersFromOfferingTeam,
+                        faabFromOfferingTeamLabel,
+                        dateSentLabel,
+                        expiryDateLabel,
+                        firstOfferButton,
+                        secondOfferButton
+                    }
+                };
+            });
+        }
+    }
+}

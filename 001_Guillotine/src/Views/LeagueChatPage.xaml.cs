@@ -1,0 +1,36 @@
+using System;
+
+using Xamarin.Forms;
+using Syncfusion.ListView.XForms;
+
+using Guillotine.ViewModels;
+using Guillotine.Shared.Models;
+using Guillotine.Shared.Services;
+using Guillotine.Resources.Strings;
+
+namespace Guillotine.Views
+{
+    public partial class LeagueChatPage : ContentPage
+    {
+        LeagueChatViewModel ViewModel => BindingContext as LeagueChatViewModel;
+
+        public LeagueChatPage()
+        {
+            InitializeComponent();
+
+            ScrollToBottomOfChatMessages(this, new System.EventArgs());
+        }
+
+        protected void ScrollToBottomOfChatMessages(object sender, EventArgs e)
+        {
+            ViewModel.RefreshScrollDown = () =>
+            {
+                if (ViewModel.LeagueChatMessages.Count > 0)
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        sflvLeagueChatMessages.ScrollTo(ViewModel.LeagueChatMessages[ViewModel.LeagueChatMessages.Count - 1], Syncfusion.ListView.XForms.ScrollToPosition.End, false);
+                    });
+            };   
+        }
+    }
+}

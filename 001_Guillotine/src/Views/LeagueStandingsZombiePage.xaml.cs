@@ -1,0 +1,17 @@
+using Guillotine.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Guillotine.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class LeagueStandingsZombiePage : ContentPage 
+    {
+        public LeagueStandingsZombiePage()
+        {
+            InitializeComponent();
+
+            BindingContext = new LeagueStandingsZombieViewModel();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Guillotine.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.PancakeView;
+using Xamarin.Forms.Xaml;
+
+namespace Guillotine.Views
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class NewsPage : ContentPage
+	{
+		public NewsPage()
+		{
+			InitializeComponent();
+		}
+	}
+}

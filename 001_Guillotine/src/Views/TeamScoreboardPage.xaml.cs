@@ -1,0 +1,18 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Guillotine.Shared;
+using Guillotine.Shared.Storage;
+using Syncfusion.SfListView.XForms;
+using Xamarin.CommunityToolkit.UI.Views;
+
+namespace Guillotine.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class TeamScoreboardPage : ContentPage
+    {
+        public TeamScoreboardPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

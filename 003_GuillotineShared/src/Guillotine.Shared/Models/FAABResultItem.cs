@@ -1,0 +1,8 @@
+namespace Guillotine.Shared.Models
+{
+	public class FAABResultItem
+	{
+
+
+	}
+}
