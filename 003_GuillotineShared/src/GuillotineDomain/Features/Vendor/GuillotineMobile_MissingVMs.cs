@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+
+namespace Guillotine.Shared.Models
+{
+    // Models the server returns and the first commit names but declares nowhere;
+    // members are the ones their users read.
+
+    public class Lookup
+    {
+        public int LookupID { get; set; }
+        public string Name { get; set; }
+        public string ShortName { get; set; }
+        public string LongName { get; set; }
+
+        public Lookup()
+        {
+        }
+
+        public Lookup(int lookupID, string name)
+        {
+            LookupID = lookupID;
+            Name = name;
+            LongName = name;
+            ShortName = name;
+        }
+
+        public Lookup(string longName, string shortName)
+        {
+            Name = longName;
+            LongName = longName;
+            ShortName = shortName;
+        }
+
+        public override string ToString()
+        {
+            return LongName ?? Name ?? ShortName;
+        }
+    }
+
+    public class MyTeamsFlyoutTeam
+    {
+        public string LTUID { get; set; }
+        public int LeagueID { get; set; }
+        public string LeagueName { get; set; }
+        public int TeamID { get; set; }
+        public bool Favorite { get; set; }
+        public bool DraftComplete { get; set; }
+        public bool DarkMode { get; set; }
+    }
+
+    public class GuillotinePrivateLeagueForRollover
+    {
+        public string LTUID { get; set; }
+        public string LeagueName { get; set; }
+        public string LeagueCommissionerEmail { get; set; }
+        public bool UserWasCommish { get; set; }
+    }
+
+    public class SuperChopContest
+    {
+    }
+
+    public class FullPlayerStatsVM
+    {
+    }
+}
