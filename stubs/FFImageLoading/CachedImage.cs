@@ -38,7 +38,7 @@ namespace FFImageLoading.Forms
         public static readonly BindableProperty CacheTypeProperty =
             BindableProperty.Create(nameof(CacheType), typeof(CacheType), typeof(CachedImage), CacheType.All);
 
-        // Shown in place of Source when that can't be loaded.
+        // The image shown when Source fails to load (the text phone loads no image data).
         public ImageSource ErrorPlaceholder
         {
             get => (ImageSource)GetValue(ErrorPlaceholderProperty);

@@ -96,10 +96,5 @@ namespace Rg.Plugins.Popup.Extensions
 
         public static Task PopPopupAsync(this INavigation navigation, bool animate = true) =>
             PopupNavigation.Instance.PopAsync(animate);
-
-        extension(INavigation navigation)
-        {
-            public IReadOnlyList<PopupPage> PopupStack => PopupNavigation.Instance.PopupStack;
-        }
     }
 }

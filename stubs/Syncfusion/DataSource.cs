@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Reflection;
+using Syncfusion.DataSource.Extensions;
 
 namespace Syncfusion.DataSource
 {
@@ -25,16 +26,6 @@ namespace Syncfusion.DataSource
     public class GroupDescriptor
     {
         public string PropertyName { get; set; }
-    }
-
-    // A group's header item in DisplayItems: its key and the records under it.
-    public class GroupResult
-    {
-        public object Key { get; set; }
-
-        public IList<object> Items { get; } = new List<object>();
-
-        public override string ToString() => Key?.ToString() ?? string.Empty;
     }
 
     public class DataSource
@@ -170,8 +161,13 @@ namespace Syncfusion.DataSource
 
 namespace Syncfusion.DataSource.Extensions
 {
-    // Marks the namespace, which the app imports without using anything from it.
-    internal static class NamespaceMarker
+    // A group's header item in DisplayItems: its key and the records under it.
+    public class GroupResult
     {
+        public object Key { get; set; }
+
+        public IList<object> Items { get; } = new List<object>();
+
+        public override string ToString() => Key?.ToString() ?? string.Empty;
     }
 }

@@ -45,6 +45,12 @@ namespace Syncfusion.ListView.XForms
         End
     }
 
+    public enum Orientation
+    {
+        Vertical,
+        Horizontal
+    }
+
     public enum ItemType
     {
         Record,
@@ -124,6 +130,21 @@ namespace Syncfusion.ListView.XForms
         public object ItemData { get; internal set; }
 
         public double SwipeOffset { get; internal set; }
+
+        public double Offset => SwipeOffset;
+    }
+
+    public class GroupExpandCollapseChangingEventArgs : EventArgs
+    {
+        public GroupExpandCollapseChangingEventArgs(object key)
+        {
+            Key = key;
+        }
+
+        // The key of the group about to expand.
+        public object Key { get; }
+
+        public bool Cancel { get; set; }
     }
 
     public class QueryItemSizeEventArgs : EventArgs

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using Syncfusion.DataSource;
+using Syncfusion.DataSource.Extensions;
 using Syncfusion.ListView.XForms.Control.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -68,6 +68,13 @@ namespace Syncfusion.ListView.XForms
 
         public static readonly BindableProperty AllowGroupExpandCollapseProperty =
             BindableProperty.Create(nameof(AllowGroupExpandCollapse), typeof(bool), typeof(SfListView), false);
+
+        public static readonly BindableProperty AllowSwipingProperty =
+            BindableProperty.Create(nameof(AllowSwiping), typeof(bool), typeof(SfListView), false,
+                propertyChanged: (bindable, oldValue, newValue) => ((SfListView)bindable).Rebuild());
+
+        public static readonly BindableProperty OrientationProperty =
+            BindableProperty.Create(nameof(Orientation), typeof(Orientation), typeof(SfListView), Orientation.Vertical);
 
         public static readonly BindableProperty PaddingProperty = Layout.PaddingProperty;
 
@@ -194,6 +201,19 @@ namespace Syncfusion.ListView.XForms
             set => SetValue(AllowGroupExpandCollapseProperty, value);
         }
 
+        // Rows swipe (the phone's "swipe <row> right") only when this is on.
+        public bool AllowSwiping
+        {
+            get => (bool)GetValue(AllowSwipingProperty);
+            set => SetValue(AllowSwipingProperty, value);
+        }
+
+        public Orientation Orientation
+        {
+            get => (Orientation)GetValue(OrientationProperty);
+            set => SetValue(OrientationProperty, value);
+        }
+
         public Thickness Padding
         {
             get => (Thickness)GetValue(PaddingProperty);
@@ -215,6 +235,8 @@ namespace Syncfusion.ListView.XForms
         public event EventHandler<SwipeEndedEventArgs> SwipeEnded;
 
         public event EventHandler<ItemDraggingEventArgs> ItemDragging;
+
+        public event EventHandler<GroupExpandCollapseChangingEventArgs> GroupExpanding;
 
         // Raised for each record shown; a handled size of 0 hides the record.
         public event EventHandler<QueryItemSizeEventArgs> QueryItemSize;
@@ -241,7 +263,17 @@ namespace Syncfusion.ListView.XForms
             {
                 if (AllowGroupExpandCollapse)
                 {
-                    if (!collapsedGroups.Remove(group.Key))
+                    if (collapsedGroups.Contains(group.Key))
+                    {
+                        var expanding = new GroupExpandCollapseChangingEventArgs(group.Key);
+                        GroupExpanding?.Invoke(this, expanding);
+                        if (expanding.Cancel)
+                        {
+                            return;
+                        }
+                        collapsedGroups.Remove(group.Key);
+                    }
+                    else
                     {
                         collapsedGroups.Add(group.Key);
                     }
@@ -445,7 +477,7 @@ namespace Syncfusion.ListView.XForms
             var template = item is GroupResult ? GroupHeaderTemplate : ItemTemplate;
             var content = template == null ? null : ItemsRealizer.CreateFromTemplate(template, item, this);
             var view = content as View ?? (content as ViewCell)?.View;
-            if (view != null && !(item is GroupResult))
+            if (view != null && AllowSwiping && !(item is GroupResult))
             {
                 var swipe = new SwipeGestureRecognizer { Direction = SwipeDirection.Left | SwipeDirection.Right };
                 swipe.Swiped += (s, e) => OnSwiped(item, e.Direction);

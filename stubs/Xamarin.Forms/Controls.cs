@@ -582,6 +582,7 @@ namespace Xamarin.Forms
 
         public event EventHandler<WebNavigatingEventArgs> Navigating;
         public event EventHandler<WebNavigatedEventArgs> Navigated;
+        public event EventHandler ReloadRequested;
 
         public bool CanGoBack => false;
         public bool CanGoForward => false;
@@ -605,6 +606,7 @@ namespace Xamarin.Forms
 
         public void Reload()
         {
+            ReloadRequested?.Invoke(this, EventArgs.Empty);
             if (Source != null)
                 Load(Source, WebNavigationEvent.Refresh);
         }

@@ -71,6 +71,14 @@ namespace Xamarin.Forms.Platform.Phone
             return phone;
         }
 
+        // As the OS does: creates the app on the main thread, then runs it.
+        public static Phone Start(Func<Application> createApp)
+        {
+            Current?.Stop();
+            HttpTracker.Install();
+            return Start(MainThreadDispatcher.Invoke(createApp));
+        }
+
         void OnUnhandled(Exception e)
         {
             lock (_errors)
