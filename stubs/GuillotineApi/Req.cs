@@ -57,7 +57,8 @@ namespace GuillotineApi
                 return;
             try
             {
-                foreach (var p in JObject.Parse(body).Properties())
+                var reader = new Newtonsoft.Json.JsonTextReader(new StringReader(body)) { DateParseHandling = Newtonsoft.Json.DateParseHandling.None, FloatParseHandling = Newtonsoft.Json.FloatParseHandling.Decimal };
+                foreach (var p in JObject.Load(reader).Properties())
                     values[p.Name] = p.Value.Type == JTokenType.Null ? "" : p.Value.Type == JTokenType.String ? (string)p.Value : p.Value.ToString(Newtonsoft.Json.Formatting.None);
             }
             catch (Exception)

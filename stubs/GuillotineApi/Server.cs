@@ -15,6 +15,7 @@ using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -60,7 +61,7 @@ namespace GuillotineApi
                 }
                 await WriteJson(context, reply);
             });
-            app.Run(async context =>
+            app.MapFallback(async context =>
             {
                 context.Response.StatusCode = 404;
                 await WriteJson(context, new ResponseModel("Unknown endpoint: " + context.Request.Method + " " + context.Request.Path, false, null, 0));
@@ -82,6 +83,7 @@ namespace GuillotineApi
     {
         readonly WebApplication app;
         readonly Timer clock;
+        bool stopped;
 
         // e.g. "http://127.0.0.1:5080/api/", the value for GUILLOTINE_API_URL.
         public string BaseUrl { get; }
@@ -98,8 +100,17 @@ namespace GuillotineApi
             clock = new Timer(_ => { lock (state) { state.Tick(DateTime.Now); } }, null, 250, 250);
         }
 
+        // Completes when the host is asked to stop (Ctrl+C, SIGTERM) or StopAsync is called.
+        public Task WaitForShutdownAsync()
+        {
+            return app.WaitForShutdownAsync();
+        }
+
         public async Task StopAsync()
         {
+            if (stopped)
+                return;
+            stopped = true;
             clock.Dispose();
             await app.StopAsync();
             await app.DisposeAsync();

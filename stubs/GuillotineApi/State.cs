@@ -31,7 +31,7 @@ namespace GuillotineApi
         public List<PrivateLeagueRequest> PrivateLeagueRequests { get; } = new List<PrivateLeagueRequest>();
         public List<ChatMessage> Chat { get; set; } = new List<ChatMessage>();
         public List<BoardThread> Board { get; set; } = new List<BoardThread>();
-        public List<Trade> Trades { get; } = new List<Trade>();
+        public List<Trade> Trades { get; set; } = new List<Trade>();
         public List<BidGroup> BidGroups { get; } = new List<BidGroup>();
         public List<FaabReportItem> FaabReports { get; } = new List<FaabReportItem>();
         public List<Transaction> Transactions { get; set; } = new List<Transaction>();
@@ -71,12 +71,22 @@ namespace GuillotineApi
             {
                 foreach (var team in league.Teams)
                     team.LeagueId = league.Id;
-                league.Draft.PickStartedAt = DateTime.Now;
+                var d = league.Draft;
+                d.StartDate = DateTime.Today.AddDays(d.StartInDays);
+                d.PickStartedAt = DateTime.Now;
+                // Picks listed for a draft still running join their team's lineup here.
+                foreach (var pick in d.Picks)
+                {
+                    var team = league.Teams.FirstOrDefault(t => t.Id == pick.TeamId);
+                    if (team != null && team.Roster.All(r => r.PlayerId != pick.PlayerId))
+                        AddToRoster(league, team, pick.PlayerId, pick.Overall);
+                }
             }
             var ids = Users.Select(u => u.Id)
                 .Concat(Leagues.Select(l => l.Id))
                 .Concat(Leagues.SelectMany(l => l.Teams).Select(t => t.Id))
-                .Concat(Chat.Select(c => c.Id)).Concat(Board.Select(b => b.Id)).Concat(Activity.Select(a => a.Id));
+                .Concat(Chat.Select(c => c.Id)).Concat(Board.Select(b => b.Id)).Concat(Activity.Select(a => a.Id))
+                .Concat(Trades.Select(t => t.Id)).Concat(Ledger.Select(e => e.Id));
             nextId = Math.Max(nextId, ids.DefaultIfEmpty(0).Max());
             foreach (var m in Chat.Where(c => c.Date == default))
                 m.Date = DateTime.Now.AddMinutes(-m.Id % 600);
@@ -338,6 +348,8 @@ namespace GuillotineApi
     {
         public int State { get; set; }
         public DateTime StartDate { get; set; } = DateTime.Today.AddDays(3);
+        // In seed.json: the draft date as days from the server's start.
+        public int StartInDays { get; set; } = 3;
         public string StartTime { get; set; } = "20:00";
         public int PickSeconds { get; set; } = 60;
         public bool AutoRandomizeOrder { get; set; }
