@@ -1,5 +1,4 @@
 using MvvmHelpers;
-using Guillotine.Helpers;
 using Guillotine.Models;
 using Guillotine.Shared.Models;
 using Guillotine.Views;
@@ -14,10 +13,6 @@ using Xamarin.Forms.Xaml;
 using System;
 using System.Threading.Tasks;
 using System.ComponentModel;
-using static Guillotine.Helpers.DialogService;
-using static Guillotine.Shared.Helpers.SecurityHelpers;
-using static Guillotine.Shared.Helpers.EmailHelpers;
-using static Guillotine.Shared.Helpers.NavigationHelpers;
 using System.Net.Http;
 
 namespace Guillotine
@@ -25,7 +20,7 @@ namespace Guillotine
     public partial class App : Application, INotifyPropertyChanged
     {
         public static string webSiteUrl { get; } = "https://website.example/";
-        public static string apiUrl { get; } = "https://api.website.example/api/";
+        public static string apiUrl => Environment.GetEnvironmentVariable("GUILLOTINE_API_URL") ?? "https://api.website.example/api/";
         public static decimal appVersion { get; } = 7.07M;
         private static decimal _accountBalance = 0;
         private static int _notifications = 0;

@@ -205,7 +205,7 @@ namespace Guillotine.ViewModels
             CreditCardExpiryYears.Clear();
 
             //ask the API for the lookups needed by the credit card section
-            AddFundsViewModel addFundsViewModelResponse = await Services.GuillotineWebAPIService.GetAddFundsViewModel(request);
+            Guillotine.Shared.Models.AddFundsViewModel addFundsViewModelResponse = await Services.GuillotineWebAPIService.GetAddFundsViewModel(request);
             if (addFundsViewModelResponse.Status == true)
             {
                 CreditCards.AddRange(addFundsViewModelResponse.CreditCards);

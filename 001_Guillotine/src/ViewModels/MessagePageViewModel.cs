@@ -27,7 +27,7 @@ namespace Guillotine.ViewModels
             PageAppearingCommand = new AsyncCommand(Appearing);
             UnreadOnlyCommand = new AsyncCommand(ShowUnreadOnlyView);
 
-            ItemTappedCommand = new Command<GuillotineMostRecentMessage>(OnItemTapped);
+            ItemTappedCommand = new MvvmHelpers.Commands.Command<GuillotineMostRecentMessage>(OnItemTapped);
         }
 
         async void OnItemTapped(GuillotineMostRecentMessage message)

@@ -70,7 +70,7 @@ namespace Guillotine.ViewModels
             if (!networkConnectionFound)
                 return;
 
-            SessVarsModel sessVarsResult = await Services.GuillotineWebAPIService.GetSessVars(App.sessionID);
+            SessVars sessVarsResult = await Services.GuillotineWebAPIService.GetSessVars(App.sessionID);
             UserDisplayName = sessVarsResult.UserNickname;
             ResponseModel response = await Services.GuillotineWebAPIService.GetUserAccountBalance(new AddFundsInputModel(App.sessionID));
             App.accountBalance = Convert.ToDecimal(response.Data);

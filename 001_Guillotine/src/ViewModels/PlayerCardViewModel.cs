@@ -118,10 +118,10 @@ namespace Guillotine.ViewModels
         {
             Title = "Player Card";
             PlayerStats = new ObservableRangeCollection<PlayerStatsForMobile>();
-            PageAppearingCommand = new AsyncCommand(Appearing, allowsMultipleExecutions: false);
-            CloseCommand = new AsyncCommand(ClosePlayerCard, allowsMultipleExecutions: false);
-            ShowCurrentSeasonStatsCommand = new AsyncCommand(ShowCurrentSeasonStats, allowsMultipleExecutions: false);
-            ShowPreviousSeasonStatsCommand = new AsyncCommand(ShowPreviousSeasonStats, allowsMultipleExecutions: false);
+            PageAppearingCommand = new AsyncCommand(Appearing);
+            CloseCommand = new AsyncCommand(ClosePlayerCard);
+            ShowCurrentSeasonStatsCommand = new AsyncCommand(ShowCurrentSeasonStats);
+            ShowPreviousSeasonStatsCommand = new AsyncCommand(ShowPreviousSeasonStats);
         }
         #endregion
 

@@ -21,10 +21,10 @@ namespace Guillotine.ViewModels
         public PrivacyViewModel()
         {
             Title = "Privacy";
-            this.PageAppearingCommand = new AsyncCommand(Appearing, allowsMultipleExecutions: false);
-            this.OnNavigatingCommand = new AsyncCommand(OnNavigating, allowsMultipleExecutions: false);
-            this.OnNavigatingCompletedCommand = new AsyncCommand(OnNavigatingCompleted, allowsMultipleExecutions: false);
-            this.CloseCommand = new AsyncCommand(Close, allowsMultipleExecutions: false);
+            this.PageAppearingCommand = new AsyncCommand(Appearing);
+            this.OnNavigatingCommand = new AsyncCommand(OnNavigating);
+            this.OnNavigatingCompletedCommand = new AsyncCommand(OnNavigatingCompleted);
+            this.CloseCommand = new AsyncCommand(Close);
         }
         #endregion
 

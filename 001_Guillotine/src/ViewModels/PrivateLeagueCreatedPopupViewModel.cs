@@ -17,7 +17,7 @@ namespace Guillotine.ViewModels
         public PrivateLeagueCreatedPopupViewModel()
         {
             Title = "Private League Created";
-            this.CloseCommand = new AsyncCommand(Close, allowsMultipleExecutions: false);
+            this.CloseCommand = new AsyncCommand(Close);
         }
         #endregion
 

@@ -110,11 +110,11 @@ namespace Guillotine.ViewModels
         public PrivateLeaguePaymentPopupViewModel()
         {
             Title = "Private League Payment";
-            this.PageAppearingCommand = new AsyncCommand(Appearing, allowsMultipleExecutions: false);
-            this.AddFundsCommand = new AsyncCommand(AddFunds, allowsMultipleExecutions: false);
-            this.ConfirmPaymentCommand = new AsyncCommand(ConfirmPayment, allowsMultipleExecutions: false);
-            this.CloseCommand = new AsyncCommand(Close, allowsMultipleExecutions: false);
-            this.ManagePaymentMethodsCommand = new AsyncCommand(ManagePaymentMethods, allowsMultipleExecutions: false);
+            this.PageAppearingCommand = new AsyncCommand(Appearing);
+            this.AddFundsCommand = new AsyncCommand(AddFunds);
+            this.ConfirmPaymentCommand = new AsyncCommand(ConfirmPayment);
+            this.CloseCommand = new AsyncCommand(Close);
+            this.ManagePaymentMethodsCommand = new AsyncCommand(ManagePaymentMethods);
         }
         #endregion
 
@@ -165,7 +165,7 @@ namespace Guillotine.ViewModels
 
             AddFundsPopup modalPage = new AddFundsPopup();
             modalPage.BindingContext = new AddFundsPopupViewModel() { PrepopulatedDepositAmount = fee };
-            await NavigationUtility.PushAsync(modalPage, animated: true);
+            await NavigationUtility.PushAsync(modalPage, animate: true);
 
             if (await modalPage.PopupClosedTask)
             {
@@ -178,7 +178,7 @@ namespace Guillotine.ViewModels
             ManagePaymentMethodsPopup modalPage = new ManagePaymentMethodsPopup();
             modalPage.BindingContext = new ManagePaymentMethodsPopupViewModel();
 
-            await NavigationUtility.PushAsync(modalPage, animated: true);
+            await NavigationUtility.PushAsync(modalPage, animate: true);
 
             if (await modalPage.PopupClosedTask)
             {

@@ -41,10 +41,10 @@ namespace Guillotine.ViewModels
         public PrivateLeaguePaymentViewModel()
         {
             Title = "Private League Payment";
-            this.PageAppearingCommand = new AsyncCommand(Appearing, allowsMultipleExecutions: false);
-            this.AddFundsCommand = new AsyncCommand(AddFunds, allowsMultipleExecutions: false);
-            this.ConfirmPaymentCommand = new AsyncCommand(ConfirmPayment, allowsMultipleExecutions: false);
-            this.CloseCommand = new AsyncCommand(Close, allowsMultipleExecutions: false);
+            this.PageAppearingCommand = new AsyncCommand(Appearing);
+            this.AddFundsCommand = new AsyncCommand(AddFunds);
+            this.ConfirmPaymentCommand = new AsyncCommand(ConfirmPayment);
+            this.CloseCommand = new AsyncCommand(Close);
         }
         #endregion
 
@@ -60,7 +60,7 @@ namespace Guillotine.ViewModels
 
             AddFundsPopup modalPage = new AddFundsPopup();
             modalPage.BindingContext = new AddFundsPopupViewModel() { PrepopulatedDepositAmount = fee };
-            await NavigationUtility.PushAsync(modalPage, animated: true);
+            await NavigationUtility.PushAsync(modalPage, animate: true);
 
             await modalPage.PopupClosedTask;
         }

@@ -14,7 +14,6 @@ using Command = MvvmHelpers.Commands.Command;
 
 using Xamarin.Essentials;
 using Rg.Plugins.Popup.Extensions;
-using Guillotine.Extensions;
 
 
 namespace Guillotine.ViewModels

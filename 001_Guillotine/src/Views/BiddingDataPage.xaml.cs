@@ -1,7 +1,5 @@
 using Guillotine.ViewModels;
-using Guillotine.ViewModels.Base;
-using Guillotine.Views.Base;
-using Syncfusion.SfListView.XForms;
+using Syncfusion.ListView.XForms;
 using Xamarin.CommunityToolkit.Core;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -14,7 +12,7 @@ namespace Guillotine.Views
     {
         public BiddingDataPage() : this(new BiddingDataViewModel()) { }
 
-        public BiddingDataPage(BaseViewModel viewModel)
+        public BiddingDataPage(MvvmHelpers.BaseViewModel viewModel)
         {
             InitializeComponent ();
 

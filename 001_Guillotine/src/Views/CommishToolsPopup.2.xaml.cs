@@ -8,14 +8,8 @@ using System.Collections.ObjectModel;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CommishToolsPopup : PopupPage
     {
         public ObservableCollection<Team> TeamBalances { get; set; }
-
-        public CommishToolsPopup()
-        {
-            InitializeComponent();
-        }
     }
 }

@@ -1,22 +1,16 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
-using Guillotine.Shared.Services.PerformanceProfiling;
-using Guillotine.Shared.Services;
-using Guillotine.Shared.Services.Notification;
 using Xamarin.CommunityToolkit.Extensions;
 using Guillotine.Shared.Models;
 using Guillotine.Services;
-using Guillotine.Shared.Services.HttpService;
 using Rg.Plugins.Popup.Services;
 using Guillotine.Controls;
-using ProcessingResult = Guillotine.Shared.Models.ProcessingResult;
 using Syncfusion.SfPicker.XForms;
 using Syncfusion.ListView.XForms;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DraftBoardPage : ContentPage
     {
         private DataTemplate CreateDraftPickCellTemplate()

@@ -1,6 +1,3 @@
-using Guillotine.CustomViews;
-using Guillotine.Helpers;
-using Guillotine.Resources;
 using Guillotine.Shared;
 using Guillotine.Shared.Models;
 using Guillotine.ViewModels;

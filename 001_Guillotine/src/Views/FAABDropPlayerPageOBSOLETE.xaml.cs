@@ -7,15 +7,8 @@ using Guillotine.Shared.Models;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FAABDropPlayerPage : ContentPage
     {
-
-        public FAABDropPlayerPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateDropPlayerTemplate()
         {
             return new DataTemplate(() =>

@@ -4,7 +4,6 @@ using Guillotine.ViewModels;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FCFSAddPlayerTopThreePage : ContentPage
     {
 		private global::Xamarin.Forms.ContentPage GuillotineFCFSAddPlayerTopThreePage;

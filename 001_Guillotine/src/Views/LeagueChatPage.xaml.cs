@@ -5,21 +5,12 @@ using Syncfusion.ListView.XForms;
 
 using Guillotine.ViewModels;
 using Guillotine.Shared.Models;
-using Guillotine.Shared.Services;
-using Guillotine.Resources.Strings;
 
 namespace Guillotine.Views
 {
     public partial class LeagueChatPage : ContentPage
     {
         LeagueChatViewModel ViewModel => BindingContext as LeagueChatViewModel;
-
-        public LeagueChatPage()
-        {
-            InitializeComponent();
-
-            ScrollToBottomOfChatMessages(this, new System.EventArgs());
-        }
 
         protected void ScrollToBottomOfChatMessages(object sender, EventArgs e)
         {

@@ -11,7 +11,7 @@ namespace Guillotine.Views
         public LeagueScoreboardPage()
         {
             InitializeComponent();
-            BindingContext = new LeagueScoreboardPageViewModel();
+            BindingContext = new LeagueScoreboardViewModel();
         }
 
         private static DataTemplate CreateAliveTeamStandingsTemplate()

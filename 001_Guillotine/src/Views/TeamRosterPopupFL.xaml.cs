@@ -7,7 +7,6 @@ using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Extensions;
 using System.Runtime.CompilerServices;
 using Xamarin.CommunityToolkit.Effects;
-using Guillotine.Shared.Services;
 using FFImageLoading;
 
 namespace Guillotine.Views

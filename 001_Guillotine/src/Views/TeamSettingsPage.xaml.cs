@@ -7,7 +7,6 @@ using FFImageLoading.Forms;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TeamSettingsPage : ContentPage
     {
         private void InitializeComponent()

@@ -1,5 +1,4 @@
 using Guillotine.Shared.Models;
-using Guillotine.Shared.Networking;
 using Guillotine.ViewModels;
 using Plugin.FirebasePushNotification;
 using Rg.Plugins.Popup.Services;
@@ -11,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TradeCreatePage : ContentPage
     {
         public TradeCreatePage()

@@ -2,8 +2,6 @@ using Guillotine.ViewModels;
 using Guillotine.Shared.Models;
 using Xamarin.Forms;
 using Guillotine.Shared;
-using Guillotine.Shared.Interfaces;
-using Guillotine.Views.Popups;
 using Rg.Plugins.Popup.Services;
 using static MvvmHelpers.BaseViewModel;
 using MvvmHelpers.Commands;
@@ -115,7 +113,7 @@ namespace Guillotine.Views
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
             tradeOffersLayout.SetBinding(BindableLayout.ItemsSourceProperty, "TradeLandingPageVM.TradeOffers");
-            BindableLayout.SetItemTemplate(tradeOffersLayout, new DataTemplate(LoadTradeOfferTemplate));
+            BindableLayout.SetItemTemplate(tradeOffersLayout, new DataTemplate(CreateTradeOfferView));
             contentStack.Children.Add(tradeOffersLayout);
 
             scrollView.Content = contentStack;

@@ -1,5 +1,3 @@
-using Guillotine.Models.SelectableModels;
-using Guillotine.Properties;
 using Guillotine.ViewModels;
 using Syncfusion.Licensing;
 using Xamarin.Essentials;
@@ -8,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TradeLaunchPage : ContentPage
     {
         public TradeLaunchPage()

@@ -166,7 +166,7 @@ namespace Guillotine.Views
             receivedList.SetBinding(BindableLayout.ItemsSourceProperty, "PlayersReceivedByOfferingTeam");
             receivedList.Spacing = 1;
             receivedList.HorizontalOptions = LayoutOptions.FillAndExpand;
-            var receivedTemplateLoader = new fo { root = this };
+            var receivedTemplateLoader = new RosteredPlayerTemplate { root = this };
             var receivedTemplate = new DataTemplate(receivedTemplateLoader.LoadDataTemplate);
             receivedTemplateLoader.parentValues = new object[]
             {
@@ -228,7 +228,7 @@ namespace Guillotine.Views
             sentList.SetBinding(BindableLayout.ItemsSourceProperty, "PlayersTradedAwayByOfferingTeam");
             sentList.Spacing = 1;
             sentList.HorizontalOptions = LayoutOptions.FillAndExpand;
-            var sentTemplateLoader = new fp { root = this };
+            var sentTemplateLoader = new RosteredPlayerTemplate { root = this };
             var sentTemplate = new DataTemplate(sentTemplateLoader.LoadDataTemplate);
             sentTemplateLoader.parentValues = new object[]
             {

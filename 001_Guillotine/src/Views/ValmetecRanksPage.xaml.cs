@@ -231,7 +231,7 @@ namespace Guillotine.Views
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
             rankingsList.SetBinding(BindableLayout.ItemsSourceProperty, "Rankings");
-            BindableLayout.SetItemTemplate(rankingsList, new DataTemplate(LoadRankingTemplate));
+            BindableLayout.SetItemTemplate(rankingsList, LoadDataTemplate());
 
             rankingsScroll.Content = rankingsList;
             contentStack.Children.Add(rankingsScroll);

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Guillotine.Shared.Models;
 using Guillotine.ViewModels;
 using Guillotine.Views;
-using Guillotine.Views.PopupForms;
 using Rg.Plugins.Popup.Pages;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;

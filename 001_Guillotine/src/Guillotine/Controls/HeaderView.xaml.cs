@@ -302,7 +302,7 @@ namespace Guillotine.Controls
 
         async Task RefreshAccountBalance()
         {
-            AddFundsViewModel model = await GuillotineWebAPIService.GetAddFundsViewModel(new AddFundsInputModel() { SessionID = App.sessionID });
+            Guillotine.Shared.Models.AddFundsViewModel model = await GuillotineWebAPIService.GetAddFundsViewModel(new AddFundsInputModel() { SessionID = App.sessionID });
             if (model.Status == true)
             {
                 App.accountBalance = model.UserAccountBalance;

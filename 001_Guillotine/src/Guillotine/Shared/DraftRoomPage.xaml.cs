@@ -5,8 +5,6 @@ using FFImageLoading.Forms;
 using Guillotine.ViewModels;
 using Guillotine.Shared.Models;
 
-using Guillotine.Shared.Services;
-using Guillotine.Shared.Services.DataServices;
 
 
 namespace Guillotine.Views

@@ -3,20 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using MvvmHelpers;
 using MvvmHelpers.Interfaces;
-using Guillotine.Helpers;
 using Guillotine.Models;
-using Guillotine.ModelsVM;
-using Guillotine.Pages;
-using Guillotine.Validation;
 using Guillotine.Services;
 using Guillotine.Shared.Models;
-using Guillotine.Shared.Models.Mobile;
-using Guillotine.Shared.Models.Bridge;
-using Guillotine.Shared.Services.Converters;
 using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Guillotine.Shared.Services.Mobile;
 
 namespace Guillotine.ViewModels {
     public partial class DraftRoomViewModel : ViewModelBase {

@@ -7,7 +7,7 @@ namespace Guillotine.ViewModels
     using Guillotine.Services;
     using Guillotine.Views;
     using Guillotine.Shared.Models;
-    using Guillotine.Shared.Models.ChatInputModel;
+    using static Guillotine.Shared.Models.ChatInputModel;
     using MvvmHelpers;
     using MvvmHelpers.Commands;
     using Xamarin.Forms;

@@ -10,7 +10,6 @@ using Guillotine.Shared.Models;
 using Guillotine.Services;
 using Guillotine.Views;
 using Xamarin.Forms;
-using Guillotine.Utils;
 using Xamarin.Essentials;
 using System.Net.Http;
 using Syncfusion.DataSource;

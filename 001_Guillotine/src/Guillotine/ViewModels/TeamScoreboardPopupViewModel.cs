@@ -9,12 +9,11 @@ using Guillotine.Shared.Models;
 using Guillotine.Services;
 using Guillotine.Views;
 using Xamarin.Forms;
-using Guillotine.Utils;
 using Xamarin.Essentials;
 using System.Net.Http;
 
 namespace Guillotine.ViewModels {
-    public class TeamScoreboardPopupViewModel : ViewModelBase {
+    public partial class TeamScoreboardPopupViewModel : ViewModelBase {
 
         public int TeamID { get; set; }
         public ObservableRangeCollection<PlayerScoreVM> StartingLineup { get; set; }

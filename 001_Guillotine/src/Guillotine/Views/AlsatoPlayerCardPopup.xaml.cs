@@ -7,14 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PlayerCardPopup : PopupPage
     {
-        private DataTemplate CreateArticleTemplate()
-        {
-            return new DataTemplate(CreateArticleCard);
-        }
-
         private object CreateArticleCard()
         {
             var card = new PancakeView
@@ -117,13 +111,6 @@ namespace Guillotine.Views
 
             card.Content = grid;
             return card;
-        }
-
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            return Application.Current.Resources[key];
         }
     }
 }

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ContestLobbyPage : ContentPage
     {
         private sealed class BannerAdTemplate

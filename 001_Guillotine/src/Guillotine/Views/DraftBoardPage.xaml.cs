@@ -9,8 +9,6 @@ using FFImageLoading.Forms;
 using Newtonsoft.Json;
 using Guillotine.Shared.Models;
 using Guillotine.ViewModelModels;
-using Guillotine.Shared.Models.DTOs.Responses;
-using Guillotine.Pages;
 
 using Plugin.FirebasePushNotification;
 
@@ -24,7 +22,6 @@ using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using MvvmHelpers;
-using Guillotine.Shared.Models.DTOs;
 
 namespace Guillotine.Views
 {

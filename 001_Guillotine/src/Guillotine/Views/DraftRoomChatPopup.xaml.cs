@@ -11,16 +11,10 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DraftRoomChatPopup : PopupPage
     {
         private DraftRoomChatPopup GuillotineDraftRoomChatPopup;
         private SfListView sflvLeagueChatMessages;
-
-        public DraftRoomChatPopup()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {
@@ -122,8 +116,8 @@ namespace Guillotine.Views
                 Margin = new Thickness(0, 10, 0, 0),
                 AutoFitMode = AutoFitMode.DynamicHeight,
                 SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Multiple,
-                ListViewCachingStrategy = ListViewCachingStrategy.CreateNewTemplate,
-                ItemTemplate = new DataTemplate(LoadChatMessageTemplate)
+                ListViewCachingStrategy = Syncfusion.ListView.XForms.ListViewCachingStrategy.CreateNewTemplate,
+                ItemTemplate = CreateChatMessageTemplate()
             };
             sflvLeagueChatMessages.SetValue(Layout.PaddingProperty, new Thickness(10, 10, 10, 5));
             Grid.SetRow(sflvLeagueChatMessages, 1);
@@ -212,11 +206,6 @@ namespace Guillotine.Views
         private static Color GetColor(string key)
         {
             return (Color)Application.Current.Resources[key];
-        }
-
-        private DraftRoomChatPopupViewModel ViewModel
-        {
-            get => BindingContext as DraftRoomChatPopupViewModel;
         }
     }
 }

@@ -5,14 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DraftRoomPage : ContentPage
     {
-        public DraftRoomPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateRankedPlayerTemplate()
         {
             return new DataTemplate(() =>

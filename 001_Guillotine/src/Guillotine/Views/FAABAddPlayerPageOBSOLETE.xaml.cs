@@ -1,11 +1,6 @@
 namespace Guillotine.Views
 {
-    using Guillotine.Interfaces;
-    using Guillotine.ISupabase;
     using Guillotine.Models;
-    using Guillotine.Objects;
-    using Guillotine.Objects.Enums;
-    using Guillotine.Utilities;
     using Guillotine.ViewModels;
 
     using MvvmHelpers;

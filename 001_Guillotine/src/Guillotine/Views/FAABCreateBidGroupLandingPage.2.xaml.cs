@@ -8,12 +8,11 @@ using Xamarin.CommunityToolkit.Behaviors;
 using Syncfusion.ListView.XForms;
 using Guillotine.ViewModels;
 using Guillotine.Shared.Models;
-using Guillotine.Controller;
 
 namespace Guillotine.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public class FAABCreateBidGroupLandingPage : ContentPage
+    public partial class FAABCreateBidGroupLandingPage : ContentPage
     {
         #region Fields
 

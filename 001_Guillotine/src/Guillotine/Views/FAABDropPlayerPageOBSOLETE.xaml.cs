@@ -1,10 +1,8 @@
-using Guillotine.Helpers;
 using Syncfusion.SfPicker.XForms;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using SelectionChangedEventArgs = Syncfusion.SfPicker.XForms.SelectionChangedEventArgs;
 
 using System.Net.Http;
 

@@ -1,22 +1,14 @@
-using Guillotine.Helpers;
-using Guillotine.Libraries;
-using Guillotine.Shared.Services.HttpService;
 using Guillotine.ViewModels;
-using Guillotine.Shared.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Guillotine.Helpers.Services;
 using Syncfusion.SfPicker.XForms;
-using Guillotine.Events;
 using Guillotine.Shared.Models;
 using Guillotine.Shared;
-using Guillotine.Shared.EventArguments;
 using FFImageLoading.Forms;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FAABLandingPage : ContentPage
     {
         private DataTemplate CreateBidGroupItemTemplate()

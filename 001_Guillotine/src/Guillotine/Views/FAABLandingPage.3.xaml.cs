@@ -6,14 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FAABLandingPage : ContentPage
     {
-        public FAABLandingPage()
-        {
-            InitializeComponent();
-        }
-
         object LoadDataTemplate()
         {
             var grid = new Grid

@@ -1,4 +1,3 @@
-using Guillotine.Constants;
 using Guillotine.ViewModels;
 using Plugin.FirebasePushNotification;
 using Rg.Plugins.Popup.Services;

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FCFSDropPlayerPage : ContentPage
     {
         public ObservableCollection<RosteredPlayerViewModel> SelectedDropPlayers { get; set; }

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Guillotine.ViewModels;
 using Rg.Plugins.Popup.Services;
-using Guillotine.Helpers;
 
 namespace Guillotine.Views
 {
@@ -24,7 +23,7 @@ namespace Guillotine.Views
         {
             var _vm = this.BindingContext as JoinLeagueViewModel;
 
-            _vm.CloseCommand.Execute(null);
+            ((System.Windows.Input.ICommand)_vm.CloseCommand).Execute(null);
 
             return true;
         }

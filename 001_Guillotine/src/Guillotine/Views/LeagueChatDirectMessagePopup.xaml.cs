@@ -184,7 +184,7 @@ namespace Guillotine.Views
             sflvMessages.SetBinding(SfListView.ItemsSourceProperty, "ChatMessages");
             sflvMessages.SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Multiple;
             sflvMessages.ListViewCachingStrategy = Syncfusion.ListView.XForms.ListViewCachingStrategy.CreateNewTemplate;
-            sflvMessages.ItemTemplate = new DataTemplate(CreateMessageTemplate);
+            sflvMessages.ItemTemplate = CreateChatMessageTemplate();
             contentGrid.Children.Add(sflvMessages);
 
             var separator = new BoxView

@@ -10,22 +10,8 @@ using Syncfusion.ListView.XForms;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LeagueChatPage : ContentPage
     {
-
-        public LeagueChatPage()
-        {
-            InitializeComponent();
-
-            MessagingCenter.Instance.Unsubscribe<LeagueChatViewModel>(this, "LoadFeed");
-            MessagingCenter.Instance.Subscribe<LeagueChatViewModel>(this, "LoadFeed", (s) =>
-            {
-                MessageList.LayoutManager.ScrollToRowIndex(5000, true);
-            });
-
-
-        }
 
         private static Color ResourceColor(string key)
         {

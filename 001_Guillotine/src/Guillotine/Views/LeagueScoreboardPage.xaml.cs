@@ -1,8 +1,6 @@
 using Xamarin.Forms;
-using Guillotine.Shared.Controllers;
 using Guillotine.Shared.Models;
 using Guillotine.ViewModels;
-using Guillotine.Views.Popups;
 using MvvmHelpers;
 using Syncfusion.Data;
 using Guillotine.Shared;

@@ -1,5 +1,3 @@
-using Guillotine.CustomElements;
-using Guillotine.Helpers;
 using Guillotine.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

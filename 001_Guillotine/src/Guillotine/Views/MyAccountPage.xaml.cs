@@ -1,6 +1,4 @@
 using Guillotine.Controls;
-using Guillotine.Helpers;
-using Guillotine.Resources;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;

@@ -9,17 +9,6 @@ namespace Guillotine.Views
 {
     public partial class NewsPage : ContentPage
     {
-        public NewsPage()
-        {
-            InitializeComponent();
-            NavigationPage.SetTitleView(this, new TitleBarForListPages());
-            XamlList.TouchUp += (sender, args) =>
-            {
-                if (XamlList.SelectedItem == null) return;
-                XamlList.SelectedItem = null;
-            };
-        }
-
         private readonly DataTemplate _playerNewsListDataTemplate = new DataTemplate(() =>
         {
             var grid = new Grid

@@ -1,6 +1,4 @@
 using Guillotine.Services;
-using Guillotine.Shared.AppServices.Interfaces;
-using Guillotine.Shared.Helpers.Extensions;
 using Guillotine.Shared.Models;
 using Guillotine.ViewModels;
 using Rg.Plugins.Popup.Pages;
@@ -9,14 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PlayerCardPopup : PopupPage
     {
-        public PlayerCardPopup()
-        {
-            InitializeComponent();
-        }
-
         private ViewCell CreatePlayerNewsCell()
         {
             var headlineLabel = new Label

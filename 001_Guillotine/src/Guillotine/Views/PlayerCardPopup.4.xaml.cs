@@ -9,36 +9,16 @@ using Guillotine.Shared.Models;
 using Xamarin.Essentials;
 using Guillotine.ViewModels;
 using Rg.Plugins.Popup.Services;
+using Rg.Plugins.Popup.Extensions;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PlayerCardPopup : PopupPage
     {
 
-        public PlayerCardPopup()
-        {
-            InitializeComponent();
-        }
-        protected override bool OnBackButtonPressed()
-        {
-            return false;
-        }
-
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-        }
-
-        protected override void OnDisappearing()
-        {
-            System.Diagnostics.Debug.WriteLine("Removing player card.");
-            base.OnDisappearing();
-        }
-
         private async void Container_Tapped(object sender, EventArgs e)
         {
-            if (Navigation.NavigationStack.Count < 2 && Navigation.PopupStack.Count == 1)
+            if (Navigation.NavigationStack.Count < 2 && PopupNavigation.Instance.PopupStack.Count == 1)
                 await PopupNavigation.Instance.PopAllAsync();
             else
                 await Navigation.PopPopupAsync();

@@ -1,5 +1,4 @@
 using Guillotine;
-using Guillotine.Interfaces;
 using Guillotine.Shared.Models;
 using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Services;
@@ -8,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TeamScoreboardPopup : Rg.Plugins.Popup.Pages.PopupPage
     {
         private static DataTemplate CreatePlayerScoreTemplate()

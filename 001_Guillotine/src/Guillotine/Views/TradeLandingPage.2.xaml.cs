@@ -1,7 +1,6 @@
 using System;
 using FFImageLoading;
 using FFImageLoading.Cache;
-using Guillotine.Shared.Helpers;
 using Guillotine.Shared.Models;
 using Guillotine.ViewModels;
 using Syncfusion.SfPicker.XForms;
@@ -12,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TradeLandingPage : ContentPage
     {
         public TradeLandingPage()
@@ -151,7 +149,7 @@ namespace Guillotine.Views
             Grid.SetRow(receivedPlayers, 2);
             Grid.SetColumn(receivedPlayers, 0);
             receivedPlayers.SetBinding(BindableLayout.ItemsSourceProperty, "PlayersReceivedByUsersTeam");
-            BindableLayout.SetItemTemplate(receivedPlayers, new DataTemplate(CreateReceivedPlayerView));
+            BindableLayout.SetItemTemplate(receivedPlayers, CreateTradedPlayerTemplate());
             grid.Children.Add(receivedPlayers);
 
             var receivedInfo = new StackLayout { HorizontalOptions = LayoutOptions.FillAndExpand };
@@ -287,7 +285,7 @@ namespace Guillotine.Views
             Grid.SetRow(offeredPlayers, 2);
             Grid.SetColumn(offeredPlayers, 2);
             offeredPlayers.SetBinding(BindableLayout.ItemsSourceProperty, "PlayersOfferedByUsersTeam");
-            BindableLayout.SetItemTemplate(offeredPlayers, new DataTemplate(CreateOfferedPlayerView));
+            BindableLayout.SetItemTemplate(offeredPlayers, CreateTradedPlayerTemplate());
             grid.Children.Add(offeredPlayers);
 
             var offeredInfo = new StackLayout { HorizontalOptions = LayoutOptions.FillAndExpand };

@@ -10,7 +10,6 @@ using FFImageLoading.Forms;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TradeLandingPage : ContentPage
     {
         private DataTemplate CreateTradedPlayerTemplate()

@@ -166,8 +166,8 @@ namespace Guillotine.ViewModels
         public ObservableRangeCollection<Lookup> CreditCardExpiryMonths { get; set; }
         public ObservableRangeCollection<Lookup> CreditCardExpiryYears { get; set; }
 
-        private AddFundsViewModel addFundsVMObject;
-        public AddFundsViewModel AddFundsVMObject
+        private Guillotine.Shared.Models.AddFundsViewModel addFundsVMObject;
+        public Guillotine.Shared.Models.AddFundsViewModel AddFundsVMObject
         {
             get => addFundsVMObject;
             set => SetProperty(ref addFundsVMObject, value);

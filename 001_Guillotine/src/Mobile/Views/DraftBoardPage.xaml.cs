@@ -7,17 +7,11 @@ using Guillotine.ViewModels;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DraftBoardPage : ContentPage
     {
-		public DraftBoardPage ()
-		{
-			InitializeComponent ();
-		}
-
         private void InitializeComponent()
         {
-            var draftOrderTemplate = new DataTemplate(LoadDraftOrderTemplate);
+            var draftOrderTemplate = new DataTemplate(new ap().LoadDataTemplate);
             Resources = new ResourceDictionary
             {
                 { "DraftOrderTemplate", draftOrderTemplate }
@@ -213,7 +207,7 @@ namespace Guillotine.Views
                 SelectionMode = SelectionMode.None,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 ItemsLayout = itemsLayout,
-                ItemTemplate = new DataTemplate(LoadDraftPickTemplate)
+                ItemTemplate = CreateDraftPickCellTemplate()
             };
             Grid.SetRow(draftBoardCollectionView, 2);
             draftBoardCollectionView.SetBinding(ItemsView.ItemsSourceProperty, "DraftBoard");

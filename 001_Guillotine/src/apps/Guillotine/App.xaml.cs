@@ -13,7 +13,6 @@ using Guillotine.Models;
 using Guillotine.Views;
 using Guillotine.Services;
 using Guillotine.Shared.Models;
-using Guillotine.Shared.Models.Notifications;
 using Guillotine.Controls;
 using Syncfusion.Licensing;
 

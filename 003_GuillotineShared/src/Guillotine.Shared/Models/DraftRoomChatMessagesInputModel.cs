@@ -12,6 +12,8 @@ namespace Guillotine.Shared.Models
 
         public string Message { get; set; }
 
+        public int WindowSize { get; set; }
+
         public DraftRoomChatMessagesInputModel()
         {
         }

@@ -16,7 +16,7 @@ namespace Guillotine.Shared.Models
 		}
 	}
 
-	public class BiddingDataReportVMExpanded
+	public partial class BiddingDataReportVMExpanded
 	{
 		public List<GuillotineBiddingDataReportItemExpanded> ReportItems { get; set; }
 

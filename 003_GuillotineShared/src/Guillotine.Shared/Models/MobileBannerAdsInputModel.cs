@@ -4,6 +4,8 @@ namespace Guillotine.Shared.Models
     {
         public int CarouselID { get; set; }
 
+        public string SessionID { get; set; }
+
         public MobileBannerAdsInputModel(int carouselID)
         {
             CarouselID = carouselID;

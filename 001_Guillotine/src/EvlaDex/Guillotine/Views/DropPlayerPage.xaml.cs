@@ -215,7 +215,7 @@ namespace Guillotine.Views
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
             rosterList.SetBinding(BindableLayout.ItemsSourceProperty, "Roster");
-            BindableLayout.SetItemTemplate(rosterList, new DataTemplate(CreateRosterItemView));
+            BindableLayout.SetItemTemplate(rosterList, new DataTemplate(CreateRosteredPlayerView));
             rosterStack.Children.Add(rosterList);
 
             contentGrid.Children.Add(rosterStack);

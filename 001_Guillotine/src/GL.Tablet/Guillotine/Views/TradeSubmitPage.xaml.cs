@@ -3,7 +3,6 @@ using Xamarin.CommunityToolkit.Extensions;
 using Syncfusion.SfListView.XForms;
 
 using Guillotine.Shared.Models;
-using Guillotine.Shared.Entities;
 
 namespace Guillotine.Views
 {

@@ -118,7 +118,7 @@ namespace Guillotine.ViewModels
 
             var response = await GuillotineWebAPIService.JoinGuillotinePrivateLeague(rqstVM);
 
-            if (response.UserCanJoin && response.StatusCode == UserCanJoinLeagueValidationStatusCode.UserCanJoinLeague)
+            if (response.UserCanJoin && response.StatusCode == UserCanJoinLeagueValidationStatusCode.Valid)
             {
                 //update session vars last leagueid row to new league
                 await GuillotineWebAPIService.SetUsersLastViewedLeague(new SessVarsInputModel(App.sessionID, LeagueID));

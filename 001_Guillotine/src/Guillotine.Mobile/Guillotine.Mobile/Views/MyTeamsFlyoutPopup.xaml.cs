@@ -10,7 +10,6 @@ using MvvmHelpers.Commands;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     [XamlFilePath("Views\\MyTeamsFlyoutPopup.xaml")]
     public partial class MyTeamsFlyoutPopup : PopupPage
     {

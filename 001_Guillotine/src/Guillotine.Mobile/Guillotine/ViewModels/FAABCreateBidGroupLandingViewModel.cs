@@ -1,7 +1,6 @@
 using FFImageLoading.Forms;
 using Guillotine.Services;
 using Guillotine.Shared.Models;
-using Guillotine.Shared.Services;
 using Guillotine.Views;
 using MvvmHelpers;
 using MvvmHelpers.Commands;
@@ -507,10 +506,10 @@ namespace Guillotine.ViewModels
                 {
 
                     // PRIMARY PLAYERS BELOW
-                    case (int)BidGroupMapItem.ItemTypeEnum.primary:
+                    case (int)BidGroupMapItemType.PrimaryPlayer:
 
                         // DRAGGED PRIMARY -> DROPPED CONTINGENCY
-                        if (droppedItem.ItemType == (int)BidGroupMapItem.ItemTypeEnum.contingency)
+                        if (droppedItem.ItemType == (int)BidGroupMapItemType.ContingencyPlayer)
                         {
                             System.Console.WriteLine("Primary -> Contingency swap");
                             // swap
@@ -519,7 +518,7 @@ namespace Guillotine.ViewModels
                             break;
                         }
                         // DRAGGED PRIMARY -> DROPPED CONTINGENCY PLACEHOLDER
-                        if (droppedItem.ItemType == (int)BidGroupMapItem.ItemTypeEnum.contingency_placeholder)
+                        if (droppedItem.ItemType == (int)BidGroupMapItemType.AddContingencyPlayers)
                         {
                             System.Console.WriteLine("Primary -> Empty Contingency");
                             // add
@@ -534,10 +533,10 @@ namespace Guillotine.ViewModels
                         break;
 
                     // CONTINGENCY PLAYERS BELOW
-                    case (int)BidGroupMapItem.ItemTypeEnum.contingency:
+                    case (int)BidGroupMapItemType.ContingencyPlayer:
 
                         // DRAGGED CONTINGENCY -> DROPPED CONTINGENCY
-                        if (droppedItem.ItemType == (int)BidGroupMapItem.ItemTypeEnum.contingency)
+                        if (droppedItem.ItemType == (int)BidGroupMapItemType.ContingencyPlayer)
                         {
                             System.Console.WriteLine("Contingency -> Contingency swap");
                             // swap
@@ -547,7 +546,7 @@ namespace Guillotine.ViewModels
                         }
 
                         // DRAGGED CONTINGENCY -> DROPPED PRIMARY
-                        if (droppedItem.ItemType == (int)BidGroupMapItem.ItemTypeEnum.primary)
+                        if (droppedItem.ItemType == (int)BidGroupMapItemType.PrimaryPlayer)
                         {
                             System.Console.WriteLine("Contingency -> Primary swap");
                             // swap
@@ -557,7 +556,7 @@ namespace Guillotine.ViewModels
                         }
 
                         // DRAGGED CONTINGENCY -> DROPPED PRIMARY PLACEHOLDER
-                        if (droppedItem.ItemType == (int)BidGroupMapItem.ItemTypeEnum.primary_placeholder)
+                        if (droppedItem.ItemType == (int)BidGroupMapItemType.AddPrimaryPlayer)
                         {
                             System.Console.WriteLine("Contingency -> Empty Primary");
                             // add
@@ -572,10 +571,10 @@ namespace Guillotine.ViewModels
                         break;
 
                     // DROP PLAYERS BELOW
-                    case (int)BidGroupMapItem.ItemTypeEnum.drop:
+                    case (int)BidGroupMapItemType.DropPlayer:
 
                         // DRAGGED DROP -> DROPPED DROP
-                        if (droppedItem.ItemType == (int)BidGroupMapItem.ItemTypeEnum.drop)
+                        if (droppedItem.ItemType == (int)BidGroupMapItemType.DropPlayer)
                         {
                             System.Console.WriteLine("Drop -> Drop swap");
                             // swap
@@ -644,7 +643,7 @@ namespace Guillotine.ViewModels
 
             BrowserWrapperPopup modalPage = new BrowserWrapperPopup("Waiver Wire Explanation", Url);
             await NavigationUtility.PushAsync(modalPage);
-            string modalResult = await modalPage.PopupClosedTask;
+            var modalResult = await modalPage.PopupClosedTask;
 
             // not interested in a return value here.     
         }

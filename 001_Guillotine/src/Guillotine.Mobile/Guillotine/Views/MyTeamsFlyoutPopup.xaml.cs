@@ -6,13 +6,8 @@ using Rg.Plugins.Popup.Animations;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyTeamsFlyoutPopup : PopupPage
     {
-        public MyTeamsFlyoutPopup()
-        {
-            InitializeComponent();            
-        }
         protected override bool OnBackButtonPressed()
         {
             return base.OnBackButtonPressed();

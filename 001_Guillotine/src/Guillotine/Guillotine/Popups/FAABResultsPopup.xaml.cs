@@ -275,7 +275,7 @@ namespace Guillotine.Views
                 Spacing = 1d
             };
             bidsStack.SetBinding(BindableLayout.ItemsSourceProperty, "WinningBids");
-            BindableLayout.SetItemTemplate(bidsStack, new DataTemplate(CreateWinningBidItem));
+            BindableLayout.SetItemTemplate(bidsStack, new DataTemplate(LoadResultItemTemplate));
 
             bidsScrollView.Content = bidsStack;
             bodyGrid.Children.Add(bidsScrollView);

@@ -1597,7 +1597,7 @@ namespace Guillotine.ViewModels
             string faURL = "https://www.tortafen.com?affiliate=guillotine";
             BrowserWrapperPopup modalPage = new BrowserWrapperPopup("TortaFen", faURL);
             await NavigationUtility.PushAsync(modalPage, true);
-            string result = await modalPage.PopupClosedTask;
+            var result = await modalPage.PopupClosedTask;
         }
     }
 }

@@ -10,9 +10,8 @@ using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using Guillotine.Services;
 using Guillotine.Controls;
-using Guillotine.Shared.Classes;
 using Xamarin.Forms;
-using Guillotine.Shared.Models.ChatInputModel;
+using static Guillotine.Shared.Models.ChatInputModel;
 
 namespace Guillotine.ViewModels
 {

@@ -5,14 +5,11 @@ using Guillotine.Models;
 using Guillotine.ViewModelModels;
 
 using Guillotine.Services;
-using Guillotine.Helpers;
-using Guillotine.Message;
 using Guillotine.Views;
 using Guillotine.Shared.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using Guillotine.Converters;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Linq;
@@ -682,7 +679,7 @@ namespace Guillotine.ViewModels
             App.ltuid = "E7D-89772C5F1744";
             TradeOffer tradeOffer = new TradeOffer(App.teamID, 2);
 
-            await NavigationUtility.GoToAsync($"{nameof(TradeCreatePage)}?{nameof(TradeCreatePageViewModel.TradeOfferSerialized)}={tradeOffer.TradeOfferSerialized}");
+            await NavigationUtility.GoToAsync($"{nameof(TradeCreatePage)}?{nameof(TradeCreateViewModel.TradeOfferSerialized)}={tradeOffer.TradeOfferSerialized}");
         }
 
         private async Task ShowChatPage()

@@ -165,7 +165,7 @@ namespace Guillotine.ViewModels
         async Task Close()
         {
             App.renewalLTUID = string.Empty;
-            await NavigationUtility.PopAsync(closePopup: true);
+            await NavigationUtility.PopAsync(animate: true);
         }
 
         private async Task SubmitRenewalRequest()
@@ -265,7 +265,7 @@ namespace Guillotine.ViewModels
             // Get the last viewed league's information
             LaunchLeague launchLeague = await GuillotineWebAPIService.GetUsersLeagueToViewOnLaunch(App.sessionID);
 
-            await NavigationUtility.PopAsync(closePopup: true);
+            await NavigationUtility.PopAsync(animate: true);
 
             var modalPage = new Views.PrivateLeagueSettingsPage();
             PrivateLeagueSettingsViewModel vm = new PrivateLeagueSettingsViewModel();

@@ -1,10 +1,7 @@
 using Guillotine.Models;
-using Guillotine.Resources.Strings;
 using Guillotine.Services;
 using Guillotine.Shared.Models;
 using Guillotine.ViewModels;
-using Guillotine.Views.Popups;
-using Guillotine.Views.Popups.Engagements;
 using Rg.Plugins.Popup.Extensions;
 using Syncfusion.SfListView.XForms;
 using System;
@@ -14,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ContestLobbyPage : ContentPage
 	{
         // Contest group keys and the colour family used for each, in trigger order.

@@ -1,5 +1,3 @@
-using Guillotine.Interfaces;
-using Guillotine.ModelExtensions;
 using Guillotine.Utilities;
 using Guillotine.ViewModels;
 using Guillotine.ViewModelModels;
@@ -10,7 +8,6 @@ using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Syncfusion.ListView.XForms.Control.Helpers;
-using Guillotine.Utilities.Database;
 
 namespace Guillotine.Views
 {

@@ -1,13 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.CommunityToolkit.Behaviors;
 using Syncfusion.ListView.XForms;
-using Guillotine.Global;
-using Guillotine.Shared.Services;
-using Guillotine.Shared.Interfaces;
-using Guillotine.Shared.ViewModels;
-using Guillotine.Shared.EventArgs;
 using Guillotine.Shared.Models;
-using Guillotine.Shared.Enums;
 using Guillotine.ViewModels;
 using MvvmHelpers;
 using Newtonsoft.Json;
@@ -16,12 +10,6 @@ namespace Guillotine.Views
 {
 	public partial class DropPlayerPage : ContentPage
 	{
-		public DropPlayerPage ()
-		{
-			InitializeComponent ();
-			InitializeLayout ();
-		}
-
 		private void InitializeLayout ()
 		{
 			var appearingBehavior = new EventToCommandBehavior { EventName = nameof (Appearing) };

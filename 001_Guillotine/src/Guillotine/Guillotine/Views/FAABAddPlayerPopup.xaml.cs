@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Guillotine.Enums;
 using Guillotine.ViewModels;
 using Rg.Plugins.Popup.Interfaces;
 using Rg.Plugins.Popup.Pages;

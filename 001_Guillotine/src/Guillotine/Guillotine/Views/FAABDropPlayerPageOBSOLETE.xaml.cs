@@ -191,7 +191,7 @@ namespace Guillotine.Views
             };
             Grid.SetRow(dropPlayersStack, 1);
             dropPlayersStack.SetBinding(BindableLayout.ItemsSourceProperty, "CurrentBidGroup.BidGroupDropPlayers");
-            BindableLayout.SetItemTemplate(dropPlayersStack, new DataTemplate(LoadDropPlayerTemplate));
+            BindableLayout.SetItemTemplate(dropPlayersStack, CreateDropPlayerTemplate());
             dropPlayersGrid.Children.Add(dropPlayersStack);
             innerGrid.Children.Add(dropPlayersGrid);
 

@@ -2,14 +2,12 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Guillotine.Model;
 using Xamarin.Essentials;
 using Guillotine.ViewModels;
 using Guillotine.Shared.Models;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FAABLandingPage : ContentPage
     {
         public static void CopyToClipboard(object sender, EventArgs e)

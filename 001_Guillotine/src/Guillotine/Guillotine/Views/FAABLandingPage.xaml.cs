@@ -11,14 +11,8 @@ using Rg.Plugins.Popup.Services;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class FAABLandingPage : ContentPage
     {
-        public FAABLandingPage ()
-		{
-			InitializeComponent ();
-		}
-
 		private View CreateFAABLandingContent()
 		{
 			var noActiveLeagueHeader = new StackLayout();

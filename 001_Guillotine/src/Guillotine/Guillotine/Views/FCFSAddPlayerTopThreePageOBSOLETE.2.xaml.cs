@@ -5,14 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FCFSAddPlayerTopThreePage : Xamarin.Forms.ContentPage
     {
-        public FCFSAddPlayerTopThreePage()
-        {
-            InitializeComponent();
-        }
-
         private ViewCell CreateFreeAgentCell()
         {
             var grid = new Grid

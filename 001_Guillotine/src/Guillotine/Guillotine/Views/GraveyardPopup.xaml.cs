@@ -5,24 +5,7 @@ namespace Guillotine.Views
     
     
     [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Views\\GraveyardPopup.xaml")]
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class GraveyardPopup : global::Rg.Plugins.Popup.Pages.PopupPage {
-        
-        private void InitializeComponent() {
-            global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(GraveyardPopup));
-            this.mainGrid = this.FindByName<Grid>("mainGrid");
-            this.ExitButton = this.FindByName<ImageButton>("ExitButton");
-            this.weekLabel = this.FindByName<Label>("weekLabel");
-            this.popupTitle = this.FindByName<Label>("popupTitle");
-            this.chopTeamNameLabel = this.FindByName<Label>("chopTeamNameLabel");
-            this.teamRankingLabel = this.FindByName<Label>("teamRankingLabel");
-            this.chopTeamPointsLabel = this.FindByName<Label>("chopTeamPointsLabel");
-            this.ExpandCollapseButton = this.FindByName<ImageButton>("ExpandCollapseButton");
-            this.startersDataGridLabel = this.FindByName<Label>("startersDataGridLabel");
-            this.startersListView = this.FindByName<ListView>("startersListView");
-            this.benchDataGridLabel = this.FindByName<Label>("benchDataGridLabel");
-            this.benchListView = this.FindByName<ListView>("benchListView");
-        }
         
         private object FindResource(string key) {
             object value;
@@ -117,7 +100,7 @@ namespace Guillotine.Views
             startersList.HorizontalOptions = LayoutOptions.FillAndExpand;
             startersList.SetBinding(VisualElement.HeightRequestProperty, "StartersListViewHeight");
             startersList.Margin = new Thickness(0);
-            startersList.ItemTemplate = new DataTemplate(LoadStartersItemTemplate);
+            startersList.ItemTemplate = CreateRosteredPlayerTemplate();
             grid.Children.Add(startersList);
             
             Label benchLabel = new Label();
@@ -142,7 +125,7 @@ namespace Guillotine.Views
             benchList.HorizontalOptions = LayoutOptions.FillAndExpand;
             benchList.SetBinding(VisualElement.HeightRequestProperty, "BenchListViewHeight");
             benchList.Margin = new Thickness(0);
-            benchList.ItemTemplate = new DataTemplate(LoadBenchItemTemplate);
+            benchList.ItemTemplate = new DataTemplate(LoadDataTemplate);
             grid.Children.Add(benchList);
             
             cell.View = grid;

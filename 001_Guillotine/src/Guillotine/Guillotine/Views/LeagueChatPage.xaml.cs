@@ -208,7 +208,7 @@ namespace Guillotine.Views
                 AutoFitMode = AutoFitMode.DynamicHeight,
                 SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Multiple,
                 ListViewCachingStrategy = Syncfusion.ListView.XForms.ListViewCachingStrategy.CreateNewTemplate,
-                ItemTemplate = new DataTemplate(LoadLeagueChatMessageTemplate)
+                ItemTemplate = new DataTemplate(CreateChatMessageView)
             };
             Grid.SetRow(sflvLeagueChatMessages, 2);
             sflvLeagueChatMessages.SetBinding(VisualElement.IsVisibleProperty, "ShowLeagueChatMessages");

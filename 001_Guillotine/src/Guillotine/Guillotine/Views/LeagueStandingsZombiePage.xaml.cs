@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     [XamlFilePath("Views\\LeagueStandingsZombiePage.xaml")]
     public partial class LeagueStandingsZombiePage : ContentPage
     {

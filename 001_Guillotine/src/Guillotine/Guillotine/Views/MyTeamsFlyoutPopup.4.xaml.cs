@@ -2,8 +2,6 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Views\\MyTeamsFlyoutPopup.xaml")]
     public partial class MyTeamsFlyoutPopup : global::Rg.Plugins.Popup.Pages.PopupPage
     {
         private DataTemplate CreateTeamItemTemplate()

@@ -3,18 +3,11 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyTeamsFlyoutPopup : PopupPage
     {
         private System.Threading.Tasks.TaskCompletionSource<bool> _taskCompletionSource;
 
         public System.Threading.Tasks.Task<bool> PopupClosedTask { get { return _taskCompletionSource.Task; } }
-
-        public MyTeamsFlyoutPopup()
-        {
-            InitializeComponent();
-            CloseWhenBackgroundIsClicked = false;
-        }
 
         protected override void OnAppearing()
         {
@@ -27,11 +20,6 @@ namespace Guillotine.Views
             base.OnDisappearing();
             bool isClosed = true;
             _taskCompletionSource.SetResult(isClosed);
-        }
-
-        protected override bool OnBackButtonPressed()
-        {
-            return true;
         }
     }
 }

@@ -1,8 +1,6 @@
-using Guillotine.Helpers;
 using Guillotine.Shared.Models;
 using Guillotine.ViewModels;
 using Guillotine.ViewModelModels;
-using Guillotine.Views.ModalPages;
 using MvvmHelpers;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -10,14 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyTeamsPage : ContentPage
     {
-        public MyTeamsPage()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateRenewableLeagueTemplate()
         {
             return new DataTemplate(() =>

@@ -6,9 +6,7 @@ using Guillotine.Models;
 using Syncfusion.ListView.XForms;
 using Syncfusion.DataSource;
 using Guillotine.Shared.Models;
-using Guillotine.Helpers;
 using Xamarin.Essentials;
-using Guillotine.Shared.Enums;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.CommunityToolkit.Behaviors;
 

@@ -8,7 +8,6 @@ using Guillotine.ViewModels;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SetLineupPage : ContentPage
     {
         DataTemplate LoadDataTemplate()

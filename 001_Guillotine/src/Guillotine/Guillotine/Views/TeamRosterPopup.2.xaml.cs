@@ -1,6 +1,5 @@
 using Guillotine.ViewModels;
 using Guillotine.Shared.Models;
-using Guillotine.Shared.Services;
 using Guillotine.Utilities;
 using FFImageLoading.Forms;
 using Rg.Plugins.Popup.Pages;
@@ -9,14 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class TeamRosterPopup : PopupPage
 	{
-		public TeamRosterPopup()
-		{
-			InitializeComponent();
-		}
-
 		private T GetResource<T>(string key)
 		{
 			if (Resources != null && Resources.TryGetValue(key, out var value))

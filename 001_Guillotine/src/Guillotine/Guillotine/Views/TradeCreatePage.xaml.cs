@@ -1,5 +1,4 @@
 using Guillotine.Controls;
-using Guillotine.Shared.Services;
 using Guillotine.ViewModels;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DropPlayerPage : ContentPage
     {
         // Row shown for each rostered player in the drop list.

@@ -5,14 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyTeamsPage : ContentPage
     {
-        public MyTeamsPage()
-        {
-            InitializeComponent();
-        }
-
         private object FindResource(string key)
         {
             if (Resources != null && Resources.TryGetValue(key, out var value))

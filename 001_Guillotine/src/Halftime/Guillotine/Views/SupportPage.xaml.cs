@@ -4,7 +4,6 @@ using System.CodeDom.Compiler;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
-using Xamarin.Forms.Xaml.Diagnostics;
 
 using Xamarin.Forms;
 

@@ -1,4 +1,3 @@
-using Guillotine.Helpers;
 using Guillotine.Services;
 using Guillotine.Shared.Models;
 using MvvmHelpers;

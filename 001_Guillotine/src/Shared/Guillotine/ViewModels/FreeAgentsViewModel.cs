@@ -1,5 +1,4 @@
 using Guillotine.Services;
-using Guillotine.Shared.Guillotine.Models;
 using Guillotine.Shared.Models;
 using Guillotine.Views;
 using MvvmHelpers;

@@ -1,6 +1,4 @@
-using Guillotine.Helpers;
 using Guillotine.Services;
-using Guillotine.Shared.Guillotine.Models;
 using Guillotine.Views;
 using MvvmHelpers;
 using MvvmHelpers.Commands;

@@ -1,6 +1,5 @@
 using Guillotine.Models;
 using Guillotine.Shared.Models;
-using Guillotine.Shared.Services;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -17,18 +16,6 @@ namespace Guillotine.Views
 		public delegate void onPlayerDetailsPageOpen(RosteredPlayerViewModel rosteredPlayer);
 
         #endregion
-
-        public TradeLaunchPage()
-        {
-            InitializeComponent();
-
-			#region add event handlers
-			
-			PlayerCardView.onFAABBidEditorTapped += new PlayerCardView.onFAABBidEditorTappedDelegate(OnFAABBidEditorTapped);
-			PlayerCardView.onPlayerDetailsPageOpen += new PlayerCardView.onPlayerDetailsPageOpenDelegate(OnPlayerDetailsPageOpen);
-			FAABBidPopup.onOkFAABBidPopupClicked += new FAABBidPopup.onOkFAABBidPopupClickedDelegate(OnFAABBidPopupOkClicked);
-			#endregion
-		}
 
         #region player card layout
 

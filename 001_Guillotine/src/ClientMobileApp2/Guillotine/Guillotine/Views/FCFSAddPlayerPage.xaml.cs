@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Guillotine.Controls;
-using Guillotine.Shared.Helpers;
 using Guillotine.Shared.Models;
 using Guillotine.ViewModels;
 using Xamarin.CommunityToolkit.Behaviors;
@@ -9,7 +8,6 @@ using Xamarin.CommunityToolkit.UI.Views;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FCFSAddPlayerPage : ContentPage
     {
         private SearchBarForDraftRoom srcBar;

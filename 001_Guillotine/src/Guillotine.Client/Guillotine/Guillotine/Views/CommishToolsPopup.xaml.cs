@@ -18,15 +18,6 @@ namespace Guillotine.Views
     {
         TaskCompletionSource<int> _taskCompletionSource;
        
-        public CommishToolsPopup()
-        {
-            InitializeComponent();
-
-            
-           
-            CloseWhenBackgroundIsClicked = false;
-
-        }
       
        
         //A task that completes with the result code when the popup closes

@@ -104,7 +104,7 @@ namespace Guillotine.ViewModels
 
             MyAccountVM = await GuillotineWebAPIService.GetMyAccountVM(new LogoutInputModel(App.sessionID));
 
-            GetUserAccountBalanceOutputModel amountOM = await GuillotineWebAPIService.GetUserAccountBalance(new AddFundsInputModel(App.sessionID));
+            ResponseModel amountOM = await GuillotineWebAPIService.GetUserAccountBalance(new AddFundsInputModel(App.sessionID));
 
             App.accountBalance = Convert.ToDecimal(amountOM.Data);
             AccountBalance = App.accountBalance.ToString("F2");

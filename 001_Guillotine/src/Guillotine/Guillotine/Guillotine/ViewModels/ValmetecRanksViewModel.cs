@@ -7,6 +7,7 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Command = MvvmHelpers.Commands.Command;
 
 namespace Guillotine.ViewModels
 {

@@ -1,8 +1,5 @@
 using Guillotine.Models;
-using Guillotine.Models.Roster;
-using Guillotine.Shared.Helpers;
 using Guillotine.Shared.Models;
-using Guillotine.Shared.Models.Chopshop;
 using Guillotine.ViewModels;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Guillotine.ViewModels;
 using Guillotine.Shared.Models;
-using Guillotine.Shared.Models.DTOs;
 using Guillotine.Controls;
 
 namespace Guillotine.Views

@@ -10,7 +10,6 @@ using FFImageLoading.Forms;
 using System.Windows.Input;
 using MvvmHelpers.Commands;
 using System.Windows;
-using static Guillotine.MyApp;
 using FFImageLoading;
 using Syncfusion.ListView.XForms;
 

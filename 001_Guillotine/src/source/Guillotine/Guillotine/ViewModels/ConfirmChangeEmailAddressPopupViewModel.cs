@@ -8,8 +8,6 @@ using MvvmHelpers.Commands;
 using Xamarin.Forms.Internals;
 using System.Net;
 using Xamarin.Essentials;
-using Guillotine.Shared.Utilities;
-using Guillotine.Pages;
 using Guillotine.ViewModels;
 
 namespace Guillotine.ViewModels

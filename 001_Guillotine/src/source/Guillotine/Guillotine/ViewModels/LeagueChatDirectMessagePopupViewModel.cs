@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Guillotine.Interfaces;
 using Guillotine.Shared.Models;
 using Guillotine.Services;
 using Guillotine.Views;

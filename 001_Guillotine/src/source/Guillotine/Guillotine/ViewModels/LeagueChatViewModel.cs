@@ -1,4 +1,3 @@
-using Guillotine.Interfaces;
 using Guillotine.Shared.Models;
 using Guillotine.Services;
 using Guillotine.Views;

@@ -3,16 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class LeagueStandingsZombiePage : ContentPage
 	{
-		#region Constructor
-		public LeagueStandingsZombiePage()
-		{
-			InitializeComponent();
-		}
-		#endregion
-
 		#region Templates
 		private DataTemplate CreateHumanTeamStandingsTemplate()
 		{

@@ -1,25 +1,13 @@
 using FFImageLoading.Forms;
-using Guillotine.Market;
-using Guillotine.Shared.Extensions;
 using Guillotine.Shared.Models;
-using Guillotine.Shared.Models.DataChanges.Results;
-using Guillotine.Shared.Services;
-using Guillotine.Shared.ViewModels;
-using Refit;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GraveyardPopup : PopupPage
     {
-        public GraveyardPopup()
-        {
-            InitializeComponent();
-        }
-
         private static DataTemplate CreateRosteredPlayerTemplate()
         {
             return new DataTemplate(() =>

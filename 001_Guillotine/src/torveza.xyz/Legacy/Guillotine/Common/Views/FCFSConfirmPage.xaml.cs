@@ -7,7 +7,6 @@ using Guillotine.ViewModels;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FCFSConfirmPage : ContentPage
     {
 		CancellationTokenSource _cts;

@@ -2,7 +2,7 @@ using MvvmHelpers;
 
 namespace Guillotine.ViewModels
 {
-    public class ViewModelBase : BaseViewModel
+    public partial class ViewModelBase : BaseViewModel
     {
         public ViewModelBase()
         {
