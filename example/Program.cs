@@ -10,6 +10,9 @@ namespace Guillotine.Example
     {
         public static void Main(string[] args)
         {
+            // The setting that points the app at the backend stand-in on this machine.
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GUILLOTINE_API_URL")))
+                Environment.SetEnvironmentVariable("GUILLOTINE_API_URL", "http://127.0.0.1:5080/api/");
             RegisterPlatformServices();
             var phone = Phone.Start(() => new App());
             phone.RunConsole(Console.In, Console.Out);

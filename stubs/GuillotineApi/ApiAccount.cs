@@ -9,9 +9,9 @@ namespace GuillotineApi
 {
     public sealed partial class Api
     {
-        List<Lookup> StateLookups() => S.States.Select((c, i) => new Lookup(c.Long, c.Short) { LookupID = i + 1 }).ToList();
+        List<Lookup> StateLookups() => S.States.Select((c, i) => new Lookup(c.Long, c.Short) { LookupID = i + 1, Description = c.Long }).ToList();
 
-        List<Lookup> CountryLookups() => S.Countries.Select((c, i) => new Lookup(c.Long, c.Short) { LookupID = i + 1 }).ToList();
+        List<Lookup> CountryLookups() => S.Countries.Select((c, i) => new Lookup(c.Long, c.Short) { LookupID = i + 1, Description = c.Long }).ToList();
 
         Session EnsureSession(string id)
         {
@@ -215,7 +215,8 @@ namespace GuillotineApi
             return Ok(null);
         }
 
-        // Only the team's pending actions the app can act on: a trade offer waiting, or an empty starting slot.
+        // Only the team's pending actions the app can act on. Type 1, the only one the app shows (a card that leads to
+        // the draft room): its league's draft is under way. Then a trade offer waiting (2), an empty starting slot (3).
         [Endpoint("Account/GetLeagueActionNotificationsForUser", DataKind.Array)]
         ResponseModel GetLeagueActionNotificationsForUser(Req r)
         {
@@ -224,13 +225,15 @@ namespace GuillotineApi
             if (team == null)
                 return Fail("Unknown team.", list);
             var league = S.LeagueOf(team);
+            if (league.Draft.State == DraftStateCode.InProgress || league.Draft.State == DraftStateCode.Paused)
+                list.Add(new ActionNotification { ActionNotificationID = league.Id, ActionNotificationTypeCode = 1, LTUID = team.Ltuid, NotificationTitle = "Draft room open", NotificationText = "The draft of " + league.Name + " is under way" + (S.OnClockTeam(league) == team ? ": you are on the clock." : ".") });
             foreach (var trade in S.Trades.Where(t => t.OtherTeamId == team.Id && t.Status == TradeStatus.Pending))
-                list.Add(new ActionNotification { ActionNotificationID = trade.Id, ActionNotificationTypeCode = 1, LTUID = team.Ltuid, NotificationTitle = "Trade offer", NotificationText = (S.TeamById(trade.OfferingTeamId)?.Name ?? "A team") + " sent you a trade offer." });
+                list.Add(new ActionNotification { ActionNotificationID = trade.Id, ActionNotificationTypeCode = 2, LTUID = team.Ltuid, NotificationTitle = "Trade offer", NotificationText = (S.TeamById(trade.OfferingTeamId)?.Name ?? "A team") + " sent you a trade offer." });
             if (league.DraftComplete && !team.Chopped)
             {
                 int open = S.OpenStarterSlots(league, team).Count;
                 if (open > 0)
-                    list.Add(new ActionNotification { ActionNotificationID = team.Id, ActionNotificationTypeCode = 1, LTUID = team.Ltuid, NotificationTitle = "Lineup", NotificationText = open + " starting slot(s) are empty." });
+                    list.Add(new ActionNotification { ActionNotificationID = team.Id, ActionNotificationTypeCode = 3, LTUID = team.Ltuid, NotificationTitle = "Lineup", NotificationText = open + " starting slot(s) are empty." });
             }
             return Ok(list);
         }
@@ -363,8 +366,8 @@ namespace GuillotineApi
             user.Zip = r.Str("zip");
             user.Dob = r.Str("dob");
             user.Phone = r.Str("phoneNumber");
-            // The details are stored, but the outside verifier does not confirm them.
-            return Fail("Your details were saved, but your identity could not be verified.", null, 2);
+            // The details are stored; whether they verify the user is the outside verifier's answer (UserVerification).
+            return Ok(null, "Your details were saved.");
         }
 
         // ---- funds ----
@@ -542,7 +545,7 @@ namespace GuillotineApi
         {
             var positions = new[] { "QB", "RB", "WR", "TE" };
             if (r.IsEmpty)
-                return Ok(positions.Select(p => new ValmetecRanksPublishVM { Position = p, PublishStatus = 2 }).ToList());
+                return Ok(positions.Select(p => new ValmetecRanksPublishVM { Position = p, PublishStatus = S.UnpublishedRankPositions.Contains(p) ? 1 : 2 }).ToList());
             var position = r.Str("position", "");
             var players = S.Players.Where(p => position.Length == 0 || !positions.Contains(position) || p.Pos == position).OrderByDescending(p => p.Proj).ToList();
             var vm = new ValmetecRanksVM

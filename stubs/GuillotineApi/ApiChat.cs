@@ -39,8 +39,11 @@ namespace GuillotineApi
         IEnumerable<ChatMessage> Thread(Team a, int otherTeamId) => S.Chat.Where(m => m.LeagueId == a.LeagueId && m.RecipientTeamId != 0
             && ((m.AuthorTeamId == a.Id && m.RecipientTeamId == otherTeamId) || (m.AuthorTeamId == otherTeamId && m.RecipientTeamId == a.Id))).OrderBy(m => m.Id);
 
-        // Unviewed = sent by another team after the last message this team marked as viewed in that thread.
-        IEnumerable<ChatMessage> Unviewed(Team team, int otherTeamId) => (otherTeamId == 0 ? LeagueChat(team) : Thread(team, otherTeamId)).Where(m => m.AuthorTeamId != team.Id && m.Id > LastViewed(team, otherTeamId));
+        // Pending = posted in that thread after the last message this team marked as viewed, its own included: the app
+        // shows its own new message by pulling it with the others. Unviewed = the pending ones other teams sent (unread).
+        IEnumerable<ChatMessage> Pending(Team team, int otherTeamId) => (otherTeamId == 0 ? LeagueChat(team) : Thread(team, otherTeamId)).Where(m => m.Id > LastViewed(team, otherTeamId));
+
+        IEnumerable<ChatMessage> Unviewed(Team team, int otherTeamId) => Pending(team, otherTeamId).Where(m => m.AuthorTeamId != team.Id);
 
         [Endpoint("Team/GetChatVM", DataKind.Object)]
         ResponseModel GetChatVM(Req r)
@@ -73,18 +76,18 @@ namespace GuillotineApi
         {
             var league = S.LeagueOf(team);
             var vm = new GuillotineChatStateVM();
-            var leagueUnviewed = Unviewed(team, 0).FirstOrDefault();
-            vm.UnviewedLeagueMessage = leagueUnviewed != null;
-            vm.NewLeagueMessageThreadState = leagueUnviewed == null ? null : new GuillotineMessageThreadState { MessageThreadTeamID = 0, FirstUnviewedMessageID = leagueUnviewed.Id };
-            vm.MessageThreadStates.Add(new GuillotineMessageThreadState { MessageThreadTeamID = 0, FirstUnviewedMessageID = leagueUnviewed?.Id ?? 0 });
+            var leaguePending = Pending(team, 0).FirstOrDefault();
+            vm.UnviewedLeagueMessage = Unviewed(team, 0).Any();
+            vm.NewLeagueMessageThreadState = leaguePending == null ? null : new GuillotineMessageThreadState { MessageThreadTeamID = 0, FirstUnviewedMessageID = leaguePending.Id };
+            vm.MessageThreadStates.Add(new GuillotineMessageThreadState { MessageThreadTeamID = 0, FirstUnviewedMessageID = leaguePending?.Id ?? 0 });
             foreach (var other in league.Teams.Where(t => t != team))
             {
-                var first = Unviewed(team, other.Id).FirstOrDefault();
+                var first = Pending(team, other.Id).FirstOrDefault();
                 vm.MessageThreadStates.Add(new GuillotineMessageThreadState { MessageThreadTeamID = other.Id, FirstUnviewedMessageID = first?.Id ?? 0 });
                 if (first != null)
                     vm.NewDirectMessageThreadsState.Add(new GuillotineMessageThreadState { MessageThreadTeamID = other.Id, FirstUnviewedMessageID = first.Id });
             }
-            vm.UnviewedDirectMessage = vm.NewDirectMessageThreadsState.Count > 0;
+            vm.UnviewedDirectMessage = league.Teams.Any(t => t != team && Unviewed(team, t.Id).Any());
             vm.MaxDMThreadsMessageID = S.Chat.Where(m => m.LeagueId == team.LeagueId && m.RecipientTeamId != 0 && (m.RecipientTeamId == team.Id || m.AuthorTeamId == team.Id)).Select(m => m.Id).DefaultIfEmpty(0).Max();
             return vm;
         }
@@ -106,18 +109,20 @@ namespace GuillotineApi
         ResponseModel GetUnviewedLeagueChatMessages(Req r)
         {
             var team = TeamOf(r);
-            return team == null ? Fail("Team not found.", new JArray()) : Ok(Unviewed(team, 0).Select(m => ChatMessageOf(m, team, 0)).ToList());
+            return team == null ? Fail("Team not found.", new JArray()) : Ok(Pending(team, 0).Select(m => ChatMessageOf(m, team, 0)).ToList());
         }
 
-        // The app sends no thread id: every unviewed direct message to this team.
+        // The app sends no thread id: the pending messages of the thread this team last opened (GetDirectMessageVM),
+        // else every unviewed direct message to this team.
         [Endpoint("Team/GetUnviewedDirectMessageThreadChatMessages", DataKind.Array)]
         ResponseModel GetUnviewedDirectMessageThreadChatMessages(Req r)
         {
             var team = TeamOf(r);
             if (team == null)
                 return Fail("Team not found.", new JArray());
-            int other = r.Int("team2ID");
-            var list = S.Chat.Where(m => m.LeagueId == team.LeagueId && m.RecipientTeamId == team.Id && (other == 0 || m.AuthorTeamId == other) && m.Id > LastViewed(team, m.AuthorTeamId)).OrderBy(m => m.Id);
+            int other = r.Int("team2ID", team.OpenDirectThread);
+            var list = other != 0 ? Pending(team, other)
+                : S.Chat.Where(m => m.LeagueId == team.LeagueId && m.RecipientTeamId == team.Id && m.Id > LastViewed(team, m.AuthorTeamId)).OrderBy(m => m.Id);
             return Ok(list.Select(m => ChatMessageOf(m, team, 0)).ToList());
         }
 
@@ -141,6 +146,7 @@ namespace GuillotineApi
             if (other == 0)
                 other = r.Int("team1ID");
             var thread = Thread(team, other).ToList();
+            team.OpenDirectThread = other;
             int last = LastViewed(team, other);
             return Ok(new GuillotineDirectMessageVM { LastDMThreadMessageIDViewed = last, MaxDMThreadMessageID = thread.Select(m => m.Id).DefaultIfEmpty(0).Max(), ChatMessages = thread.Select(m => ChatMessageOf(m, team, last)).ToList() });
         }
@@ -172,7 +178,6 @@ namespace GuillotineApi
                 return Fail("That team is not in your league.", 0);
             var m = new ChatMessage { Id = S.NewId(), LeagueId = team.LeagueId, AuthorTeamId = team.Id, RecipientTeamId = to, Body = text, Date = DateTime.Now };
             S.Chat.Add(m);
-            team.LastViewedChat[to] = m.Id;
             return Ok(m.Id, "Message sent");
         }
 

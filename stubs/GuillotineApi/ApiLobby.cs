@@ -33,8 +33,9 @@ namespace GuillotineApi
                     DraftStartDetails = "Draft " + start.ToString("ddd MMM d, h:mm tt", CultureInfo.InvariantCulture),
                     LeagueTypeCategory = LeagueTypeLabel(l), DraftSpeedCategory = DraftSpeedLabel(l.Draft.PickSeconds),
                     TeamManagementMode = l.TeamManagementMode,
-                    PrizePool = Money(l.PrizePool),
-                    EntryFee = l.EntryFee == 0 ? "FREE" : Money(l.EntryFee),
+                    // Whole dollars: the app reads them as numbers for the fee and prize filters (EntryFeeInt, PrizePoolInt).
+                    PrizePool = ((int)l.PrizePool).ToString(CultureInfo.InvariantCulture),
+                    EntryFee = ((int)l.EntryFee).ToString(CultureInfo.InvariantCulture),
                     NumberOfOwnedTeams = l.Teams.Count, NumberOfTeams = l.MaxTeams, NumberOfFilledTeamsDesc = l.Teams.Count + " of " + l.MaxTeams,
                     UserCanJoinLeague = user != null && l.Teams.All(t => t.OwnerId != user.Id)
                 };
@@ -164,7 +165,7 @@ namespace GuillotineApi
                 OverviewLink = WebSiteUrl + "Overview.aspx", RulesLink = WebSiteUrl + "Rules.aspx", PrizesLink = WebSiteUrl + "Prizes.aspx",
                 NumberOfUnownedTeams = league.MaxTeams - league.Teams.Count, NumberOfTeams = league.MaxTeams, SlowDraft = league.Draft.PickSeconds > 3600,
                 DraftPickTimeLimitSS = league.Draft.PickSeconds, LeagueTypeID = league.LeagueTypeId, TeamManagementMode = league.TeamManagementMode,
-                SeasonEndWeek = league.EndWeek,
+                SeasonEndWeek = league.EndWeek, DraftSpeed = DraftSpeedLabel(league.Draft.PickSeconds),
                 EntryFee = (int)league.EntryFee, DraftStartDateTime = S.ScheduledDraftStart(league).ToString("ddd MMM d, h:mm tt", CultureInfo.InvariantCulture), TotalPrizePool = (int)league.PrizePool
             });
         }

@@ -75,6 +75,11 @@ namespace GuillotineApi
             return Ok(request.Id, "League settings saved");
         }
 
+        // A private league's fee changes with its final number of teams, so its commissioner keeps a payment method on file.
+        static string SavedCardStatus(User user) => user.Card == null ? "You have no saved payment method." : "Saved card: " + user.Card.Type + " " + user.Card.Masked;
+
+        static string SavedCardButton(User user) => user.Card == null ? "Add Payment Method" : "Manage Payment Methods";
+
         GuillotineMobile_PrivateLeaguePaymentVM PaymentVM(User user, PrivateLeagueRequest p)
         {
             decimal balance = S.Balance(user);
@@ -82,7 +87,7 @@ namespace GuillotineApi
             {
                 PrivateLeagueFee = S.PrivateLeagueFee, UserAvailableBalance = balance, LeagueName = p.LeagueName, CreatorTeamName = p.CreatorTeamName,
                 JoinLeagueRef = p.JoinRef, ExpectedNumberOfTeams = p.ExpectedTeams, AllowLeagueCreation = p.LeagueId == 0 && balance >= S.PrivateLeagueFee,
-                ShowUserMustSavePaymentMethodSection = false, SavedPaymentMethodStatusMessage = user.Card == null ? "" : "Saved card " + user.Card.Masked, SavedPaymentMethodButtonLabel = ""
+                ShowUserMustSavePaymentMethodSection = true, SavedPaymentMethodStatusMessage = SavedCardStatus(user), SavedPaymentMethodButtonLabel = SavedCardButton(user)
             };
         }
 
@@ -268,7 +273,7 @@ namespace GuillotineApi
                 NewLeagueCommishLTUID = int.TryParse(renewed?.Teams.FirstOrDefault(t => t.OwnerId == renewed.CommishId)?.Ltuid, out int lt) ? lt : 0,
                 PrivateLeagueRenewalPrice = S.PrivateLeagueFee, ExpectedTeamsFewerThanMaxAllowed = old.Teams.Count < old.MaxTeams,
                 AllowLeagueCreation = renewed == null && old.CommishId == user.Id && balance >= S.PrivateLeagueFee, ExpectedNumberOfTeams = old.MaxTeams,
-                SavedPaymentMethodStatusMessage = "", SavedPaymentMethodButtonLabel = "",
+                ShowUserMustSavePaymentMethodSection = true, SavedPaymentMethodStatusMessage = SavedCardStatus(user), SavedPaymentMethodButtonLabel = SavedCardButton(user),
                 LeagueSettingsForLeagueToRenew = new GuillotinePrivateLeague
                 {
                     GuillotinePrivateLeagueID = "", JoinLeagueRef = old.JoinRef, SiteUserID = old.CommishId, CreatorDisplayName = commish?.DisplayName ?? "", CreatorEmailAddress = commish?.Email ?? "",

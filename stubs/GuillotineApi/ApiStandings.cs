@@ -198,17 +198,21 @@ namespace GuillotineApi
             return new TransactionTradedPlayer { PlayerID = id, FirstName = p?.First ?? "", LastName = p?.Last ?? "", PositionCode = p?.Pos ?? "", NFLTeamCode = p?.Team ?? "", SportsDataForeignKey = "" };
         }
 
+        // The app's entry types: 1 trade, 2 free-agent pickup (pickup mode 1 FAAB, 2 FCFS), 3 drop (type 9: a drop alone), 4 chop.
+        static int EntryType(TransactionType type) => type == TransactionType.Trade ? 1 : type == TransactionType.Drop ? 3 : type == TransactionType.Chop ? 4 : 2;
+
         TransactionsReportItemForMobile TransactionItem(Transaction x)
         {
             var team = S.TeamById(x.TeamId);
+            var chopped = x.Type == TransactionType.Chop ? S.PlayerById(x.DroppedPlayerId) : null;
             var added = x.AddedPlayerId == null ? null : S.PlayerById(x.AddedPlayerId);
-            var dropped = x.DroppedPlayerId == null ? null : S.PlayerById(x.DroppedPlayerId);
+            var dropped = x.DroppedPlayerId == null || x.Type == TransactionType.Chop ? null : S.PlayerById(x.DroppedPlayerId);
             var trade = x.TradeId == 0 ? null : S.Trades.FirstOrDefault(t => t.Id == x.TradeId);
             var other = trade == null ? null : S.TeamById(trade.OtherTeamId);
             string label = x.Type == TransactionType.FaabPickup ? "FAAB" : x.Type == TransactionType.FcfsPickup ? "Free Agent" : x.Type == TransactionType.Drop ? "Drop" : x.Type == TransactionType.Trade ? "Trade" : "Chop";
             var item = new TransactionsReportItemForMobile
             {
-                TransactionReportEntryType = (int)x.Type, TransactionTypeID = (int)x.Type, TransactionDate = x.Date, InitiatorTeamID = x.TeamId, InitiatorTeamName = team?.Name ?? "",
+                TransactionReportEntryType = EntryType(x.Type), TransactionTypeID = x.Type == TransactionType.Drop ? 9 : (int)x.Type, TransactionDate = x.Date, InitiatorTeamID = x.TeamId, InitiatorTeamName = team?.Name ?? "",
                 PickupMode = x.Type == TransactionType.FaabPickup ? 1 : x.Type == TransactionType.FcfsPickup ? 2 : 0, DropPlayerInTransaction = dropped != null,
                 FAABPlayerWonPlayerID = added?.Id ?? "", FAABPlayerWonFirstName = added?.First ?? "", WinningBidAmount = x.Bid,
                 FAABPlayerWonLastName = added?.Last ?? "", FAABPlayerWonPosition = added?.Pos ?? "", FAABPlayerWonNFLTeam = added?.Team ?? "", FAABPlayerWonSportsDataForeignKey = "",
@@ -218,7 +222,8 @@ namespace GuillotineApi
                 TradePlayersInitiatingTeamReceives = trade == null ? new List<TransactionTradedPlayer>() : trade.Requested.Select(Traded).ToList(),
                 TradePlayersOtherTeamReceives = trade == null ? new List<TransactionTradedPlayer>() : trade.Offered.Select(Traded).ToList(),
                 TradeFAABMoneyInitiatingTeamReceives = trade?.FaabRequested ?? 0, TradeFAABMoneyOtherTeamReceives = trade?.FaabOffered ?? 0,
-                ChoppedPlayerID = "", ChoppedPlayerFirstName = "", ChoppedPlayerLastName = "", ChoppedPlayerPosition = "", ChoppedPlayerNFLTeam = "", ChoppedPlayerSportsDataForeignKey = "",
+                ChoppedPlayerID = chopped?.Id ?? "", ChoppedPlayerFirstName = chopped?.First ?? "", ChoppedPlayerLastName = chopped?.Last ?? "", ChoppedPlayerPosition = chopped?.Pos ?? "",
+                ChoppedPlayerNFLTeam = chopped?.Team ?? "", ChoppedPlayerSportsDataForeignKey = "",
                 DroppedPlayerID = dropped?.Id ?? "", DroppedPlayerFirstName = dropped?.First ?? "", DroppedPlayerLastName = dropped?.Last ?? "",
                 DroppedPlayerPosition = dropped?.Pos ?? "", DroppedPlayerNFLTeam = dropped?.Team ?? "", DroppedPlayerSportsDataForeignKey = ""
             };
@@ -235,7 +240,11 @@ namespace GuillotineApi
             var league = S.LeagueOf(team);
             int teamId = r.Int("teamID");
             int leagueWeek = r.Int("leagueWeek");
-            var chops = league.Teams.Where(t => t.Chopped).Select(t => new Transaction { LeagueId = league.Id, Type = TransactionType.Chop, Date = DateTime.Today.AddDays(-7 * (S.NflWeek - t.ChoppedWeek)), Week = t.ChoppedWeek, TeamId = t.Id });
+            // A chopped team's players go back to the pool: one chop entry per player.
+            var chops = league.Teams.Where(t => t.Chopped).SelectMany(t => t.ChoppedRoster.Select(id => new Transaction
+            {
+                LeagueId = league.Id, Type = TransactionType.Chop, Date = DateTime.Today.AddDays(-7 * (S.NflWeek - t.ChoppedWeek)), Week = t.ChoppedWeek, TeamId = t.Id, DroppedPlayerId = id
+            }));
             var list = S.Transactions.Where(x => x.LeagueId == league.Id).Concat(chops)
                 .Where(x => teamId == 0 || x.TeamId == teamId || x.OtherTeamId == teamId)
                 .Where(x => leagueWeek == 0 || league.LeagueWeek(x.Week) == leagueWeek)

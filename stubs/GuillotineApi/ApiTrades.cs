@@ -181,8 +181,18 @@ namespace GuillotineApi
                 return Fail("Team not found.", new TradeLandingVM { LogosFolderUrl = LogosFolderUrl, TradeOffers = new List<TradeOffer>() });
             var league = S.LeagueOf(team);
             var offers = S.Trades.Where(t => t.Status == TradeStatus.Pending && (t.OfferingTeamId == team.Id || t.OtherTeamId == team.Id)).OrderByDescending(t => t.Sent)
-                .Select(t => Offer(league, t, team)).ToList();
-            return Ok(new TradeLandingVM { LogosFolderUrl = LogosFolderUrl, TradeOffers = offers });
+                .Select(t => OfferWire(Offer(league, t, team))).ToList();
+            return Ok(Wire.With(new TradeLandingVM { LogosFolderUrl = LogosFolderUrl, TradeOffers = new List<TradeOffer>() }, ("TradeOffers", offers)));
+        }
+
+        // A TradeOffer's read-only lists only show its two player lists (one of them, or both joined): they stay off the wire,
+        // or the client's reader, filling the list such a getter hands it, lists those players twice.
+        static JObject OfferWire(TradeOffer offer)
+        {
+            var o = (JObject)Wire.From(offer);
+            foreach (var name in new[] { nameof(TradeOffer.PlayersInTrade), nameof(TradeOffer.PlayersReceivedByUsersTeam), nameof(TradeOffer.PlayersOfferedByUsersTeam) })
+                o.Remove(name);
+            return o;
         }
 
         Trade PendingTrade(Req r) => S.Trades.FirstOrDefault(t => t.Id == r.Int("tradeOfferID") && t.Status == TradeStatus.Pending);

@@ -21,6 +21,7 @@ namespace GuillotineApi
             var server = await GuillotineApiServer.StartAsync(string.IsNullOrEmpty(url) ? GuillotineApiServer.DefaultUrl : url.Split(';')[0], seed);
             Console.WriteLine("Guillotine API stand-in listening: GUILLOTINE_API_URL=" + server.BaseUrl);
             Console.WriteLine("Run a league's FAAB bids: curl -X POST '" + server.RootUrl + "/admin/faab-round?leagueId=301'");
+            Console.WriteLine("Set the NFL week (1 = pre-season renewals): curl -X POST '" + server.RootUrl + "/admin/nfl-week?week=1'");
             await server.WaitForShutdownAsync();
             await server.StopAsync();
         }

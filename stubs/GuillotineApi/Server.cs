@@ -61,6 +61,18 @@ namespace GuillotineApi
                 }
                 await WriteJson(context, reply);
             });
+            // Sets the NFL week (e.g. 1, the pre-season week when last season's private leagues are renewed).
+            app.MapPost("/admin/nfl-week", async context =>
+            {
+                if (!IPAddress.IsLoopback(context.Connection.RemoteIpAddress ?? IPAddress.None) || !int.TryParse(context.Request.Query["week"], out int week) || week < 0 || week > 18)
+                {
+                    context.Response.StatusCode = 400;
+                    return;
+                }
+                lock (state)
+                    state.NflWeek = week;
+                await WriteJson(context, new ResponseModel("NFL week " + week, true, week, 1));
+            });
             app.MapFallback(async context =>
             {
                 context.Response.StatusCode = 404;

@@ -40,6 +40,8 @@ namespace GuillotineApi
         public List<HelpRequest> HelpRequests { get; } = new List<HelpRequest>();
         public List<OutboundEmail> Emails { get; } = new List<OutboundEmail>();
         public Dictionary<string, byte[]> Logos { get; } = new Dictionary<string, byte[]>();
+        // Positions whose Valmetec ranks are not yet published this week (all are, unless a test says otherwise).
+        public HashSet<string> UnpublishedRankPositions { get; } = new HashSet<string>();
 
         int nextId = 100000;
 
@@ -410,6 +412,8 @@ namespace GuillotineApi
         public Dictionary<int, decimal> WeekPoints { get; set; } = new Dictionary<int, decimal>();
         public List<string> DroppedThisWeek { get; set; } = new List<string>();
         public Dictionary<int, int> LastViewedChat { get; set; } = new Dictionary<int, int>();
+        // The direct-message thread (other team id) this team last opened: the thread its unviewed-DM polls ask about.
+        public int OpenDirectThread { get; set; }
 
         public decimal TotalPoints => WeekPoints.Values.Sum();
     }

@@ -37,6 +37,7 @@ namespace Rg.Plugins.Popup.Pages
                 (page as PopupPage)?.SendBackgroundClick();
                 return Task.CompletedTask;
             };
+            PopupHost.PassesInputThrough = page => (page as PopupPage)?.BackgroundInputTransparent == true;
         }
 
         public bool CloseWhenBackgroundIsClicked

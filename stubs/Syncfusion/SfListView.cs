@@ -466,7 +466,8 @@ namespace Syncfusion.ListView.XForms
             if (ReferenceEquals(item, HeaderMarker))
             {
                 // The header binds to the list's BindingContext, not to an item.
-                var header = ItemsRealizer.CreateFromTemplate(HeaderTemplate, BindingContext, this) as View;
+                var headerContent = ItemsRealizer.CreateFromTemplate(HeaderTemplate, BindingContext, this);
+                var header = headerContent as View ?? (headerContent as ViewCell)?.View;
                 var holder = new ContentView { Content = header };
                 if (header != null)
                 {

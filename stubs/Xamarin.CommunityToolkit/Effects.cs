@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.CommunityToolkit (not served here): the shadow, touch and border effects; the text phone draws no shadows or borders, so those only hold their values, and a touch command makes the element tappable.
+// Stand-in for Xamarin.CommunityToolkit (not served here): the shadow, touch and border effects; the text phone draws no shadows or borders, so those only hold their values, and a touch command (or, with none, a long-press command: the phone has no press and hold) makes the element tappable.
 using System.Windows.Input;
 using Xamarin.Forms;
 
@@ -40,10 +40,12 @@ namespace Xamarin.CommunityToolkit.Effects
             BindableProperty.CreateAttached("PressedScale", typeof(double), typeof(TouchEffect), 1.0);
 
         public static readonly BindableProperty LongPressCommandProperty =
-            BindableProperty.CreateAttached("LongPressCommand", typeof(ICommand), typeof(TouchEffect), null);
+            BindableProperty.CreateAttached("LongPressCommand", typeof(ICommand), typeof(TouchEffect), null,
+                propertyChanged: (bindable, oldValue, newValue) => UpdateTap(bindable));
 
         public static readonly BindableProperty LongPressCommandParameterProperty =
-            BindableProperty.CreateAttached("LongPressCommandParameter", typeof(object), typeof(TouchEffect), null);
+            BindableProperty.CreateAttached("LongPressCommandParameter", typeof(object), typeof(TouchEffect), null,
+                propertyChanged: (bindable, oldValue, newValue) => UpdateTap(bindable));
 
         public static readonly BindableProperty LongPressDurationProperty =
             BindableProperty.CreateAttached("LongPressDuration", typeof(int), typeof(TouchEffect), 500);
@@ -58,7 +60,8 @@ namespace Xamarin.CommunityToolkit.Effects
                 return;
             }
             var tap = (TapGestureRecognizer)view.GetValue(TapProperty);
-            var command = (ICommand)view.GetValue(CommandProperty);
+            var longPress = view.GetValue(CommandProperty) == null;
+            var command = (ICommand)view.GetValue(longPress ? LongPressCommandProperty : CommandProperty);
             if (command == null)
             {
                 if (tap != null)
@@ -75,7 +78,7 @@ namespace Xamarin.CommunityToolkit.Effects
                 view.SetValue(TapProperty, tap);
             }
             tap.Command = command;
-            tap.CommandParameter = view.GetValue(CommandParameterProperty);
+            tap.CommandParameter = view.GetValue(longPress ? LongPressCommandParameterProperty : CommandParameterProperty);
         }
     }
 

@@ -38,5 +38,12 @@ namespace Xamarin.Essentials
             networkAccess = access;
             ConnectivityChanged?.Invoke(null, new ConnectivityChangedEventArgs(access));
         }
+
+        // The platform's side: a new app process starts with no subscribers and the network up.
+        public static void Reset()
+        {
+            ConnectivityChanged = null;
+            networkAccess = NetworkAccess.Internet;
+        }
     }
 }

@@ -830,7 +830,9 @@ namespace Xamarin.Forms
 
     public partial class TimePicker : View
     {
-        public static readonly BindableProperty TimeProperty = BindableProperty.Create(nameof(Time), typeof(TimeSpan), typeof(TimePicker), TimeSpan.Zero, BindingMode.TwoWay, propertyChanged: (b, o, n) => ((TimePicker)b).OnTimeChanged(o, n));
+        // A time outside 0-24 h is refused: the picker keeps the time it has.
+        public static readonly BindableProperty TimeProperty = BindableProperty.Create(nameof(Time), typeof(TimeSpan), typeof(TimePicker), TimeSpan.Zero, BindingMode.TwoWay, propertyChanged: (b, o, n) => ((TimePicker)b).OnTimeChanged(o, n),
+            coerceValue: (b, v) => (TimeSpan)v < TimeSpan.Zero || ((TimeSpan)v).TotalHours >= 24 ? ((TimePicker)b).Time : v);
         public static readonly BindableProperty FormatProperty = BindableProperty.Create(nameof(Format), typeof(string), typeof(TimePicker), "t");
         public static readonly BindableProperty TextColorProperty = BindableProperty.Create(nameof(TextColor), typeof(Color), typeof(TimePicker), Color.Default);
         public static readonly BindableProperty FontSizeProperty = BindableProperty.Create(nameof(FontSize), typeof(double), typeof(TimePicker), -1.0);

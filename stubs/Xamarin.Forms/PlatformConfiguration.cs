@@ -52,6 +52,11 @@ namespace Xamarin.Forms.PlatformConfiguration.AndroidSpecific
 {
     public static partial class Button
     {
+        // Android draws no shadow under the button; the stand-in phone draws none anyway.
+        public static IPlatformElementConfiguration<Android, Xamarin.Forms.Button> RemoveElevation(this IPlatformElementConfiguration<Android, Xamarin.Forms.Button> config)
+        {
+            return config;
+        }
     }
 }
 

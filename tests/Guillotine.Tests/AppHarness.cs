@@ -15,7 +15,7 @@ namespace Guillotine.Tests
     public sealed class AppHarness : IDisposable
     {
         public RunningServer Server { get; }
-        public Phone Phone { get; }
+        public Phone Phone { get; private set; }
 
         [ModuleInitializer]
         internal static void UseOwnDataFolder()
@@ -33,19 +33,49 @@ namespace Guillotine.Tests
             Server = GuillotineApiServer.StartAsync(serverUrl).GetAwaiter().GetResult();
             serverUrl = Server.RootUrl.TrimEnd('/');
             Environment.SetEnvironmentVariable("GUILLOTINE_API_URL", Server.BaseUrl);
+            Connectivity.Reset();
             Connectivity.SetNetworkAccess(online ? NetworkAccess.Internet : NetworkAccess.None);
             Guillotine.Example.Program.RegisterPlatformServices();
-            Phone = Phone.Start(() => new App());
+            try
+            {
+                Phone = Phone.Start(() => new App());
+            }
+            catch
+            {
+                Server.StopAsync().GetAwaiter().GetResult();
+                throw;
+            }
         }
 
         public string Do(string command) => Phone.Do(command);
 
         public string Screen => Phone.Screen();
 
-        public void Dispose()
+        // From the LoginPage (where the app's start lands when not logged in): signs in with the seed password.
+        public string LogIn(string email)
+        {
+            Do("type Email " + email);
+            Do("type Password guillotine1");
+            return Do("tap SIGN IN");
+        }
+
+        // Closes the app and opens it again: its stored data and the server's state stay.
+        public void Restart()
         {
             Phone.Stop();
-            Server.StopAsync().GetAwaiter().GetResult();
+            Phone = Phone.Start(() => new App());
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                Phone.Stop();
+            }
+            finally
+            {
+                Server.StopAsync().GetAwaiter().GetResult();
+            }
         }
     }
 }

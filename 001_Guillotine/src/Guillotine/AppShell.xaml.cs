@@ -58,6 +58,7 @@ namespace Guillotine
             Routing.RegisterRoute("LeagueMessagesPage", typeof(LeagueMessagesPage));
             Routing.RegisterRoute("ViewMessageThreadPage", typeof(ViewMessageThreadPage));
             Routing.RegisterRoute("NotificationsPage", typeof(NotificationsPage));
+            Routing.RegisterRoute("MyTeamsPage", typeof(MyTeamsPage));
             Routing.RegisterRoute("MessagesPage", typeof(MessagesPage));
             Routing.RegisterRoute("NewsPage", typeof(NewsPage));
             Routing.RegisterRoute("RenewalsPage", typeof(RenewalsPage));

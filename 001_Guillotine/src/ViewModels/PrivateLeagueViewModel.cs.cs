@@ -522,20 +522,10 @@ namespace Guillotine.ViewModels
                 privateLeagueRecordInserted = true;
                 privateLeagueRecordID = guillotinePrivateLeagueID;
 
-                var privateLeaguePaymentVM = await GuillotineWebAPIService.GetPrivateLeaguePaymentVM(new PrivateLeaguePaymentInputModel(App.sessionID, guillotinePrivateLeagueID));
-
-                ResponseModel paymentResponse = await GuillotineWebAPIService.CreatePrivateLeague(new PrivateLeaguePaymentInputModel(App.sessionID, guillotinePrivateLeagueID));
-
-                if (paymentResponse.Status)
-                {
-                    ShowLeagueCreationPanel();
-                    await NavigationUtility.PushAsync(new PrivateLeagueCreatedPopup(privateLeaguePaymentVM.JoinLeagueRef));
-                    await NavigationUtility.GoToAsync("//ContestLobbyPage");
-                }
-                else
-                {
-                    ValidationMessage = paymentResponse.Message;
-                }
+                // The payment step: the popup checks the balance against the fee, then creates (pays for) the league.
+                var paymentPopup = new PrivateLeaguePaymentPopup();
+                ((PrivateLeaguePaymentPopupViewModel)paymentPopup.BindingContext).PrivateLeagueID = guillotinePrivateLeagueID;
+                await NavigationUtility.PushAsync(paymentPopup, true);
             }
             else
             {

@@ -60,7 +60,7 @@ namespace Guillotine.Views
             saveOrderButton.SetBinding (IsEnabledProperty, "AllowSaveDraftOrder");
             saveOrderButton.SetBinding (Button.CommandProperty, "SaveOrderCommand");
 
-            listView = new SfListView { DragStartMode = DragStartMode.OnHold };
+            listView = new SfListView { DragStartMode = DragStartMode.OnHold, ItemTemplate = listView.ItemTemplate };
             listView.SetBinding (SfListView.ItemsSourceProperty, "Teams");
 
             var itemReorderedBehavior = new EventToCommandBehavior { EventName = "ItemDragging" };

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Guillotine.Shared;
-using Guillotine.Shared.Storage;
 using Syncfusion.SfListView.XForms;
 using Xamarin.CommunityToolkit.UI.Views;
 

@@ -96,6 +96,19 @@ namespace Guillotine.Views
                 Content = teamNameStack
             });
 
+            // The team logo: the view model's UpdateTeamLogoCommand picks a photo and uploads it; nothing else offers it.
+            formStack.Children.Add(new Label
+            {
+                Text = "TEAM LOGO",
+                Style = FindResource<Style>("EditTextHeaderLabel")
+            });
+            var teamLogoLabel = new Label();
+            teamLogoLabel.SetBinding(Label.TextProperty, "TeamSettingsVM.TeamLogo");
+            formStack.Children.Add(teamLogoLabel);
+            var teamLogoButton = new Button { Text = "UPLOAD LOGO" };
+            teamLogoButton.SetBinding(Button.CommandProperty, "UpdateTeamLogoCommand");
+            formStack.Children.Add(teamLogoButton);
+
             var headerSeparator = new BoxView
             {
                 Margin = new Thickness(-10, 16, -10, 16),
@@ -245,6 +258,7 @@ namespace Guillotine.Views
                 }
             };
 
+            knobGrid.StyleId = settingName;
             var tapGesture = new TapGestureRecognizer();
             tapGesture.SetBinding(TapGestureRecognizer.CommandProperty, settingName + "SettingChangedCommand");
             knobGrid.GestureRecognizers.Add(tapGesture);

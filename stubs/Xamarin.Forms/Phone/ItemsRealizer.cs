@@ -68,12 +68,14 @@ namespace Xamarin.Forms.Platform.Phone
             }
         }
 
+        // A reset (e.g. ReplaceRange) makes every item view again, so they show the items' current values.
         void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            var recreate = e.Action == NotifyCollectionChangedAction.Reset;
             if (Internals.MainThreadDispatcher.IsRunning && !Internals.MainThreadDispatcher.IsMainThread)
-                Internals.MainThreadDispatcher.Post(() => Refresh(false));
+                Internals.MainThreadDispatcher.Post(() => Refresh(recreate));
             else
-                Refresh(false);
+                Refresh(recreate);
         }
 
         // Makes every item view again (e.g. the template changed).

@@ -142,7 +142,7 @@ namespace Xamarin.Forms.Platform.Phone
 
         internal Page ScreenRoot()
         {
-            var popup = PopupHost.Stack.LastOrDefault();
+            var popup = PopupHost.TopOpaque;
             if (popup != null)
                 return popup;
             return App.VisiblePageChain().LastOrDefault();
@@ -327,7 +327,7 @@ namespace Xamarin.Forms.Platform.Phone
                 dialog.Answer(dialog.Kind == PhoneDialogKind.Prompt ? dialog.Cancel : dialog.Cancel ?? dialog.Choices.Last());
                 return;
             }
-            var popup = PopupHost.Stack.LastOrDefault();
+            var popup = PopupHost.TopOpaque;
             if (popup != null)
             {
                 if (!popup.SendBackButtonPressed())
@@ -358,7 +358,7 @@ namespace Xamarin.Forms.Platform.Phone
         // Taps outside the top popup.
         public void TapOutside() => OnMain(() =>
         {
-            var popup = PopupHost.Stack.LastOrDefault() ?? throw new PhoneException("no popup is open");
+            var popup = PopupHost.TopOpaque ?? throw new PhoneException("no popup is open");
             PopupHost.BackgroundClicked(popup);
         });
 

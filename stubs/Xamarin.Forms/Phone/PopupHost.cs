@@ -16,6 +16,13 @@ namespace Xamarin.Forms.Platform.Phone
         // A tap outside the top popup (the popup library decides whether that closes it).
         public static Func<Page, Task> BackgroundClicked { get; set; } = page => Task.CompletedTask;
 
+        // Whether a popup lets input through to what is under it (the popup library says): the phone then shows it
+        // over the page beneath, and taps, back and outside go to that page.
+        public static Func<Page, bool> PassesInputThrough { get; set; } = page => false;
+
+        // The top popup that takes the input (null: none).
+        public static Page TopOpaque => Stack.LastOrDefault(p => !PassesInputThrough(p));
+
         public static IReadOnlyList<Page> Stack
         {
             get

@@ -64,8 +64,18 @@ namespace Xamarin.Forms.Platform.Phone
             if (titleView != null)
                 Walk(titleView, 0, null, null, null);
             Walk(_page, 0, null, null, null);
+            // Popups above it that let input through (e.g. notifications) show over it, each with a header line.
+            var popups = PopupHost.Stack.ToList();
+            foreach (var overlay in popups.Skip(popups.IndexOf(_page) + 1))
+            {
+                CollectNames(overlay);
+                var header = Add(new ScreenEntry { Element = overlay, Line = "-- popup: " + (string.IsNullOrWhiteSpace(overlay.Title) ? overlay.GetType().Name : overlay.Title) + " --" });
+                var start = _entries.Count;
+                Walk(overlay, 0, null, null, null);
+                header.Shown = _entries.Skip(start).Any(x => x.Shown);
+            }
             var shell = _phone.App.MainPage as Shell;
-            if (shell != null && _page == shell.CurrentPage && !PopupHost.Stack.Any() && _phone.App.ModalStack.Count == 0 && Shell.GetEffectiveValue<bool>(_page, Shell.TabBarIsVisibleProperty))
+            if (shell != null && _page == shell.CurrentPage && PopupHost.TopOpaque == null && _phone.App.ModalStack.Count == 0 && Shell.GetEffectiveValue<bool>(_page, Shell.TabBarIsVisibleProperty))
             {
                 var item = shell.CurrentItem;
                 var tabs = item?.Items.SelectMany(s => s.Items.Count > 1 ? s.Items.Select(c => (BaseShellItem)c) : new BaseShellItem[] { s }).ToList();
@@ -185,8 +195,9 @@ namespace Xamarin.Forms.Platform.Phone
                     AddElement(e, HasTap(e) ? "[" + (name ?? source ?? "image") + "]" : null, source, depth, host, item, itemRoot);
                     return;
                 case Entry entry:
+                    // A field with neither placeholder nor name is known by the text it shows.
                     AddElement(e, $"[entry {entry.Placeholder ?? name}: {(entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? new string('*', entry.Text.Length) : entry.Text)}]",
-                        entry.Placeholder, depth, host, item, itemRoot);
+                        string.IsNullOrEmpty(entry.Placeholder) && name == null && !entry.IsPassword ? entry.Text : entry.Placeholder, depth, host, item, itemRoot);
                     return;
                 case SearchBar search:
                     AddElement(e, $"[search {search.Placeholder ?? name}: {search.Text}]", search.Placeholder, depth, host, item, itemRoot);
@@ -210,10 +221,11 @@ namespace Xamarin.Forms.Platform.Phone
                     AddElement(e, $"[picker {picker.Title ?? name}: {selected}]", picker.Title, depth, host, item, itemRoot);
                     return;
                 case DatePicker date:
-                    AddElement(e, $"[date {name}: {date.Date.ToString(date.Format, CultureInfo.CurrentCulture)}]", name, depth, host, item, itemRoot);
+                    // An unnamed date or time picker is known as "date" / "time".
+                    AddElement(e, $"[date {name}: {date.Date.ToString(date.Format, CultureInfo.CurrentCulture)}]", name ?? "date", depth, host, item, itemRoot);
                     return;
                 case TimePicker time:
-                    AddElement(e, $"[time {name}: {DateTime.Today.Add(time.Time).ToString(time.Format, CultureInfo.CurrentCulture)}]", name, depth, host, item, itemRoot);
+                    AddElement(e, $"[time {name}: {DateTime.Today.Add(time.Time).ToString(time.Format, CultureInfo.CurrentCulture)}]", name ?? "time", depth, host, item, itemRoot);
                     return;
                 case ActivityIndicator busy:
                     AddElement(e, busy.IsRunning ? "(busy)" : null, name, depth, host, item, itemRoot);

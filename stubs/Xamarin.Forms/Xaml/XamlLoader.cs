@@ -258,6 +258,9 @@ namespace Xamarin.Forms.Xaml
                 {
                     throw Error(e.Message, element);
                 }
+                // x:Name also names the element's StyleId when that is still empty.
+                if (obj is Element named && string.IsNullOrEmpty(named.StyleId))
+                    named.StyleId = name;
             }
             var inner = context.With(obj);
             var children = element.Elements().Where(e => XamlTypeMap.IsKnown(e.Name.NamespaceName)).ToList();

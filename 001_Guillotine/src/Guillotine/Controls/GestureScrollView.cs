@@ -1,4 +1,3 @@
-using Guillotine.Behaviors;
 using Xamarin.Forms;
 
 namespace Guillotine.Controls

@@ -5,8 +5,31 @@ namespace Guillotine.Controls
 {
     // A slider with two thumbs: LeftValue and RightValue, kept between MinimumValue and MaximumValue,
     // LeftValue never above RightValue. Each change raises its ...ValueChanged event, then ValueChangeCompleted.
-    public class RangeSlider : View
+    // Each thumb shows as a number field ("From", "To"): entering a number moves that thumb.
+    public class RangeSlider : ContentView
     {
+        public RangeSlider()
+        {
+            Content = new StackLayout { Orientation = StackOrientation.Horizontal, Children = { Thumb("From", LeftValueProperty), Thumb("To", RightValueProperty) } };
+        }
+
+        private Entry Thumb(string placeholder, BindableProperty property)
+        {
+            var entry = new Entry { Placeholder = placeholder, Keyboard = Keyboard.Numeric, Text = ((double)GetValue(property)).ToString("0") };
+            entry.Completed += (sender, e) =>
+            {
+                if (double.TryParse(entry.Text, out double value))
+                    SetValue(property, value);
+                entry.Text = ((double)GetValue(property)).ToString("0");
+            };
+            PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == property.PropertyName)
+                    entry.Text = ((double)GetValue(property)).ToString("0");
+            };
+            return entry;
+        }
+
         public static readonly BindableProperty MinimumValueProperty =
             BindableProperty.Create(nameof(MinimumValue), typeof(double), typeof(RangeSlider), 0d);
 

@@ -7,7 +7,7 @@ namespace Guillotine.Errors
     {
         public ViewErrors()
         {
-            NavigationPage.SetTitleView(this, new TitleBar());
+            NavigationPage.SetTitleView(this, new Controls.HeaderView());
         }
     }
 }

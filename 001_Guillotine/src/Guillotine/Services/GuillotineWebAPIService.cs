@@ -347,7 +347,7 @@ namespace Guillotine.Services
         {
             var endPoint = "Account/GetValmetecRanks";
 
-            var payload = "{\"leagueTypeID\": " + inputModel.LeagueTypeID.ToString() + ",\"weekNum\": " + inputModel.WeekNum.ToString() + "}";
+            var payload = "{\"leagueTypeID\": " + inputModel.LeagueTypeID.ToString() + ",\"weekNum\": " + inputModel.WeekNum.ToString() + ",\"position\": \"" + inputModel.Position + "\"}";
 
             var responseModel = await GetResponseModel(endPoint, payload);
 
@@ -597,7 +597,7 @@ namespace Guillotine.Services
         {
             var endPoint = "Team/GetLeagueTeams";
 
-            var payload = "{\"teamID\": \"" + inputModel.TeamID.ToString() + "\"}";
+            var payload = "{\"leagueID\": \"" + inputModel.LeagueID.ToString() + "\"}";
 
             var responseModel = await GetResponseModel(endPoint, payload);
 

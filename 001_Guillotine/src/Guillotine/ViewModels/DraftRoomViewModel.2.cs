@@ -578,7 +578,9 @@ namespace Guillotine.ViewModels
             bool answer = await Application.Current.MainPage.DisplayAlert("Draft Player", alertMsg, "Yes", "Cancel");
             if (answer == true)
             {
-                await GuillotineWebAPIService.DraftPlayer(new DraftQueuePlayerInputModel() { LeagueID = DraftRoomVM.LeagueID, TeamID = DraftRoomVM.UsersTeamID, PlayerID = player.PlayerID });
+                var response = await GuillotineWebAPIService.DraftPlayer(new DraftQueuePlayerInputModel() { LeagueID = DraftRoomVM.LeagueID, TeamID = DraftRoomVM.UsersTeamID, PlayerID = player.PlayerID });
+                if (!response.Status)
+                    await Application.Current.MainPage.DisplayAlert("Draft Player", response.Message, "OK");
             }
         }
 

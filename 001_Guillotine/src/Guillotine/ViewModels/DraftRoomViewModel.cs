@@ -32,7 +32,7 @@ namespace Guillotine.ViewModels
         private List<DraftRoomMobileVM_RankedPlayer> filteredPlayerPool;
         private IEnumerable<DraftRoomMobileVM_QueuedPlayer> teamDraftQueue;
         private string sortColumn = "ADP";
-        private string sortOrder = "Ascending";
+        private string sortOrder = "asc";
         private int draftModeChangedRowHeight = 60;
         private int privateLeagueSettingsRowHeight = 60;
         private int swipeDemoRowHeight = 120;

@@ -17,6 +17,7 @@ namespace Guillotine.Views
             try
             {
                 InitializeComponent();
+                AddFundsContent.Children.Insert(0, CreateAddFundsLayout());
                 this.CloseWhenBackgroundIsClicked = false;
             }
             catch(Exception ex)

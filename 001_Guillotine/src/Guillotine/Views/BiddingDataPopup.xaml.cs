@@ -13,5 +13,9 @@ namespace Guillotine.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BiddingDataPopup : PopupPage
     {
+        public BiddingDataPopup()
+        {
+            InitializeComponent();
+        }
     }
 }

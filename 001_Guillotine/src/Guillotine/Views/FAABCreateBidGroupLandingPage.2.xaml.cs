@@ -79,7 +79,8 @@ namespace Guillotine.Views
             bidGroupMap = new SfListView
             {
                 DragStartMode = DragStartMode.OnHold,
-                VerticalOptions = LayoutOptions.FillAndExpand
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                ItemTemplate = new DataTemplate(LoadBidGroupMapItemTemplate)
             };
             bidGroupMap.SetBinding(SfListView.ItemsSourceProperty, nameof(FAABCreateBidGroupLandingViewModel.BidGroupMapItems));
             var itemDraggingBehavior = new EventToCommandBehavior { EventName = nameof(SfListView.ItemDragging) };

@@ -70,7 +70,7 @@ namespace Guillotine.Views
 			var notRequiredLabel = new Label { Text = "No player needs to be dropped.", HorizontalTextAlignment = TextAlignment.Center };
 			notRequiredLabel.SetBinding (VisualElement.IsVisibleProperty, DropPlayerNotRequiredPath);
 
-			var rosterListView = new SfListView { VerticalOptions = LayoutOptions.FillAndExpand };
+			var rosterListView = new SfListView { VerticalOptions = LayoutOptions.FillAndExpand, ItemTemplate = new DataTemplate (LoadRosterItemTemplate) };
 			rosterListView.SetBinding (SfListView.ItemsSourceProperty, nameof(FCFSDropPlayerViewModel.Roster), BindingMode.TwoWay);
 			rosterListView.SetBinding (VisualElement.IsVisibleProperty, new Binding (DropPlayerNotRequiredPath, converter: new InvertedBoolConverter ()));
 
@@ -109,6 +109,7 @@ namespace Guillotine.Views
 						}
 					},
 					notRequiredLabel,
+					CreateAddWithoutDropButton (),
 					rosterListView,
 					cancelButton
 				}

@@ -11,6 +11,7 @@ namespace Guillotine.Views
         public JoinLeaguePage()
         {
             InitializeComponent();
+            BindingContext = new JoinLeagueViewModel();
         }
 
         public JoinLeaguePage(JoinLeagueViewModel view)

@@ -80,6 +80,7 @@ namespace Guillotine.Views
             AddMenuTile(menuGrid, 3, 0, "TeamRostersCommand", "icon_rosters_white.png", "Team Rosters");
             AddMenuTile(menuGrid, 3, 1, "DraftBoardCommand", "icon_draftboard_white.png", "Draft Board");
             AddMenuTile(menuGrid, 4, 0, "LeagueSettingsCommand", "icon_leagueSettings_white.png", "League Settings");
+            AddMenuTile(menuGrid, 4, 1, "MessagesCommand", "icon_messages_white.png", "Messages");
 
             rootGrid.Children.Add(menuGrid);
 

@@ -16,6 +16,7 @@ namespace Guillotine.Views
         {
 
             InitializeComponent();
+            BindingContext = new LeagueMenuPopupViewModel();
             CloseWhenBackgroundIsClicked = false;
 
         }

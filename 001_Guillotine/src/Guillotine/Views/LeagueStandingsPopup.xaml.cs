@@ -12,5 +12,11 @@ namespace Guillotine.Views
         {
             Device.SetFlags( new[] { "Expander_Experimental", "IndicatorView_Experimental" } );
         }
+
+        public LeagueStandingsPopup()
+        {
+            InitializeComponent();
+            BindableLayout.SetItemTemplate(ChoppedTeamsLayout, new DataTemplate(LoadDataTemplate));
+        }
     }
 }

@@ -38,6 +38,7 @@ namespace Guillotine.Views
 
                 var initiatingTeamPlayers = new StackLayout();
                 initiatingTeamPlayers.SetBinding(BindableLayout.ItemsSourceProperty, nameof(TransactionsReportItemForMobile.TradePlayersInitiatingTeamReceives));
+                BindableLayout.SetItemTemplate(initiatingTeamPlayers, CreateTradedPlayerTemplate());
                 tradeLayout.Children.Add(initiatingTeamPlayers);
 
                 var initiatingTeamFaabLabel = CreateBoundLabel(nameof(TransactionsReportItemForMobile.TradeFAABMoneyInitiatingTeamReceivesLabel));
@@ -48,6 +49,7 @@ namespace Guillotine.Views
 
                 var otherTeamPlayers = new StackLayout();
                 otherTeamPlayers.SetBinding(BindableLayout.ItemsSourceProperty, nameof(TransactionsReportItemForMobile.TradePlayersOtherTeamReceives));
+                BindableLayout.SetItemTemplate(otherTeamPlayers, CreateTradedPlayerTemplate());
                 tradeLayout.Children.Add(otherTeamPlayers);
 
                 var otherTeamFaabLabel = CreateBoundLabel(nameof(TransactionsReportItemForMobile.TradeFAABMoneyOtherTeamReceivesLabel));

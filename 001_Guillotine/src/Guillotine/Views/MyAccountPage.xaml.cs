@@ -12,6 +12,7 @@ namespace Guillotine.Views
         public MyAccountPage()
         {
             InitializeComponent();
+            BindingContext = new Guillotine.ViewModels.MyAccountViewModel();
         }
     }
 }

@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NewsPage : ContentPage
     {
         private const string SortNoneLightIcon = "fl_icon_SortNone_Light.png";

@@ -9,16 +9,10 @@ using Syncfusion.ListView.XForms;
 
 namespace Guillotine.Views
 {
-    [Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class NewsPage : ContentPage
     {
         private string currentSortingProperty = "SiteRanking";
         private ListSortDirection currentDirection = ListSortDirection.Ascending;
-
-        public NewsPage()
-        {
-            InitializeComponent();
-        }
 
         private void sflvRankings_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {

@@ -1,3 +1,4 @@
+using Guillotine.Shared.Models;
 using Guillotine.ViewModels;
 using Xamarin.CommunityToolkit.Behaviors;
 using Xamarin.Forms;
@@ -6,6 +7,40 @@ namespace Guillotine.Views
 {
     public partial class PrivateLeaguePage : ContentPage
     {
+        public PrivateLeaguePage()
+        {
+            var settings = BuildLeagueCreationLayout();
+            BindingContext = new PrivateLeagueViewModel();
+
+            // What the built layout leaves to its caller: the pickers' titles and item texts, the commissioner's team name,
+            // the Zombie format, the fee, the validation message and the step to payment.
+            ExpectedNumberOfTeamsPicker.Title = "Expected Teams";
+            ExpectedNumberOfTeamsPicker.ItemDisplayBinding = new Binding(nameof(ExpectedNumberOfTeamsOption.Description));
+            StartWeekPicker.Title = "Start Week";
+            StartWeekPicker.ItemDisplayBinding = new Binding(nameof(StartWeekDetails.Description));
+            DraftSpeedPicker.Title = "Draft Speed";
+            DraftStartTimePicker.Title = "Draft Start Time";
+
+            var teamNameEntry = new Entry { Placeholder = "Team Name" };
+            teamNameEntry.SetBinding(Entry.TextProperty, nameof(PrivateLeagueViewModel.CommishTeamName));
+            settings.Children.Insert(1, teamNameEntry);
+
+            var zombieFrame = new Frame { Content = new Label { Text = "Zombie" } };
+            zombieFrame.SetBinding(StyleProperty, nameof(PrivateLeagueViewModel.ZombieFormatFrameStyle));
+            zombieFrame.GestureRecognizers.Add(CreateTapGesture(nameof(PrivateLeagueViewModel.ZombieCommand)));
+
+            var feeLabel = new Label();
+            feeLabel.SetBinding(Label.TextProperty, nameof(PrivateLeagueViewModel.PrivateLeagueFee), stringFormat: "League fee: {0}");
+            var validationLabel = new Label { TextColor = Color.Red };
+            validationLabel.SetBinding(Label.TextProperty, nameof(PrivateLeagueViewModel.ValidationMessage));
+            var proceedButton = new Button { Text = "Proceed to Payment" };
+            proceedButton.SetBinding(Button.CommandProperty, nameof(PrivateLeagueViewModel.ProceedToPaymentCommand));
+            settings.Children.Add(zombieFrame);
+            settings.Children.Add(feeLabel);
+            settings.Children.Add(validationLabel);
+            settings.Children.Add(proceedButton);
+        }
+
         private StackLayout BuildLeagueCreationLayout()
         {
             var appearingBehavior = new EventToCommandBehavior { EventName = nameof(Appearing) };
@@ -23,7 +58,7 @@ namespace Guillotine.Views
             var busyGrid = new Grid { Children = { ActivityIndicator } };
             busyGrid.SetBinding(IsVisibleProperty, nameof(PrivateLeagueViewModel.BusyGridIsVisible));
 
-            var leagueNameEntry = new Entry();
+            var leagueNameEntry = new Entry { Placeholder = "League Name" };
             leagueNameEntry.SetBinding(Entry.TextProperty, nameof(PrivateLeagueViewModel.LeagueName));
 
             var aboutNumberTeamsButton = new ImageButton();
@@ -61,7 +96,7 @@ namespace Guillotine.Views
             var aboutLeagueFormatButton = new ImageButton();
             aboutLeagueFormatButton.SetBinding(ImageButton.CommandProperty, nameof(PrivateLeagueViewModel.AboutLeagueFormatCommand));
 
-            var lastManStandingLabel = new Label();
+            var lastManStandingLabel = new Label { Text = "Last Man Standing" };
             lastManStandingLabel.SetBinding(StyleProperty, nameof(PrivateLeagueViewModel.LastManStandingLabelStyle));
             lastManStandingLabel.GestureRecognizers.Add(CreateTapGesture(nameof(PrivateLeagueViewModel.LastManStandingCommand)));
 
@@ -69,7 +104,7 @@ namespace Guillotine.Views
             lastManStandingFrame.SetBinding(StyleProperty, nameof(PrivateLeagueViewModel.LastManStandingLeagueFormatFrameStyle));
             lastManStandingFrame.GestureRecognizers.Add(CreateTapGesture(nameof(PrivateLeagueViewModel.LastManStandingCommand)));
 
-            var finalFourLabel = new Label();
+            var finalFourLabel = new Label { Text = "Final Four" };
             finalFourLabel.SetBinding(StyleProperty, nameof(PrivateLeagueViewModel.FinalFourLabelStyle));
             finalFourLabel.GestureRecognizers.Add(CreateTapGesture(nameof(PrivateLeagueViewModel.FinalFourCommand)));
 

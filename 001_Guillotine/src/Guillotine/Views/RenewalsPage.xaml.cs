@@ -10,6 +10,7 @@ namespace Guillotine.Views
         public RenewalsPage()
         {
             InitializeComponent();
+            BindingContext = new Guillotine.ViewModels.RenewalsViewModel();
         }
     }
 }

@@ -17,6 +17,10 @@ namespace Guillotine.Views
         {
             InitializeComponent ();
 
+            // The rows are the page's own roster-slot cell (TeamRosterPopup.2.xaml.cs): the XAML's row templates bind another app's members.
+            StartersListView.ItemTemplate = new DataTemplate(CreateRosterSlotCell);
+            BenchListView.ItemTemplate = new DataTemplate(CreateRosterSlotCell);
+
             CloseWhenBackgroundIsClicked = false;
         }
 

@@ -75,10 +75,10 @@ namespace Guillotine.Views
             var weekPointsLabel = new Label();
             weekPointsLabel.SetBinding(Label.TextProperty, "ViewingTeam.Points");
 
-            var startingLineupList = new SfListView();
+            var startingLineupList = new SfListView { ItemTemplate = (DataTemplate)Resources["PlayerScoreTemplate"] };
             startingLineupList.SetBinding(SfListView.ItemsSourceProperty, nameof(TeamScoreboardPopupViewModel.StartingLineup));
 
-            var benchList = new SfListView();
+            var benchList = new SfListView { ItemTemplate = (DataTemplate)Resources["PlayerScoreTemplate"] };
             benchList.SetBinding(SfListView.ItemsSourceProperty, nameof(TeamScoreboardPopupViewModel.Bench));
 
             var header = new StackLayout

@@ -150,6 +150,7 @@ namespace Guillotine
 
         protected override void OnStart()
         {
+            setupAppLevelTimerFunctions();
         }
 
         protected override void OnSleep()
@@ -162,6 +163,12 @@ namespace Guillotine
 
         private void setupAppLevelTimerFunctions()
         {
+            // polls for action notifications (a draft room opening) while the app runs
+            if (actionNotificationsTimerFunctionsStopped)
+            {
+                Device.StartTimer(TimeSpan.FromSeconds(5), awd);
+                actionNotificationsTimerFunctionsStopped = false;
+            }
         }
 
         public static async Task checkForActionNotificationsAsync()
@@ -187,9 +194,12 @@ namespace Guillotine
                         {
                             var notification = new Controls.Notifications.NotificationOne(item);
 
-                            await Device.InvokeOnMainThreadAsync(async () => {
-                                await ShowNotification(notification);
-                        });
+                            if (!notification.CancelShow)
+                            {
+                                await Device.InvokeOnMainThreadAsync(async () => {
+                                    await ShowNotification(notification);
+                                });
+                            }
                         }
                 }
             }

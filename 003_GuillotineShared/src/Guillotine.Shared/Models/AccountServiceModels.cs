@@ -94,6 +94,9 @@ namespace Guillotine.Shared.Models
         public string LeagueName { get; set; }
         public string TeamName { get; set; }
         public string NotificationText { get; set; }
+
+        // The notifications list is grouped by the day of the activity.
+        public string ActivityDateGroupString => ActivityDateTime.ToString("dddd, MMMM d");
     }
 
     public class ActionNotification

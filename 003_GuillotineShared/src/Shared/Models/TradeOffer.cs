@@ -227,12 +227,12 @@ namespace Guillotine.Shared.Models
         }
         public bool ShowDropList => DropPlayers.FindAll(dp => dp.TeamID == ViewingTeamID).Count > 0;
 
-        public int FAABDollarsReceivedByUsersTeam => ViewingTeamOfferedTrade ? FAABDollarsTradedAwayByOfferingTeam : FAABDollarsTradedAwayByOtherTeam;
-        public List<RosteredPlayerViewModel> PlayersReceivedByUsersTeam => ViewingTeamOfferedTrade ? PlayersTradedAwayByOfferingTeam : PlayersTradedAwayByOtherTeam;
-        public int FAABDollarsOfferedByUsersTeam => ViewingTeamOfferedTrade ? FAABDollarsTradedAwayByOtherTeam : FAABDollarsTradedAwayByOfferingTeam;
-        public List<RosteredPlayerViewModel> PlayersOfferedByUsersTeam => ViewingTeamOfferedTrade ? PlayersTradedAwayByOtherTeam : PlayersTradedAwayByOfferingTeam;
-        public string PlayersOfferedByUsersTeamSerialized => ViewingTeamOfferedTrade ? RequestedPlayersSerializedForSaving : OfferedPlayersSerializedForSaving;        
-        public string PlayersReceivedByUsersTeamSerialized => ViewingTeamOfferedTrade ? OfferedPlayersSerializedForSaving : RequestedPlayersSerializedForSaving;
+        public int FAABDollarsReceivedByUsersTeam => ViewingTeamOfferedTrade ? FAABDollarsTradedAwayByOtherTeam : FAABDollarsTradedAwayByOfferingTeam;
+        public List<RosteredPlayerViewModel> PlayersReceivedByUsersTeam => ViewingTeamOfferedTrade ? PlayersTradedAwayByOtherTeam : PlayersTradedAwayByOfferingTeam;
+        public int FAABDollarsOfferedByUsersTeam => ViewingTeamOfferedTrade ? FAABDollarsTradedAwayByOfferingTeam : FAABDollarsTradedAwayByOtherTeam;
+        public List<RosteredPlayerViewModel> PlayersOfferedByUsersTeam => ViewingTeamOfferedTrade ? PlayersTradedAwayByOfferingTeam : PlayersTradedAwayByOtherTeam;
+        public string PlayersOfferedByUsersTeamSerialized => ViewingTeamOfferedTrade ? OfferedPlayersSerializedForSaving : RequestedPlayersSerializedForSaving;        
+        public string PlayersReceivedByUsersTeamSerialized => ViewingTeamOfferedTrade ? RequestedPlayersSerializedForSaving : OfferedPlayersSerializedForSaving;
         
         public string DropListSerialized
         {

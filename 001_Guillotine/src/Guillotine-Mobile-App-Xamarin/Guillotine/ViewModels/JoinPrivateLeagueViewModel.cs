@@ -17,8 +17,12 @@ using Plugin.FirebasePushNotification;
 
 namespace Guillotine.ViewModels
 {
+    [QueryProperty(nameof(RefID), "RefID")]
     public class JoinPrivateLeagueViewModel : ViewModelBase
     {
+        // The flyout and the login/registration pages hand the reference over as ?RefID=; Refresh reads App.appLinkRequestRefID.
+        public string RefID { get => App.appLinkRequestRefID; set => App.appLinkRequestRefID = value; }
+
         private Boolean userCanJoinLeague;
         public Boolean UserCanJoinLeague
         {

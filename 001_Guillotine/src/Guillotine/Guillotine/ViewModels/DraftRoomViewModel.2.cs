@@ -235,7 +235,9 @@ namespace Guillotine.ViewModels
                 qpim.TeamID = DraftRoomVM.UsersTeamID;
                 qpim.PlayerID = player.PlayerID;
 
-                await GuillotineWebAPIService.DraftPlayer(qpim);
+                var response = await GuillotineWebAPIService.DraftPlayer(qpim);
+                if (!response.Status)
+                    await Application.Current.MainPage.DisplayAlert("Draft Player", response.Message, "OK");
 
                 this.teamDraftQueue = await GuillotineWebAPIService.GetTeamDraftQueue(new DraftRoomInputModel(DraftRoomVM.LeagueID, DraftRoomVM.UsersTeamID));
 

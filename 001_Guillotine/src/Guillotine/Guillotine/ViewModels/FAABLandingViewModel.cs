@@ -636,6 +636,7 @@ namespace Guillotine.ViewModels
             TradesOfferedByMyTeam = new MvvmHelpers.ObservableRangeCollection<TradeOffer>();
             AvailablePlayersForFCFS = new MvvmHelpers.ObservableRangeCollection<FreeAgentForPickup>();
             PageAppearingCommand = new AsyncCommand(Appearing);
+            PageDisappearingCommand = new AsyncCommand(Disappearing);
             RefreshCommand = new AsyncCommand(Refresh);
             BackCommand = new AsyncCommand(Back);
             NotifyFAABRunsCommand = new AsyncCommand(NotifyFAABRuns);

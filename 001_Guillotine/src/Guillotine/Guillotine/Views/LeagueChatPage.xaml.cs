@@ -51,6 +51,7 @@ namespace Guillotine.Views
             Shell.SetTabBarIsVisible(this, false);
             Shell.SetFlyoutBehavior(this, FlyoutBehavior.Disabled);
 
+            Appearing += ScrollToBottomOfChatMessages;
             var appearingBehavior = new EventToCommandBehavior { EventName = "Appearing" };
             appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "PageAppearingCommand");
             Behaviors.Add(appearingBehavior);

@@ -5,14 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LeagueScoreboardPage : ContentPage
     {
-        public LeagueScoreboardPage()
-        {
-            InitializeComponent();
-        }
-
         private void ShowLiveScoring(object sender, EventArgs e)
         {
             LiveScoringButton.Style = (Style)Application.Current.Resources["DraftRoomMenuBarButtonActive"];

@@ -9,6 +9,7 @@ namespace Guillotine.Views
         public MyAccountViewPage()
         {
             InitializeComponent();
+            BindingContext = new MyAccountViewViewModel();
 
             var appearingBehavior = new EventToCommandBehavior { EventName = nameof(Appearing) };
             appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, nameof(MyAccountViewViewModel.PageAppearingCommand));

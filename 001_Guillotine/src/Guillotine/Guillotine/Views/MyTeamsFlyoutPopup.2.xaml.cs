@@ -42,7 +42,7 @@ namespace Guillotine.Views
                 Children = { userNameLabel, closeButton }
             };
 
-            BannerCarouselView = new CarouselView();
+            BannerCarouselView = new CarouselView { ItemTemplate = CreateBannerAdTemplate() };
             BannerCarouselView.SetBinding(ItemsView.ItemsSourceProperty, nameof(MyTeamsFlyoutPopupViewModel.BannerItems));
             MainCarouselIndicator = new IndicatorView { HorizontalOptions = LayoutOptions.Center };
             BannerCarouselView.IndicatorView = MainCarouselIndicator;
@@ -93,8 +93,10 @@ namespace Guillotine.Views
                 nameof(MyTeamsFlyoutPopupViewModel.VisibleGraveyardTeams));
 
             var joinPublicLeagueRow = CreateMenuRow("Join Public League", nameof(MyTeamsFlyoutPopupViewModel.JoinPublicLeagueCommand));
+            var joinPrivateLeagueRow = CreateMenuRow("Join Private League", nameof(MyTeamsFlyoutPopupViewModel.JoinPrivateLeagueCommand));
             var accountSettingsRow = CreateMenuRow("Account Settings", nameof(MyTeamsFlyoutPopupViewModel.AccountSettingsCommand));
             var helpRow = CreateMenuRow("Help", nameof(MyTeamsFlyoutPopupViewModel.HelpCommand));
+            var signOutRow = CreateMenuRow("Sign Out", nameof(MyTeamsFlyoutPopupViewModel.SignOutCommand));
 
             Content = new ScrollView
             {
@@ -111,14 +113,16 @@ namespace Guillotine.Views
                         privateSection,
                         graveyardSection,
                         joinPublicLeagueRow,
+                        joinPrivateLeagueRow,
                         accountSettingsRow,
-                        helpRow
+                        helpRow,
+                        signOutRow
                     }
                 }
             };
         }
 
-        private static View CreateTeamSection(string title, string toggleCommandPath, string iconSourcePath, string showTeamsPath, string teamsPath)
+        private View CreateTeamSection(string title, string toggleCommandPath, string iconSourcePath, string showTeamsPath, string teamsPath)
         {
             var titleLabel = new Label
             {
@@ -139,7 +143,7 @@ namespace Guillotine.Views
             toggleTap.SetBinding(TapGestureRecognizer.CommandProperty, toggleCommandPath);
             sectionHeader.GestureRecognizers.Add(toggleTap);
 
-            var teams = new CollectionView();
+            var teams = new CollectionView { ItemTemplate = new DataTemplate(() => CreateTeamCell().View) };
             teams.SetBinding(ItemsView.ItemsSourceProperty, teamsPath);
             if (showTeamsPath != null)
                 teams.SetBinding(IsVisibleProperty, showTeamsPath);

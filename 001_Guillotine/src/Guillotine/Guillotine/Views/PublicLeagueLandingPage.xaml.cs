@@ -10,6 +10,7 @@ namespace Guillotine.Views
         public PublicLeagueLandingPage()
         {
             InitializeComponent();
+            BindingContext = new PublicLeagueLandingViewModel();
             Content = CreateContent();
         }
 

@@ -20,6 +20,7 @@ namespace Guillotine.Views
         private void InitializeComponent()
         {
             GuillotineTradeCreatePage = this;
+            BindingContext = new TradeCreateViewModel();
 
             var appearingBehavior = new EventToCommandBehavior { EventName = nameof(Appearing) };
             appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, new Binding("PageAppearingCommand"));
@@ -90,7 +91,7 @@ namespace Guillotine.Views
             var balanceLabel = new Label();
             balanceLabel.SetBinding(Label.TextProperty, new Binding("ViewingTeamFAABBalance", stringFormat: "Available: ${0}"));
 
-            TextBox = new BorderlessEntry { Keyboard = Keyboard.Numeric };
+            TextBox = new BorderlessEntry { Keyboard = Keyboard.Numeric, StyleId = "TextBox" };
             TextBox.SetBinding(Entry.TextProperty, new Binding("FAABDollarsToTrade", BindingMode.TwoWay));
 
             EntryFrame = new Frame
@@ -115,10 +116,10 @@ namespace Guillotine.Views
             };
             faabAddedLayout.SetBinding(IsVisibleProperty, new Binding("FAABDollarsAddedToTrade"));
 
-            var startingLineupList = new SfListView { AutoFitMode = AutoFitMode.Height };
+            var startingLineupList = new SfListView { AutoFitMode = AutoFitMode.Height, ItemTemplate = new DataTemplate(LoadRosterItemTemplate) };
             startingLineupList.SetBinding(SfListView.ItemsSourceProperty, new Binding("StartingLineup"));
 
-            var benchList = new SfListView { AutoFitMode = AutoFitMode.Height };
+            var benchList = new SfListView { AutoFitMode = AutoFitMode.Height, ItemTemplate = new DataTemplate(LoadRosterItemTemplate) };
             benchList.SetBinding(SfListView.ItemsSourceProperty, new Binding("Bench"));
 
             var nextButton = new Button { Text = "Next" };

@@ -149,7 +149,7 @@ namespace Guillotine.Views
                 playerInfoLabel.Padding = new Thickness(4.0, 8.0, 4.0, 8.0);
                 playerInfoLabel.HorizontalOptions = LayoutOptions.FillAndExpand;
                 playerInfoLabel.VerticalOptions = LayoutOptions.FillAndExpand;
-                playerInfoLabel.SetBinding(Label.TextProperty, "PlayerInfo");
+                playerInfoLabel.SetBinding(Label.TextProperty, "FullName");
 
                 CircularProgressBar progressBar = new CircularProgressBar();
                 progressBar.SetValue(CircularProgressBar.StartAngleProperty, 270);
@@ -170,7 +170,7 @@ namespace Guillotine.Views
 
                 TapGestureRecognizer selectPlayerTap = new TapGestureRecognizer();
                 selectPlayerTap.NumberOfTapsRequired = 1;
-                selectPlayerTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.SelectIndividualPlayerCommand", source: this));
+                selectPlayerTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.AddPlayerToTradeOfferDropListCommand", source: this));
                 selectPlayerTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
 
                 StackLayout itemLayout = new StackLayout

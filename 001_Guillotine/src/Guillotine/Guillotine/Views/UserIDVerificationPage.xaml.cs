@@ -9,6 +9,12 @@ namespace Guillotine.Views
 {
     public partial class UserIDVerificationPage : global::Xamarin.Forms.ContentPage
     {
+        public UserIDVerificationPage()
+        {
+            BuildLayout();
+            BindingContext = new UserIDVerificationViewModel();
+        }
+
         private void __InitComponentRuntime()
         {
             global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(global::Guillotine.Views.UserIDVerificationPage));

@@ -208,7 +208,7 @@ namespace Guillotine.ViewModels
 
 		async Task ShowMyTeams()
 		{
-			await NavigationUtility.GoToAsync("//ContestLobbyPage");
+			await NavigationUtility.GoToAsync("MyTeamsPage");
 			await NavigationUtility.PopAsync();
 		}
 
@@ -232,7 +232,7 @@ namespace Guillotine.ViewModels
 
 		async Task ShowLeagueMessages()
 		{
-			await NavigationUtility.GoToAsync("LeagueChatPage");
+			await NavigationUtility.GoToAsync("LeagueChatPage?ltuid=" + App.ltuid);
 			await NavigationUtility.PopAsync();
 		}
 

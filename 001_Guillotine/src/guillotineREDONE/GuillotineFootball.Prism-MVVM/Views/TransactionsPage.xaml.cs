@@ -1,4 +1,3 @@
-using Guillotine.Prism.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.PancakeView;
 using Xamarin.Forms.Xaml;

@@ -3,6 +3,8 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Guillotine.AppShell), typeof(My.App.Android.Renderers.BravoviaShellRenderer))]
+
 namespace My.App.Android.Renderers
 {
     internal class BravoviaShellRenderer : ShellRenderer

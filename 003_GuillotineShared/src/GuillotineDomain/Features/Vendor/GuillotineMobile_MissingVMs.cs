@@ -12,6 +12,7 @@ namespace Guillotine.Shared.Models
         public string Name { get; set; }
         public string ShortName { get; set; }
         public string LongName { get; set; }
+        public string Description { get; set; }
 
         public Lookup()
         {
@@ -47,6 +48,9 @@ namespace Guillotine.Shared.Models
         public bool Favorite { get; set; }
         public bool DraftComplete { get; set; }
         public bool DarkMode { get; set; }
+
+        // The flyout's favourite button (its template binds it): the star is lit for a favourite, else in the theme's colour.
+        public string FavoriteImageSource => Favorite ? "fl_icon_Favorite_Active.png" : DarkMode ? "fl_icon_Favorite_Dark.png" : "fl_icon_Favorite_Light.png";
     }
 
     public class GuillotinePrivateLeagueForRollover

@@ -15,6 +15,11 @@ namespace Guillotine.Views
         {
             InitializeComponent();
             BindingContext = App.NewsViewModel;
+
+            PlayerNewsList.ItemTemplate = new DataTemplate(new NewsItemTemplate().LoadDataTemplate);
+            VideosList.ItemTemplate = LoadDataTemplate();
+            sflvRankings.ItemTemplate = _playerNewsListDataTemplate;
+            sflvRankings.HeaderTemplate = new DataTemplate(CreateSortHeaderCell);
         }
     }
 }

@@ -1,0 +1,221 @@
+using System;
+using System.Linq;
+using Guillotine.ViewModels;
+using Guillotine.Views;
+using Xamarin.Forms;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Guillotine.Tests
+{
+    // Issue 13: live scoring, standings, graveyard, transactions, news and expert ranks of league 301 (alice's Alice's Axes).
+    public class LeagueInfoTests
+    {
+        readonly ITestOutputHelper output;
+        public LeagueInfoTests(ITestOutputHelper output) { this.output = output; }
+
+        static AppHarness LoggedIn()
+        {
+            var app = new AppHarness();
+            app.LogIn("alice@example.com");
+            app.Do("tap Close");
+            return app;
+        }
+
+        static string LeagueData(AppHarness app, string tile)
+        {
+            app.Do("tap LEAGUE MENU");
+            app.Do("tap League Data");
+            return app.Do("tap " + tile);
+        }
+
+        [Fact]
+        public void Scratch()
+        {
+            if (!System.IO.File.Exists("/tmp/scratch13.txt"))
+                return;
+            using (var app = new AppHarness())
+            {
+                foreach (var c in System.IO.File.ReadAllLines("/tmp/scratch13.txt"))
+                    output.WriteLine("> " + c + "\n" + app.Do(c));
+                output.WriteLine(string.Join("\n", app.Phone.Errors));
+                foreach (var e in app.Server.State.ErrorLog) output.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(e));
+            }
+        }
+
+        // J24: the league's teams and scores for a week; a team opens its scoreboard.
+        [Fact]
+        public void LiveScoringShowsTheTeamsScoresByWeek()
+        {
+            using (var app = LoggedIn())
+            {
+                var screen = app.Do("tap LIVE SCORING");
+                Assert.Contains("Sunday Survivors", screen);
+                Assert.Contains("Week 5", screen);
+                Assert.Contains("1st Carol's Cleavers 0.00 (proj 88.20", screen);
+
+                screen = app.Do("tap < Week 4");
+                Assert.Contains("1st Carol's Cleavers 99.40", screen);
+                Assert.Contains("2nd Alice's Axes 94.30", screen);
+                Assert.Contains("5th Erin's Edge 53.00", screen);
+
+                screen = app.Do("tap Bob's Blades");
+                Assert.Contains("popup: TeamScoreboardPopup", screen);
+                Assert.Contains("Bob's Blades", screen);
+                Assert.Contains("[E. Brooks PHI]", screen);
+            }
+        }
+
+        // The team scoreboard refreshes every 15 seconds: points scored meanwhile show without a tap.
+        [Fact]
+        public void TeamScoreboardRefreshesEveryFifteenSeconds()
+        {
+            using (var app = LoggedIn())
+            {
+                app.Do("tap LIVE SCORING");
+                Assert.DoesNotContain("22.50", app.Do("tap Bob's Blades"));
+                lock (app.Server.State)
+                    app.Server.State.PlayerById("P10").Points.Add(22.5m);
+                Assert.DoesNotContain("22.50", app.Do("wait 5"));
+                Assert.Contains("22.50", app.Do("wait 11"));
+            }
+        }
+
+        // Sorting: a second tap on a column turns its order; the standings sort by FAAB left.
+        [Fact]
+        public void ScoresAndStandingsSortByColumn()
+        {
+            using (var app = LoggedIn())
+            {
+                app.Do("tap LIVE SCORING");
+                var screen = app.Do("tap SCORE");
+                Assert.True(screen.IndexOf("Bob's Blades", StringComparison.Ordinal) < screen.IndexOf("Carol's Cleavers", StringComparison.Ordinal));
+
+                app.Do("tap STANDINGS");
+                screen = app.Do("tap FAAB");
+                Assert.True(screen.IndexOf("Bob's Blades avg", StringComparison.Ordinal) < screen.IndexOf("Alice's Axes avg", StringComparison.Ordinal));
+                Assert.Contains("Week 1: Lumberjacks", screen);
+
+                screen = app.Do("tap 2. Carol's Cleavers");
+                Assert.Contains("popup: TeamRosterPopupFL", screen);
+                Assert.Contains("Carol's Cleavers", screen);
+            }
+        }
+
+        // A swipe on the league header switches to the user's next league with a finished draft.
+        [Fact]
+        public void SwipeSwitchesLeagues()
+        {
+            using (var app = LoggedIn())
+            {
+                lock (app.Server.State)
+                    app.Server.State.LeagueById(402).Draft.State = 3;
+                Assert.Contains("Sunday Survivors", app.Do("tap LIVE SCORING"));
+                var screen = app.Do("swipe LeagueHeader left");
+                Assert.Contains("Commish Draft Club", screen);
+                Assert.Contains("Alice's Club", screen);
+                Assert.Equal(402, app.Server.State.Users.First(u => u.Email == "alice@example.com").LastViewedLeagueId);
+                Assert.Contains("Sunday Survivors", app.Do("swipe LeagueHeader right"));
+            }
+        }
+
+        // J25: the league menu's standings: the remaining and the eliminated teams.
+        [Fact]
+        public void StandingsListRemainingAndEliminatedTeams()
+        {
+            using (var app = LoggedIn())
+            {
+                var screen = LeagueData(app, "Standings");
+                Assert.Contains("popup: LeagueStandingsPopup", screen);
+                Assert.Contains("Remaining Teams", screen);
+                Assert.Contains("[Alice's Axes]\n96.60\n$640", screen.Replace("\r", ""));
+                Assert.Contains("Eliminated Teams", screen);
+                Assert.Contains("Erin's Edge\n80.85", screen.Replace("\r", ""));
+            }
+        }
+
+        // J26: the graveyard: each week's chopped team, its score, and its roster when opened.
+        [Fact]
+        public void GraveyardListsChoppedTeamsByWeek()
+        {
+            using (var app = LoggedIn())
+            {
+                var screen = LeagueData(app, "Graveyard");
+                Assert.Contains("popup: GraveyardPopup", screen);
+                Assert.Contains("Week 2\n  Erin's Edge\n  53.00 points", screen.Replace("\r", ""));
+                Assert.Contains("Week 1\n  Lumberjacks\n  56.00 points", screen.Replace("\r", ""));
+                screen = app.Do("tap arrow_down_green");
+                Assert.Contains("Starters", screen);
+            }
+        }
+
+        // J27: the transactions the other jobs made, filtered by team.
+        [Fact]
+        public void TransactionsListAddsDropsAndTradesByTeam()
+        {
+            using (var app = LoggedIn())
+            {
+                var s = app.Server.State;
+                lock (s)
+                {
+                    var league = s.LeagueById(301);
+                    s.Log(league, GuillotineApi.TransactionType.FcfsPickup, s.TeamById(3012), "P09", "P57");
+                    s.Log(league, GuillotineApi.TransactionType.FaabPickup, s.TeamById(3013), "P12", null, 40);
+                    s.Log(league, GuillotineApi.TransactionType.Trade, s.TeamById(3012), trade: s.Trades.First(t => t.Id == 6001));
+                }
+                var screen = LeagueData(app, "Transactions");
+                Assert.Contains("Darius Dunn", screen);
+                Assert.Contains("Via FCFS", screen);
+                Assert.Contains("FAAB $40", screen);
+                Assert.Contains("Lumberjacks", screen);
+
+                screen = app.Do("pick Bob's Blades");
+                Assert.Contains("[picker : Bob's Blades]", screen);
+                Assert.Contains("Darius Dunn", screen);
+                Assert.Contains("Alice's Axes", screen);
+                Assert.DoesNotContain("FAAB $40", screen);
+                Assert.DoesNotContain("Lumberjacks", screen);
+            }
+        }
+
+        // J30: the News+ tab: player news, articles, videos and rankings.
+        [Fact]
+        public void NewsTabShowsNewsArticlesAndRankings()
+        {
+            using (var app = LoggedIn())
+            {
+                app.Do("tap LIVE SCORING");
+                var screen = app.Do("tab News+");
+                Assert.Contains("News Update: Hector Tate was a full participant", screen);
+                Assert.Contains("Week 5 waiver wire: who to bid on", screen);
+                Assert.Contains("Draft strategy for guillotine leagues", screen);
+                Assert.Contains("- Jalen Stone", screen);
+
+                screen = app.Do("tap ARTICLES");
+                Assert.DoesNotContain("Week 5 waiver wire", screen);
+                Assert.Contains("popup: PlayerCardPopup", app.Do("tap Jalen Stone #2"));
+            }
+        }
+
+        // J31: the expert ranks by position; a position not yet published says so.
+        [Fact]
+        public void ExpertRanksShowEachPositionOnceItIsPublished()
+        {
+            using (var app = LoggedIn())
+            {
+                lock (app.Server.State)
+                    app.Server.State.UnpublishedRankPositions.Add("TE");
+                app.Do("tap LEAGUE MENU");
+                var screen = app.Do("tap Valmetec Ranks");
+                Assert.Contains("[J. Stone]", screen);
+                Assert.DoesNotContain("[H. Tate]", screen);
+
+                screen = app.Do("tap RB");
+                Assert.Contains("[H. Tate]", screen);
+                Assert.DoesNotContain("[J. Stone]", screen);
+
+                Assert.Contains("This week's rankings are not yet published", app.Do("tap TE"));
+            }
+        }
+    }
+}
