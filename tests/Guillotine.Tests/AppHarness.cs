@@ -54,9 +54,18 @@ namespace Guillotine.Tests
         // From the LoginPage (where the app's start lands when not logged in): signs in with the seed password.
         public string LogIn(string email)
         {
+            WaitFor("== LoginPage ==");
             Do("type Email " + email);
             Do("type Password guillotine1");
             return Do("tap SIGN IN");
+        }
+
+        // Lets the phone's time pass until the screen shows the text (the splash routes on after its first server call).
+        public string WaitFor(string text, double seconds = 10)
+        {
+            for (var waited = 0.0; !Screen.Contains(text) && waited < seconds; waited += 0.2)
+                Phone.Wait(0.2);
+            return Screen;
         }
 
         // Closes the app and opens it again: its stored data and the server's state stay.

@@ -2,16 +2,12 @@ using System;
 using System.Linq;
 using GuillotineApi;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Guillotine.Tests
 {
     // Issue 14: league chat and direct messages, the inbox and the message board of league 301 (alice 3011, bob 3012).
     public class ChatTests
     {
-        readonly ITestOutputHelper output;
-        public ChatTests(ITestOutputHelper output) { this.output = output; }
-
         static void LogIn(AppHarness app, string email)
         {
             app.LogIn(email);
@@ -22,20 +18,6 @@ namespace Guillotine.Tests
         {
             app.Do("tap LEAGUE MENU");
             return app.Do("tap Chat");
-        }
-
-        [Fact]
-        public void Scratch()
-        {
-            if (!System.IO.File.Exists("/tmp/scratch14.txt"))
-                return;
-            using (var app = new AppHarness())
-            {
-                foreach (var c in System.IO.File.ReadAllLines("/tmp/scratch14.txt"))
-                    output.WriteLine("> " + c + "\n" + app.Do(c));
-                output.WriteLine(string.Join("\n", app.Phone.Errors));
-                foreach (var e in app.Server.State.ErrorLog) output.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(e));
-            }
         }
 
         // J32: a league chat message sent by alice shows for bob in the same league.

@@ -1,19 +1,12 @@
 using System;
 using System.Linq;
-using Guillotine.ViewModels;
-using Guillotine.Views;
-using Xamarin.Forms;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Guillotine.Tests
 {
     // Issue 13: live scoring, standings, graveyard, transactions, news and expert ranks of league 301 (alice's Alice's Axes).
     public class LeagueInfoTests
     {
-        readonly ITestOutputHelper output;
-        public LeagueInfoTests(ITestOutputHelper output) { this.output = output; }
-
         static AppHarness LoggedIn()
         {
             var app = new AppHarness();
@@ -27,20 +20,6 @@ namespace Guillotine.Tests
             app.Do("tap LEAGUE MENU");
             app.Do("tap League Data");
             return app.Do("tap " + tile);
-        }
-
-        [Fact]
-        public void Scratch()
-        {
-            if (!System.IO.File.Exists("/tmp/scratch13.txt"))
-                return;
-            using (var app = new AppHarness())
-            {
-                foreach (var c in System.IO.File.ReadAllLines("/tmp/scratch13.txt"))
-                    output.WriteLine("> " + c + "\n" + app.Do(c));
-                output.WriteLine(string.Join("\n", app.Phone.Errors));
-                foreach (var e in app.Server.State.ErrorLog) output.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(e));
-            }
         }
 
         // J24: the league's teams and scores for a week; a team opens its scoreboard.

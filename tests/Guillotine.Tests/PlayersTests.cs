@@ -90,6 +90,26 @@ namespace Guillotine.Tests
             }
         }
 
+        // On the hub's free agent list a right swipe bids on the player while FAAB is open, else picks him up (FCFS).
+        [Fact]
+        public void SwipingAFreeAgentStartsABidOrAPickup()
+        {
+            using (var app = new AppHarness())
+            {
+                Start(app);
+                app.Do("tab Players");
+                app.Do("tap FREE AGENTS");
+                Assert.Contains("PRIMARY PLAYER\n  [?]\n  - Ivan Nash", app.Do("swipe Ivan Nash right").Replace("\r", ""));
+
+                app.Server.State.LeagueById(301).FaabOpen = false;
+                app.Do("tap Back");
+                app.Do("tap FREE AGENTS");
+                var drop = app.Do("swipe Ivan Nash right");
+                Assert.Contains("== FCFSDropPlayerPage ==", drop);
+                Assert.Contains("Ivan Nash", drop);
+            }
+        }
+
         // J19: pick the player, bid, pick a drop, save: the group shows on the hub and the server keeps it.
         [Fact]
         public void PlaceFaabBidGroup()
