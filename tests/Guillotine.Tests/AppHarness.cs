@@ -36,6 +36,9 @@ namespace Guillotine.Tests
             Connectivity.Reset();
             Connectivity.SetNetworkAccess(online ? NetworkAccess.Internet : NetworkAccess.None);
             Guillotine.Example.Program.RegisterPlatformServices();
+            // A new app process knows no viewed league type yet (only a team tapped on My Teams sets it).
+            App.calmedorLeagueTypeID = 0;
+            App.viewingTeamIsZombie = false;
             try
             {
                 Phone = Phone.Start(() => new App());

@@ -19,15 +19,6 @@ namespace Guillotine.Tests
 
         static League League(AppHarness app, int id) => app.Server.State.LeagueById(id);
 
-        // Lets the phone's timers run until the screen shows the text (at most about the given seconds).
-        static string WaitFor(AppHarness app, string text, int seconds = 10)
-        {
-            var screen = app.Screen;
-            for (int i = 0; i < seconds && !screen.Contains(text); i++)
-                screen = app.Do("wait 1");
-            return screen;
-        }
-
         // J12: alice filters the available players, drafts one while on the clock, and sees bob's pick follow.
         [Fact]
         public void DraftRoomFiltersPlayersDraftsOneOnTheClockAndShowsTheNextPicks()
@@ -49,7 +40,7 @@ namespace Guillotine.Tests
 
                 Assert.Contains("Are you sure you want to draft Isaiah Cobb (RB)?", app.Do("tap Draft"));
                 app.Do("answer Yes");
-                Assert.Contains("You are 4 picks away", WaitFor(app, "You are 4 picks away"));
+                Assert.Contains("You are 4 picks away", app.WaitFor("You are 4 picks away"));
                 lock (app.Server.State)
                 {
                     Assert.Equal("P14", League(app, 401).Draft.Picks[1].PlayerId);
@@ -57,7 +48,7 @@ namespace Guillotine.Tests
                 }
 
                 // Bob lets his clock run out: the server drafts the best available player (Jalen Stone) for him.
-                Assert.Contains("J. Stone", WaitFor(app, "J. Stone"));
+                Assert.Contains("J. Stone", app.WaitFor("J. Stone"));
                 lock (app.Server.State)
                     Assert.Equal("P01", League(app, 401).Draft.Picks[2].PlayerId);
             }
@@ -106,7 +97,7 @@ namespace Guillotine.Tests
 
                 Assert.Contains("Autodraft On", app.Do("tap Settings"));
                 Assert.Contains("You are on Auto Draft", app.Do("answer Autodraft On"));
-                WaitFor(app, "Remove");
+                app.WaitFor("Remove");
                 lock (app.Server.State)
                 {
                     Assert.Equal("P36", League(app, 401).Draft.Picks[1].PlayerId);
@@ -157,9 +148,9 @@ namespace Guillotine.Tests
                     Assert.Contains(app.Server.State.Chat, m => m.LeagueId == 401 && m.AuthorTeamId == 4011 && m.RecipientTeamId == 0 && m.Body == "Good luck all");
                     app.Server.State.Chat.Add(new ChatMessage { Id = app.Server.State.NewId(), LeagueId = 401, AuthorTeamId = 4012, Body = "Thanks, you too", Date = System.DateTime.Now });
                 }
-                Assert.Contains("Thanks, you too", WaitFor(app, "Thanks, you too", 7));
+                Assert.Contains("Thanks, you too", app.WaitFor("Thanks, you too", 7));
                 app.Do("tap fl_icon_ClosePopup_Light");
-                Assert.Contains("[fl_icon_Messages_Light]", WaitFor(app, "[fl_icon_Messages_Light]", 7));
+                Assert.Contains("[fl_icon_Messages_Light]", app.WaitFor("[fl_icon_Messages_Light]", 7));
             }
         }
 
@@ -197,7 +188,7 @@ namespace Guillotine.Tests
 
                 Assert.Contains("Please confirm that you are ready to start your draft.", app.Do("tap Start Draft"));
                 app.Do("tap START DRAFT");
-                Assert.Contains("Draft Room", WaitFor(app, "Draft Room", 3));
+                Assert.Contains("Draft Room", app.WaitFor("Draft Room", 3));
                 lock (app.Server.State)
                     Assert.Equal(DraftStateCode.InProgress, League(app, 402).Draft.State);
             }

@@ -113,6 +113,49 @@ namespace Guillotine.Tests
             }
         }
 
+        // A team tapped on My Teams makes its league the one viewed, with its league type.
+        static void OpenFromMyTeams(AppHarness app, string team)
+        {
+            app.Do("tap LEAGUE MENU");
+            app.Do("tap My Teams");
+            app.Do("answer OK");
+            app.Do("tap " + team);
+        }
+
+        // Zombie leagues (type 204): the standings open the zombie page, humans by points, zombies by week infected.
+        [Fact]
+        public void ZombieLeagueStandingsListHumansAndZombies()
+        {
+            using (var app = LoggedIn())
+            {
+                OpenFromMyTeams(app, "Alice's Survivors");
+                var screen = LeagueData(app, "Standings");
+                Assert.Contains("== LeagueStandingsZombiePage ==", screen);
+                Assert.Contains("Human Teams", screen);
+                var vm = (Guillotine.ViewModels.LeagueStandingsZombieViewModel)app.Phone.CurrentPage.BindingContext;
+                Assert.Equal(new[] { "Bob's Bunker", "Alice's Survivors" }, vm.HumanTeams.Select(t => t.TeamName));
+                Assert.Equal(new[] { "Dave's Ghouls", "Carol's Corpses" }, vm.ZombieTeams.Select(t => t.TeamName));
+            }
+        }
+
+        // Once a Last Man Standing league's season is over, its standings title the remaining team the champion.
+        [Fact]
+        public void EndedLastManStandingLeagueTitlesItsChampion()
+        {
+            using (var app = LoggedIn())
+            {
+                lock (app.Server.State)
+                {
+                    app.Server.State.LeagueById(301).LeagueTypeId = 201;
+                    app.Server.State.LeagueById(301).EndWeek = 4;
+                }
+                OpenFromMyTeams(app, "Alice's Axes");
+                var screen = LeagueData(app, "Standings");
+                Assert.Contains("Guillotine Champion", screen);
+                Assert.DoesNotContain("Remaining Teams", screen);
+            }
+        }
+
         // J26: the graveyard: each week's chopped team, its score, and its roster when opened.
         [Fact]
         public void GraveyardListsChoppedTeamsByWeek()

@@ -5,27 +5,19 @@ using Guillotine.Shared.Models;
 using Guillotine.Services;
 using FFImageLoading.Forms;
 using Rg.Plugins.Popup.Extensions;
-using Guillotine.Shared.Enums;
-using Guillotine.Xamarin.Shared.Services;
 using Xamarin.Essentials;
 using Syncfusion.ListView.XForms;
-using Guillotine.Shared.ViewModels;
 using MvvmHelpers;
 using Xamarin.CommunityToolkit.UI.Views;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GraveyardPage : ContentPage
     {
         /// <summary>
         /// the page view model
         /// </summary>
-        public GraveyardPageViewModel viewModel;
-        public GraveyardPage()
-        {
-            InitializeComponent();
-        }
+        public ViewModels.GraveyardViewModel viewModel;
 
         /// <summary>
         /// builds the item template for one week's chopped team with its starters and bench
@@ -112,7 +104,7 @@ namespace Guillotine.Views
                 Grid.SetRow(startersStack, 3);
                 Grid.SetColumn(startersStack, 0);
                 Grid.SetColumnSpan(startersStack, 3);
-                BindableLayout.SetItemTemplate(startersStack, CreateStarterTemplate());
+                BindableLayout.SetItemTemplate(startersStack, CreateRosteredPlayerTemplate());
                 grid.Children.Add(startersStack);
 
                 var benchLabel = new Label
@@ -140,7 +132,7 @@ namespace Guillotine.Views
                 Grid.SetRow(benchStack, 5);
                 Grid.SetColumn(benchStack, 0);
                 Grid.SetColumnSpan(benchStack, 3);
-                BindableLayout.SetItemTemplate(benchStack, CreateBenchTemplate());
+                BindableLayout.SetItemTemplate(benchStack, new DataTemplate(LoadDataTemplate));
                 grid.Children.Add(benchStack);
 
                 return grid;

@@ -1,4 +1,3 @@
-using Guillotine.Pages;
 using Guillotine.ViewModels;
 using Guillotine.Services;
 using Syncfusion.SfPicker.XForms;
@@ -10,14 +9,12 @@ using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Guillotine.Utilities;
 using MvvmHelpers;
 using Guillotine.Shared.Models;
-using Guillotine.Shared.Services;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LeagueStandingsPage : ContentPage
     {
-        LeagueStandingsPageObsoleteViewModel _viewModel;
+        LeagueStandingsViewModel _viewModel;
 
         public LeagueStandingsPage()
         {

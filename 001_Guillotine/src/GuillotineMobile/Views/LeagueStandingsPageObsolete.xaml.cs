@@ -1,5 +1,4 @@
 using FFImageLoading.Forms;
-using Guillotine.Shared.ExternalModels.Sleeper;
 using Guillotine.Shared.Models;
 using Rg.Plugins.Popup.Extensions;
 using Syncfusion.Licensing;
@@ -9,15 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LeagueStandingsPage : ContentPage
     {
-        public LeagueStandingsPage()
-        {
-            SfListViewBrushes.Register();
-            InitializeComponent();
-        }
-
         private DataTemplate CreateStandingsItemTemplate()
         {
             return new DataTemplate(() =>

@@ -1,8 +1,4 @@
-using Guillotine.Shared.Interfaces;
 using Guillotine.Shared.Models;
-using Guillotine.Shared.Extensions;
-using Guillotine.Shared.Events;
-using Guillotine.Shared.Services;
 using MvvmHelpers;
 using Plugin.FirebasePushNotification;
 using Rg.Plugins.Popup.Extensions;
@@ -13,7 +9,6 @@ using Xamarin.CommunityToolkit.UI.Views.Options;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Syncfusion.ListView.XForms.Control;
-using Guillotine.Shared.Enums;
 
 namespace Guillotine.Views;
 
