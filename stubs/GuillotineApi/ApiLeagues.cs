@@ -1,4 +1,4 @@
-// Stand-in for the Guillotine backend (not served here): lobby, my teams, leagues and private leagues.
+// Stand-in for the Guillotine backend (not served here): the My Teams flyout, the activity feed and the banner ads.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -65,7 +65,6 @@ namespace GuillotineApi
             if (team == null)
                 return Fail("Team not found.", new GuillotineZombieStandings { HumanTeams = new List<GuillotineHumanTeamStandings>(), ZombieTeams = new List<GuillotineZombieTeamStandings>() });
             var league = S.LeagueOf(team);
-            string Initial(User u) => u == null ? "" : u.FirstName + " " + (u.LastName.Length > 0 ? u.LastName.Substring(0, 1) + "." : "");
             return Ok(new GuillotineZombieStandings
             {
                 HumanTeams = league.Teams.Where(t => !t.Chopped && !t.Zombie).OrderByDescending(t => t.TotalPoints).Select(t =>

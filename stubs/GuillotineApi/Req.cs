@@ -44,13 +44,6 @@ namespace GuillotineApi
             return req;
         }
 
-        public static Req FromJson(string body)
-        {
-            var req = new Req { Raw = body ?? "" };
-            req.Parse(req.Raw);
-            return req;
-        }
-
         void Parse(string body)
         {
             if (string.IsNullOrWhiteSpace(body))

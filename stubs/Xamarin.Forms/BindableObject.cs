@@ -24,8 +24,6 @@ namespace Xamarin.Forms
         public delegate bool ValidateValueDelegate(BindableObject bindable, object value);
         public delegate object CreateDefaultValueDelegate(BindableObject bindable);
 
-        public static readonly object UnsetValue = new object();
-
         BindableProperty(string propertyName, Type returnType, Type declaringType, object defaultValue, BindingMode defaultBindingMode,
             ValidateValueDelegate validateValue, BindingPropertyChangedDelegate propertyChanged, BindingPropertyChangingDelegate propertyChanging,
             CoerceValueDelegate coerceValue, CreateDefaultValueDelegate defaultValueCreator, bool isReadOnly, bool isAttached)
@@ -218,15 +216,6 @@ namespace Xamarin.Forms
             if (binding == null)
                 throw new ArgumentNullException(nameof(binding));
             SetBindingCore(targetProperty, binding, ValueLayer.Local, null);
-        }
-
-        public void RemoveBinding(BindableProperty property)
-        {
-            var slot = GetSlot(property, false);
-            if (slot?.LocalBinding == null)
-                return;
-            slot.LocalBinding.Unapply();
-            slot.LocalBinding = null;
         }
 
         public static void SetInheritedBindingContext(BindableObject bindable, object value)
@@ -519,13 +508,5 @@ namespace Xamarin.Forms
         {
             return Internals.ResourceLookup.TryGetApplicationResource(key, out value);
         }
-
-        internal bool HasLocalValue(BindableProperty property)
-        {
-            var slot = GetSlot(property, false);
-            return slot != null && (slot.HasLocal || slot.LocalBinding != null);
-        }
-
-        internal IEnumerable<BindableProperty> SetProperties => _slots.Keys;
     }
 }

@@ -18,24 +18,7 @@ namespace Xamarin.Forms
     {
         ObservableCollection<IGestureRecognizer> _gestures;
 
-        public IList<IGestureRecognizer> GestureRecognizers
-        {
-            get
-            {
-                if (_gestures == null)
-                {
-                    _gestures = new ObservableCollection<IGestureRecognizer>();
-                    _gestures.CollectionChanged += (s, e) =>
-                    {
-                        foreach (var old in (e.OldItems ?? new object[0]).OfType<Element>())
-                            RemoveChild(old);
-                        foreach (var added in (e.NewItems ?? new object[0]).OfType<Element>())
-                            AddChild(added);
-                    };
-                }
-                return _gestures;
-            }
-        }
+        public IList<IGestureRecognizer> GestureRecognizers => _gestures ?? (_gestures = AdoptingCollection<IGestureRecognizer>());
 
         internal override IEnumerable<Element> ChildElements
             => _gestures == null ? base.ChildElements : base.ChildElements.Concat(_gestures.OfType<Element>());
@@ -106,10 +89,6 @@ namespace Xamarin.Forms
             Command?.Execute(CommandParameter);
             Clicked?.Invoke(this, EventArgs.Empty);
         }
-
-        public void SendPressed() => Pressed?.Invoke(this, EventArgs.Empty);
-
-        public void SendReleased() => Released?.Invoke(this, EventArgs.Empty);
     }
 
     public partial class ImageButton
@@ -184,9 +163,6 @@ namespace Xamarin.Forms
             get => (Uri)GetValue(UriProperty);
             set => SetValue(UriProperty, value);
         }
-
-        public bool CachingEnabled { get; set; } = true;
-        public TimeSpan CacheValidity { get; set; } = TimeSpan.FromDays(1);
 
         public override string ToString() => Uri?.ToString();
     }
@@ -584,9 +560,6 @@ namespace Xamarin.Forms
         public event EventHandler<WebNavigatedEventArgs> Navigated;
         public event EventHandler ReloadRequested;
 
-        public bool CanGoBack => false;
-        public bool CanGoForward => false;
-
         // The stand-in has no browser engine: a page "loads" at once, with the usual events.
         void Load(WebViewSource source, WebNavigationEvent kind)
         {
@@ -596,25 +569,11 @@ namespace Xamarin.Forms
             Navigated?.Invoke(this, new WebNavigatedEventArgs(kind, source, url, navigating.Cancel ? WebNavigationResult.Cancel : WebNavigationResult.Success));
         }
 
-        public void GoBack()
-        {
-        }
-
-        public void GoForward()
-        {
-        }
-
         public void Reload()
         {
             ReloadRequested?.Invoke(this, EventArgs.Empty);
             if (Source != null)
                 Load(Source, WebNavigationEvent.Refresh);
-        }
-
-        public Task<string> EvaluateJavaScriptAsync(string script) => Task.FromResult<string>(null);
-
-        public void Eval(string script)
-        {
         }
     }
 }

@@ -24,7 +24,6 @@ namespace Xamarin.Forms
         public static string RuntimePlatform => Android;
         public static TargetIdiom Idiom => TargetIdiom.Phone;
         public static IReadOnlyList<string> Flags => _flags;
-        public static bool IsInvokeRequired => !MainThreadDispatcher.IsMainThread;
 
         public static void SetFlags(IReadOnlyList<string> flags) => _flags = flags ?? new List<string>();
 
@@ -149,8 +148,6 @@ namespace Xamarin.Forms
         public bool CanExecute(object parameter) => _canExecute == null || _canExecute(parameter);
 
         public void Execute(object parameter) => _execute(parameter);
-
-        public void ChangeCanExecute() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 
     public sealed partial class Command<T> : Command
@@ -412,35 +409,11 @@ namespace Xamarin.Forms
             return Done;
         }
 
-        public static Task<bool> RelScaleTo(this VisualElement view, double dscale, uint length = 250, Easing easing = null)
-        {
-            view.Scale += dscale;
-            return Done;
-        }
-
         public static Task<bool> TranslateTo(this VisualElement view, double x, double y, uint length = 250, Easing easing = null)
         {
             view.TranslationX = x;
             view.TranslationY = y;
             return Done;
-        }
-
-        public static Task<bool> RotateTo(this VisualElement view, double rotation, uint length = 250, Easing easing = null)
-        {
-            view.Rotation = rotation;
-            return Done;
-        }
-
-        public static Task<bool> RelRotateTo(this VisualElement view, double drotation, uint length = 250, Easing easing = null)
-        {
-            view.Rotation += drotation;
-            return Done;
-        }
-
-        public static Task<bool> LayoutTo(this VisualElement view, Rectangle bounds, uint length = 250, Easing easing = null) => Done;
-
-        public static void CancelAnimations(this VisualElement view)
-        {
         }
     }
 }

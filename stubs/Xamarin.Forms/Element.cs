@@ -18,8 +18,6 @@ namespace Xamarin.Forms
 
         public Guid Id { get; } = Guid.NewGuid();
         public string StyleId { get; set; }
-        public string AutomationId { get; set; }
-        public string ClassId { get; set; }
 
         public Element Parent
         {
@@ -93,6 +91,20 @@ namespace Xamarin.Forms
         {
             if (child != null)
                 OnChildRemoved(child);
+        }
+
+        // A list whose items that are elements become this element's children (gesture recognizers).
+        internal ObservableCollection<T> AdoptingCollection<T>()
+        {
+            var list = new ObservableCollection<T>();
+            list.CollectionChanged += (s, e) =>
+            {
+                foreach (var old in (e.OldItems ?? new object[0]).OfType<Element>())
+                    RemoveChild(old);
+                foreach (var added in (e.NewItems ?? new object[0]).OfType<Element>())
+                    AddChild(added);
+            };
+            return list;
         }
 
         protected override void OnBindingContextChanged()
@@ -396,7 +408,6 @@ namespace Xamarin.Forms
 
         public event EventHandler<FocusEventArgs> Focused;
         public event EventHandler<FocusEventArgs> Unfocused;
-        public event EventHandler SizeChanged;
 
         public bool Focus()
         {
@@ -446,17 +457,6 @@ namespace Xamarin.Forms
         public IList<Behavior> Behaviors => _behaviors ?? (_behaviors = new AttachedCollection<Behavior>(this));
 
         public IList<TriggerBase> Triggers => _triggers ?? (_triggers = new AttachedCollection<TriggerBase>(this));
-
-        // The element and all its parents are visible.
-        internal bool IsShown()
-        {
-            for (Element e = this; e != null; e = e.Parent)
-            {
-                if (e is VisualElement v && !v.IsVisible)
-                    return false;
-            }
-            return true;
-        }
     }
 
     public partial class FocusEventArgs : EventArgs
@@ -497,24 +497,7 @@ namespace Xamarin.Forms
             set => SetValue(MarginProperty, value);
         }
 
-        public IList<IGestureRecognizer> GestureRecognizers
-        {
-            get
-            {
-                if (_gestures == null)
-                {
-                    _gestures = new ObservableCollection<IGestureRecognizer>();
-                    _gestures.CollectionChanged += (s, e) =>
-                    {
-                        foreach (var old in (e.OldItems ?? new object[0]).OfType<Element>())
-                            RemoveChild(old);
-                        foreach (var added in (e.NewItems ?? new object[0]).OfType<Element>())
-                            AddChild(added);
-                    };
-                }
-                return _gestures;
-            }
-        }
+        public IList<IGestureRecognizer> GestureRecognizers => _gestures ?? (_gestures = AdoptingCollection<IGestureRecognizer>());
 
         internal override IEnumerable<Element> ChildElements
             => _gestures == null ? base.ChildElements : base.ChildElements.Concat(_gestures.OfType<Element>());

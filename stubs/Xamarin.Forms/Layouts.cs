@@ -76,14 +76,6 @@ namespace Xamarin.Forms
         public event EventHandler LayoutChanged;
 
         public void ForceLayout() => LayoutChanged?.Invoke(this, EventArgs.Empty);
-
-        public void RaiseChild(View view)
-        {
-        }
-
-        public void LowerChild(View view)
-        {
-        }
     }
 
     [ContentProperty(nameof(Children))]

@@ -273,8 +273,6 @@ namespace Xamarin.Forms
 
     public partial class ItemsViewScrolledEventArgs : EventArgs
     {
-        public double HorizontalDelta { get; set; }
-        public double VerticalDelta { get; set; }
         public double HorizontalOffset { get; set; }
         public double VerticalOffset { get; set; }
         public int FirstVisibleItemIndex { get; set; }
@@ -364,7 +362,6 @@ namespace Xamarin.Forms
 
         public event EventHandler<ItemsViewScrolledEventArgs> Scrolled;
         public event EventHandler<ScrollToRequestEventArgs> ScrollToRequested;
-        public event EventHandler RemainingItemsThresholdReached;
 
         public IReadOnlyList<RealizedItem> RealizedItems => Realizer.Items;
 
@@ -550,8 +547,6 @@ namespace Xamarin.Forms
             get => (bool)GetValue(CanReorderItemsProperty);
             set => SetValue(CanReorderItemsProperty, value);
         }
-
-        public event EventHandler ReorderCompleted;
     }
 
     public partial class CollectionView : ReorderableItemsView
@@ -764,8 +759,6 @@ namespace Xamarin.Forms
 
         public double Height { get; set; } = -1;
 
-        public IList<MenuItem> ContextActions { get; } = new ObservableCollection<MenuItem>();
-
         public event EventHandler Tapped;
         public event EventHandler Appearing;
         public event EventHandler Disappearing;
@@ -819,18 +812,6 @@ namespace Xamarin.Forms
 
         public object SelectedItem { get; }
         public int SelectedItemIndex { get; }
-    }
-
-    public partial class ItemVisibilityEventArgs : EventArgs
-    {
-        public ItemVisibilityEventArgs(object item, int itemIndex)
-        {
-            Item = item;
-            ItemIndex = itemIndex;
-        }
-
-        public object Item { get; }
-        public int ItemIndex { get; }
     }
 
     public partial class ListView : View, IItemsHost
@@ -971,8 +952,6 @@ namespace Xamarin.Forms
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
         public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;
         public event EventHandler Refreshing;
-        public event EventHandler<ItemVisibilityEventArgs> ItemAppearing;
-        public event EventHandler<ItemVisibilityEventArgs> ItemDisappearing;
         public event EventHandler<ScrolledEventArgs> Scrolled;
 
         public IReadOnlyList<RealizedItem> RealizedItems => Realizer.Items;
@@ -1013,8 +992,6 @@ namespace Xamarin.Forms
             if (RefreshCommand?.CanExecute(null) == true)
                 RefreshCommand.Execute(null);
         }
-
-        public void EndRefresh() => IsRefreshing = false;
 
         public void ScrollTo(object item, ScrollToPosition position, bool animated)
         {

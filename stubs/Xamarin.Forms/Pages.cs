@@ -108,8 +108,6 @@ namespace Xamarin.Forms
 
         public IDictionary<string, object> Properties { get; } = new Dictionary<string, object>();
 
-        public Task SavePropertiesAsync() => Task.CompletedTask;
-
         // The stand-in runs in the light theme.
         public OSAppTheme RequestedTheme => UserAppTheme == OSAppTheme.Unspecified ? OSAppTheme.Light : UserAppTheme;
 
@@ -145,10 +143,6 @@ namespace Xamarin.Forms
             _started = true;
             UpdateVisiblePages();
         }
-
-        public void SendSleep() => OnSleep();
-
-        public void SendResume() => OnResume();
 
         public void SendAppLinkRequestReceived(Uri uri) => OnAppLinkRequestReceived(uri);
 
@@ -333,8 +327,6 @@ namespace Xamarin.Forms
 
         public IList<ToolbarItem> ToolbarItems => _toolbarItems;
 
-        public bool HasAppeared => _hasAppeared;
-
         public event EventHandler Appearing;
         public event EventHandler Disappearing;
         public event EventHandler LayoutChanged;
@@ -348,10 +340,6 @@ namespace Xamarin.Forms
         }
 
         protected virtual bool OnBackButtonPressed() => false;
-
-        protected virtual void OnSizeAllocated(double width, double height)
-        {
-        }
 
         public void SendAppearing()
         {

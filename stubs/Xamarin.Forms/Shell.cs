@@ -144,15 +144,8 @@ namespace Xamarin.Forms
                 Routes[route] = () => factory();
         }
 
-        public static void UnRegisterRoute(string route)
-        {
-            lock (Routes)
-                Routes.Remove(route);
-        }
-
         public static string GetRoute(BindableObject obj) => (string)obj.GetValue(RouteProperty);
         public static void SetRoute(Element obj, string value) => obj.SetValue(RouteProperty, value);
-        public static string FormatRoute(string route) => route;
 
         internal static bool IsRegistered(string route)
         {
@@ -553,8 +546,6 @@ namespace Xamarin.Forms
             get => (DataTemplate)GetValue(ContentTemplateProperty);
             set => SetValue(ContentTemplateProperty, value);
         }
-
-        internal bool HasPage => _page != null;
 
         // The page is made from the template the first time it is shown.
         internal Page GetOrCreatePage()

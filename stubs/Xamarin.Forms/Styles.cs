@@ -24,9 +24,7 @@ namespace Xamarin.Forms
 
         public Type TargetType { get; }
         public Style BasedOn { get; set; }
-        public string BaseResourceKey { get; set; }
         public bool ApplyToDerivedTypes { get; set; }
-        public bool CanCascade { get; set; }
         public string Class { get; set; }
         public IList<Setter> Setters { get; } = new List<Setter>();
         // Triggers and behaviors of a style attach to each styled element, not to the style.

@@ -63,6 +63,21 @@ namespace Guillotine.Tests
             return Do("tap SIGN IN");
         }
 
+        // Signs in and closes the My Teams flyout the lineup opens with.
+        public string LogInAndCloseMyTeams(string email = "alice@example.com")
+        {
+            LogIn(email);
+            return Do("tap Close");
+        }
+
+        // LEAGUE MENU > League Data > the tile.
+        public string OpenLeagueData(string tile)
+        {
+            Do("tap LEAGUE MENU");
+            Do("tap League Data");
+            return Do("tap " + tile);
+        }
+
         // Lets the phone's time pass until the screen shows the text (the splash routes on after its first server call).
         public string WaitFor(string text, double seconds = 10)
         {

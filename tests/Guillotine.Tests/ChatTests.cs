@@ -8,12 +8,6 @@ namespace Guillotine.Tests
     // Issue 14: league chat and direct messages, the inbox and the message board of league 301 (alice 3011, bob 3012).
     public class ChatTests
     {
-        static void LogIn(AppHarness app, string email)
-        {
-            app.LogIn(email);
-            app.Do("tap Close");
-        }
-
         static string OpenChat(AppHarness app)
         {
             app.Do("tap LEAGUE MENU");
@@ -26,7 +20,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                LogIn(app, "alice@example.com");
+                app.LogInAndCloseMyTeams("alice@example.com");
                 Assert.Contains("Who's getting chopped this week?", OpenChat(app));
                 app.Do("type Enter message Hello league");
                 var screen = app.Do("tap fl_icon_SendMessage_Light");
@@ -36,7 +30,7 @@ namespace Guillotine.Tests
                 app.Do("back");
                 app.Do("tap fl_icon_Menu_Light");
                 app.Do("tap Sign Out");
-                LogIn(app, "bob@example.com");
+                app.LogInAndCloseMyTeams("bob@example.com");
                 screen = OpenChat(app);
                 Assert.Contains("Alice's Axes", screen);
                 Assert.Contains("Hello league", screen);
@@ -49,7 +43,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                LogIn(app, "alice@example.com");
+                app.LogInAndCloseMyTeams("alice@example.com");
                 OpenChat(app);
                 var s = app.Server.State;
                 lock (s)
@@ -64,7 +58,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                LogIn(app, "alice@example.com");
+                app.LogInAndCloseMyTeams("alice@example.com");
                 OpenChat(app);
                 int before = app.Server.State.Chat.Count;
                 app.Do("type Enter message    ");
@@ -79,7 +73,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                LogIn(app, "alice@example.com");
+                app.LogInAndCloseMyTeams("alice@example.com");
                 OpenChat(app);
                 var screen = app.Do("tap DIRECT MESSAGES");
                 Assert.Contains("- Bob's Blades\n  NEW\n  Alice, interested in a trade?", screen.Replace("\r", ""));
@@ -103,7 +97,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                LogIn(app, "alice@example.com");
+                app.LogInAndCloseMyTeams("alice@example.com");
                 var screen = app.Do("tap fl_icon_Messages_Light");
                 Assert.Contains("Sunday Survivors\n  NEW\n  Carol's Cleavers\n  Not me, my lineup is stacked.", screen.Replace("\r", ""));
 
@@ -121,10 +115,8 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                LogIn(app, "alice@example.com");
-                app.Do("tap LEAGUE MENU");
-                app.Do("tap League Data");
-                var screen = app.Do("tap Messages");
+                app.LogInAndCloseMyTeams("alice@example.com");
+                var screen = app.OpenLeagueData("Messages");
                 Assert.Contains("[[Carol's Cleavers]: Trade deadline?]", screen);
 
                 app.Do("type Enter Subject Waivers");
@@ -146,10 +138,8 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                LogIn(app, "alice@example.com");
-                app.Do("tap LEAGUE MENU");
-                app.Do("tap League Data");
-                app.Do("tap Messages");
+                app.LogInAndCloseMyTeams("alice@example.com");
+                app.OpenLeagueData("Messages");
                 app.Do("type Enter message No subject");
                 Assert.Contains("Please enter a subject and a message.", app.Do("tap Submit"));
                 Assert.Single(app.Server.State.Board);

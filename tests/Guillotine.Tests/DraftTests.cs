@@ -118,9 +118,7 @@ namespace Guillotine.Tests
             {
                 EnterDraftRoom(app, "alice@example.com", 401);
                 app.Do("tap Close");
-                app.Do("tap LEAGUE MENU");
-                app.Do("tap League Data");
-                var screen = app.Do("tap Draft Board");
+                var screen = app.OpenLeagueData("Draft Board");
                 Assert.Contains("DRAFT BOARD", screen);
                 Assert.Contains("CAROL DRAFTS", screen);
                 Assert.Contains("ROBO PICKS", screen);

@@ -10,16 +10,8 @@ namespace Guillotine.Tests
         static AppHarness LoggedIn()
         {
             var app = new AppHarness();
-            app.LogIn("alice@example.com");
-            app.Do("tap Close");
+            app.LogInAndCloseMyTeams("alice@example.com");
             return app;
-        }
-
-        static string LeagueData(AppHarness app, string tile)
-        {
-            app.Do("tap LEAGUE MENU");
-            app.Do("tap League Data");
-            return app.Do("tap " + tile);
         }
 
         // J24: the league's teams and scores for a week; a team opens its scoreboard.
@@ -104,7 +96,7 @@ namespace Guillotine.Tests
         {
             using (var app = LoggedIn())
             {
-                var screen = LeagueData(app, "Standings");
+                var screen = app.OpenLeagueData("Standings");
                 Assert.Contains("popup: LeagueStandingsPopup", screen);
                 Assert.Contains("Remaining Teams", screen);
                 Assert.Contains("[Alice's Axes]\n96.60\n$640", screen.Replace("\r", ""));
@@ -129,7 +121,7 @@ namespace Guillotine.Tests
             using (var app = LoggedIn())
             {
                 OpenFromMyTeams(app, "Alice's Survivors");
-                var screen = LeagueData(app, "Standings");
+                var screen = app.OpenLeagueData("Standings");
                 Assert.Contains("== LeagueStandingsZombiePage ==", screen);
                 Assert.Contains("Human Teams", screen);
                 var vm = (Guillotine.ViewModels.LeagueStandingsZombieViewModel)app.Phone.CurrentPage.BindingContext;
@@ -150,7 +142,7 @@ namespace Guillotine.Tests
                     app.Server.State.LeagueById(301).EndWeek = 4;
                 }
                 OpenFromMyTeams(app, "Alice's Axes");
-                var screen = LeagueData(app, "Standings");
+                var screen = app.OpenLeagueData("Standings");
                 Assert.Contains("Guillotine Champion", screen);
                 Assert.DoesNotContain("Remaining Teams", screen);
             }
@@ -162,7 +154,7 @@ namespace Guillotine.Tests
         {
             using (var app = LoggedIn())
             {
-                var screen = LeagueData(app, "Graveyard");
+                var screen = app.OpenLeagueData("Graveyard");
                 Assert.Contains("popup: GraveyardPopup", screen);
                 Assert.Contains("Week 2\n  Erin's Edge\n  53.00 points", screen.Replace("\r", ""));
                 Assert.Contains("Week 1\n  Lumberjacks\n  56.00 points", screen.Replace("\r", ""));
@@ -185,7 +177,7 @@ namespace Guillotine.Tests
                     s.Log(league, GuillotineApi.TransactionType.FaabPickup, s.TeamById(3013), "P12", null, 40);
                     s.Log(league, GuillotineApi.TransactionType.Trade, s.TeamById(3012), trade: s.Trades.First(t => t.Id == 6001));
                 }
-                var screen = LeagueData(app, "Transactions");
+                var screen = app.OpenLeagueData("Transactions");
                 Assert.Contains("Darius Dunn", screen);
                 Assert.Contains("Via FCFS", screen);
                 Assert.Contains("FAAB $40", screen);

@@ -13,8 +13,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                app.LogIn("bob@example.com");
-                app.Do("tap Close");
+                app.LogInAndCloseMyTeams("bob@example.com");
                 var screen = app.Do("tab Lobby");
                 Assert.Contains("Join the High Stakes Chop", screen);
                 Assert.Contains("Chopping Block Free-For-All", screen);
@@ -42,8 +41,7 @@ namespace Guillotine.Tests
             {
                 try
                 {
-                    app.LogIn("bob@example.com");
-                    app.Do("tap Close");
+                    app.LogInAndCloseMyTeams("bob@example.com");
                     app.Do("tab Lobby");
                     lock (app.Server.State)
                         app.Server.State.LeagueById(101).Locked = true;
@@ -65,8 +63,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                app.LogIn("bob@example.com");
-                app.Do("tap Close");
+                app.LogInAndCloseMyTeams("bob@example.com");
                 app.Do("tab Lobby");
                 Assert.Contains("[Join League]", app.Do("tap ENTER"));
                 Assert.Contains("This league is free to enter.", app.Do("tap Join League"));
@@ -84,8 +81,7 @@ namespace Guillotine.Tests
             using (var app = new AppHarness())
             using (new PhoneLocation())
             {
-                app.LogIn("bob@example.com");
-                app.Do("tap Close");
+                app.LogInAndCloseMyTeams("bob@example.com");
                 app.Do("tab Lobby");
                 app.Do("tap ENTER #2");
                 app.Do("tap Join League");

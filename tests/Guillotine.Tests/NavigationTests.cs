@@ -82,8 +82,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                app.LogIn("alice@example.com");
-                app.Do("tap Close");
+                app.LogInAndCloseMyTeams("alice@example.com");
                 var screen = app.Do("tap LEAGUE MENU");
                 Assert.Contains("== popup: LeagueMenuPopup ==", screen);
                 Assert.Contains("Sunday Survivors", screen);
@@ -108,8 +107,7 @@ namespace Guillotine.Tests
                     app.Server.State.LeagueById(301).AllowTrading = false;
                     app.Server.State.LeagueById(301).FaabOpen = false;
                 }
-                app.LogIn("alice@example.com");
-                app.Do("tap Close");
+                app.LogInAndCloseMyTeams("alice@example.com");
                 var screen = app.Do("tap LEAGUE MENU");
                 Assert.DoesNotContain("[Trades]", screen);
                 Assert.Contains("[Waivers]", screen);
@@ -123,8 +121,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                app.LogIn("alice@example.com");
-                app.Do("tap Close");
+                app.LogInAndCloseMyTeams("alice@example.com");
                 var screen = app.Do("tap fl_icon_Notifications_Light");
                 Assert.Contains("NOTIFICATIONS", screen);
                 Assert.Contains("Bob's Blades sent you a trade offer.", screen);
@@ -169,8 +166,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                app.LogIn("alice@example.com");
-                app.Do("tap Close");
+                app.LogInAndCloseMyTeams("alice@example.com");
                 app.Do("tap LEAGUE MENU");
                 Assert.Contains("-- alert: Message from PriroLin --", app.Do("tap My Teams"));
                 var screen = app.Do("answer OK");
@@ -194,8 +190,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                app.LogIn("alice@example.com");
-                app.Do("tap Close");
+                app.LogInAndCloseMyTeams("alice@example.com");
                 app.Do("tap LEAGUE MENU");
                 app.Do("tap My Teams");
                 app.Do("answer OK");

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Threading;
 using GuillotineApi;
 using Xunit;
 
@@ -8,15 +7,6 @@ namespace Guillotine.Tests
     // Issue 11: the Players tab (FAAB bid groups, results, chop data) and first come, first served pickups, in league 301.
     public class PlayersTests
     {
-        // From the app's start: signs in and closes the My Teams flyout the lineup opens with.
-        internal static void Start(AppHarness app, string email = "alice@example.com")
-        {
-            for (int i = 0; i < 100 && !app.Screen.Contains("Email Address"); i++)
-                Thread.Sleep(100);
-            app.LogIn(email);
-            app.Do("tap Close");
-        }
-
         static void AddBidGroup(AppHarness app, int teamId, string playerId, int amount, params string[] drops)
         {
             lock (app.Server.State)
@@ -25,7 +15,7 @@ namespace Guillotine.Tests
 
         static string OpenNewBid(AppHarness app)
         {
-            Start(app);
+            app.LogInAndCloseMyTeams();
             app.Do("tab Players");
             app.Do("tap CREATE WAIVER BID");
             app.Do("tap ADD PRIMARY PLAYER");
@@ -39,7 +29,7 @@ namespace Guillotine.Tests
             using (var app = new AppHarness())
             {
                 AddBidGroup(app, 3011, "P02", 45, "P13");
-                Start(app);
+                app.LogInAndCloseMyTeams();
                 var hub = app.Do("tab Players");
                 Assert.Contains("Bid: Marcus Dalton\n$45\nDrop: Hector Tate\n[EDIT]\n[COPY]\n[DELETE]", hub.Replace("\r", ""));
                 Assert.Contains("[FAAB RESULTS]", hub);
@@ -59,7 +49,7 @@ namespace Guillotine.Tests
             using (var app = new AppHarness())
             {
                 AddBidGroup(app, 3011, "P02", 45, "P13");
-                Start(app);
+                app.LogInAndCloseMyTeams();
                 app.Do("tab Players");
                 app.Do("tap COPY");
                 Assert.Contains("[entry Bid: 45]", app.Do("answer Yes"));
@@ -81,7 +71,7 @@ namespace Guillotine.Tests
                 AddBidGroup(app, 3011, "P02", 45, "P13");
                 var league = app.Server.State.LeagueById(301);
                 league.FaabOpen = league.FcfsOpen = false;
-                Start(app);
+                app.LogInAndCloseMyTeams();
                 var hub = app.Do("tab Players");
                 Assert.Contains("Free agency is closed", hub);
                 Assert.DoesNotContain("CREATE WAIVER BID", hub);
@@ -96,7 +86,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                Start(app);
+                app.LogInAndCloseMyTeams();
                 app.Do("tab Players");
                 app.Do("tap FREE AGENTS");
                 Assert.Contains("PRIMARY PLAYER\n  [?]\n  - Ivan Nash", app.Do("swipe Ivan Nash right").Replace("\r", ""));
@@ -164,7 +154,7 @@ namespace Guillotine.Tests
                 AddBidGroup(app, 3011, "P02", 45, "P13");
                 AddBidGroup(app, 3012, "P02", 70, "P26");
                 Assert.Equal("2 bid group(s) processed, 1 player(s) awarded.", app.Server.State.RunFaabRound(301).Message);
-                Start(app);
+                app.LogInAndCloseMyTeams();
                 app.Do("tab Players");
 
                 var results = app.Do("tap FAAB RESULTS").Replace("\r", "");
@@ -184,7 +174,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                Start(app);
+                app.LogInAndCloseMyTeams();
                 app.Do("tap LEAGUE MENU");
                 app.Do("tap Players");
                 Assert.Contains("Marcus Dalton", app.Do("tap Add #1"));
@@ -205,7 +195,7 @@ namespace Guillotine.Tests
             using (var app = new AppHarness())
             {
                 app.Server.State.LeagueById(301).FaabOpen = false;
-                Start(app);
+                app.LogInAndCloseMyTeams();
                 Assert.Contains("QUARTERBACKS", app.Do("tap FCFS Free Agents"));
                 app.Do("tap ADD #1");
                 app.Do("tap DROP #2");

@@ -61,8 +61,7 @@ namespace Guillotine.Tests
                 lock (app.Server.State)
                     app.Server.State.NflWeek = 10;
                 app.Restart();
-                app.LogIn("carol@example.com");
-                app.Do("tap Close");
+                app.LogInAndCloseMyTeams("carol@example.com");
                 app.Do("tab Lobby");
                 app.Do("tap PRIVATE");
                 Assert.Contains("New leagues will be available to be created next year.", app.Do("tap CREATE PRIVATE LEAGUE"));
@@ -76,8 +75,7 @@ namespace Guillotine.Tests
             using (var app = new AppHarness())
             using (new PendingLink())
             {
-                app.LogIn("bob@example.com");
-                app.Do("tap Close");
+                app.LogInAndCloseMyTeams("bob@example.com");
                 var screen = app.Do("open https://fantasyhub.example/joinprivateleague?refid=FRIENDS1");
                 Assert.Contains("Friends & Foes", screen);
                 Assert.Contains("Carol Chen (carol@example.com)", screen);
@@ -161,8 +159,7 @@ namespace Guillotine.Tests
 
         static void OpenLeagueSetup(AppHarness app, string email)
         {
-            app.LogIn(email);
-            app.Do("tap Close");
+            app.LogInAndCloseMyTeams(email);
             app.Do("tab Lobby");
             app.Do("tap PRIVATE");
             app.Do("tap CREATE PRIVATE LEAGUE");

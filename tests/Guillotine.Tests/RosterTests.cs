@@ -15,8 +15,7 @@ namespace Guillotine.Tests
         static AppHarness Alice()
         {
             var app = new AppHarness();
-            app.LogIn("alice@example.com");
-            app.Do("tap Close");
+            app.LogInAndCloseMyTeams("alice@example.com");
             return app;
         }
 
@@ -126,9 +125,7 @@ namespace Guillotine.Tests
         {
             using (var app = Alice())
             {
-                app.Do("tap LEAGUE MENU");
-                app.Do("tap League Data");
-                Assert.Contains("[T. Irving]", app.Do("tap Drop Player"));
+                Assert.Contains("[T. Irving]", app.OpenLeagueData("Drop Player"));
 
                 Assert.Contains("Are you sure you want to drop Tyler Irving (QB)?", app.Do("tap icon_minus #1"));
                 var screen = app.Do("answer Yes");
@@ -144,9 +141,7 @@ namespace Guillotine.Tests
         {
             using (var app = Alice())
             {
-                app.Do("tap LEAGUE MENU");
-                app.Do("tap League Data");
-                app.Do("tap Drop Player");
+                app.OpenLeagueData("Drop Player");
                 lock (app.Server.State)
                     app.Server.State.DropPlayer(app.Server.State.LeagueById(301), AliceTeam(app), "P03");
 

@@ -19,7 +19,7 @@ namespace Guillotine.Tests
         // Launch > Create (their player, their FAAB, my player) > Submit: the offer shows for both teams.
         static string ProposeJensenAndFaabForRivers(AppHarness app)
         {
-            PlayersTests.Start(app);
+            app.LogInAndCloseMyTeams();
             app.Do("tab Players");
             app.Do("tap TRADES");
             app.Do("tap CREATE TRADE OFFER");
@@ -50,7 +50,7 @@ namespace Guillotine.Tests
                 app.Do("tab Roster");
                 app.Do("tap fl_icon_Menu_Light");
                 app.Do("tap Sign Out");
-                PlayersTests.Start(app, "bob@example.com");
+                app.LogInAndCloseMyTeams("bob@example.com");
                 app.Do("tap LEAGUE MENU");
                 Assert.Contains("Trade Offered By:\nAlice's Axes", app.Do("tap Trades").Replace("\r", ""));
             }
@@ -62,7 +62,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                PlayersTests.Start(app);
+                app.LogInAndCloseMyTeams();
                 app.Do("tab Players");
                 app.Do("tap TRADES");
                 app.Do("tap CREATE TRADE OFFER");
@@ -88,7 +88,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
-                PlayersTests.Start(app);
+                app.LogInAndCloseMyTeams();
                 app.Do("tap LEAGUE MENU");
                 var offer = app.Do("tap Trades").Replace("\r", "");
                 Assert.Contains("You Get\nYou Give\nJensen\nHardy\nFAAB: $50\nFAAB: $0", offer);
@@ -111,7 +111,7 @@ namespace Guillotine.Tests
             using (var app = new AppHarness())
             {
                 AddOffer(app, 6002, 3011, 3012, new[] { "P08" }, new[] { "P10" });
-                PlayersTests.Start(app);
+                app.LogInAndCloseMyTeams();
                 app.Do("tab Players");
                 app.Do("tap TRADES");
                 Assert.Contains("Are you sure you want to reject this trade?", app.Do("tap REJECT"));
@@ -133,7 +133,7 @@ namespace Guillotine.Tests
             using (var app = new AppHarness())
             {
                 AddOffer(app, 6002, 3012, 3011, new[] { "P46", "P50" }, new[] { "P49" });
-                PlayersTests.Start(app);
+                app.LogInAndCloseMyTeams();
                 app.Do("tab Players");
                 app.Do("tap TRADES");
                 app.Do("tap ACCEPT");
@@ -156,7 +156,7 @@ namespace Guillotine.Tests
             {
                 lock (app.Server.State)
                     app.Server.State.TeamById(3012).Roster.RemoveAll(r => r.PlayerId == "P46");
-                PlayersTests.Start(app);
+                app.LogInAndCloseMyTeams();
                 app.Do("tab Players");
                 app.Do("tap TRADES");
                 app.Do("tap ACCEPT");

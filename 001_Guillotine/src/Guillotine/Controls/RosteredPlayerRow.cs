@@ -1,4 +1,3 @@
-using System.Windows.Input;
 using Guillotine.Shared.Models;
 using Xamarin.Forms;
 
@@ -8,39 +7,18 @@ namespace Guillotine.Controls
     // Shows the player's name (a tap runs ShowPlayerCardCommand with the player), team and position, injury, the next game
     // (the bye week in the draft room) and the projection; "Empty" when the slot is not filled. A tap on the row runs
     // TapRowCommand with LineupRowIdentifier.
-    public class RosteredPlayerRow : ContentView
+    public class RosteredPlayerRow : RosteredPlayerRowBase
     {
-        public static readonly BindableProperty PlayerProperty =
-            BindableProperty.Create(nameof(Player), typeof(RosteredPlayerViewModel), typeof(RosteredPlayerRow), null, propertyChanged: OnRowChanged);
-
-        public static readonly BindableProperty FilledProperty =
-            BindableProperty.Create(nameof(Filled), typeof(bool), typeof(RosteredPlayerRow), false, propertyChanged: OnRowChanged);
-
-        public static readonly BindableProperty LineupRowIdentifierProperty =
-            BindableProperty.Create(nameof(LineupRowIdentifier), typeof(string), typeof(RosteredPlayerRow), null);
-
-        public static readonly BindableProperty TapRowCommandProperty =
-            BindableProperty.Create(nameof(TapRowCommand), typeof(ICommand), typeof(RosteredPlayerRow), null);
-
-        public static readonly BindableProperty ShowPlayerCardCommandProperty =
-            BindableProperty.Create(nameof(ShowPlayerCardCommand), typeof(ICommand), typeof(RosteredPlayerRow), null);
-
         public static readonly BindableProperty DraftRoomViewProperty =
             BindableProperty.Create(nameof(DraftRoomView), typeof(bool), typeof(RosteredPlayerRow), false, propertyChanged: OnRowChanged);
 
-        readonly StackLayout details;
         readonly StackLayout nextGame;
         readonly Label byeWeek;
-        readonly Label empty;
         readonly Label points;
 
         public RosteredPlayerRow()
         {
-            var name = new Label { FontSize = 15, FontAttributes = FontAttributes.Bold };
-            name.SetBinding(Label.TextProperty, nameof(RosteredPlayerViewModel.FirstInitialAndLastName));
-            var nameTap = new TapGestureRecognizer();
-            nameTap.Tapped += (s, e) => Run(ShowPlayerCardCommand, Player);
-            name.GestureRecognizers.Add(nameTap);
+            var name = CreateNameLabel(15);
 
             var injury = new Label { FontSize = 12, TextColor = Color.Red };
             injury.SetBinding(Label.TextProperty, nameof(RosteredPlayerViewModel.InjuryStatus));
@@ -60,7 +38,7 @@ namespace Guillotine.Controls
             points = new Label { FontSize = 15, HorizontalOptions = LayoutOptions.End, VerticalOptions = LayoutOptions.Center };
             points.SetBinding(Label.TextProperty, nameof(RosteredPlayerViewModel.ProjectedFantasyPointsLabel));
 
-            details = new StackLayout
+            var details = new StackLayout
             {
                 Spacing = 0,
                 Children =
@@ -69,7 +47,7 @@ namespace Guillotine.Controls
                     new StackLayout { Orientation = StackOrientation.Horizontal, Spacing = 6, Children = { team, nextGame, byeWeek } }
                 }
             };
-            empty = new Label { Text = "Empty", FontSize = 15, FontAttributes = FontAttributes.Italic, VerticalOptions = LayoutOptions.Center };
+            var empty = CreateEmptyLabel(15);
 
             var grid = new Grid { Padding = new Thickness(10, 5), ColumnSpacing = 5 };
             grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
@@ -78,42 +56,7 @@ namespace Guillotine.Controls
             grid.Children.Add(empty, 0, 0);
             grid.Children.Add(points, 1, 0);
 
-            var rowTap = new TapGestureRecognizer();
-            rowTap.Tapped += (s, e) => Run(TapRowCommand, LineupRowIdentifier);
-            grid.GestureRecognizers.Add(rowTap);
-
-            Content = grid;
-            Update();
-        }
-
-        public RosteredPlayerViewModel Player
-        {
-            get => (RosteredPlayerViewModel)GetValue(PlayerProperty);
-            set => SetValue(PlayerProperty, value);
-        }
-
-        public bool Filled
-        {
-            get => (bool)GetValue(FilledProperty);
-            set => SetValue(FilledProperty, value);
-        }
-
-        public string LineupRowIdentifier
-        {
-            get => (string)GetValue(LineupRowIdentifierProperty);
-            set => SetValue(LineupRowIdentifierProperty, value);
-        }
-
-        public ICommand TapRowCommand
-        {
-            get => (ICommand)GetValue(TapRowCommandProperty);
-            set => SetValue(TapRowCommandProperty, value);
-        }
-
-        public ICommand ShowPlayerCardCommand
-        {
-            get => (ICommand)GetValue(ShowPlayerCardCommandProperty);
-            set => SetValue(ShowPlayerCardCommandProperty, value);
+            SetRow(grid, details, empty);
         }
 
         public bool DraftRoomView
@@ -122,29 +65,13 @@ namespace Guillotine.Controls
             set => SetValue(DraftRoomViewProperty, value);
         }
 
-        static void OnRowChanged(BindableObject bindable, object oldValue, object newValue)
+        protected override void Update()
         {
-            ((RosteredPlayerRow)bindable).Update();
-        }
-
-        void Update()
-        {
-            bool filled = Filled && Player != null;
-            details.BindingContext = Player;
-            details.IsVisible = filled;
-            empty.IsVisible = !filled;
+            base.Update();
             nextGame.IsVisible = !DraftRoomView;
             byeWeek.IsVisible = DraftRoomView;
             points.BindingContext = Player;
-            points.IsVisible = filled;
-        }
-
-        static void Run(ICommand command, object parameter)
-        {
-            if (command != null && command.CanExecute(parameter))
-            {
-                command.Execute(parameter);
-            }
+            points.IsVisible = IsFilled;
         }
     }
 }
