@@ -2,7 +2,7 @@ using Guillotine.ViewModels;
 
 namespace Guillotine
 {
-    // Declared nowhere in the first commit: the News+ tab's view model, which NewsPage binds as App.NewsViewModel
+    // The News+ tab's view model, which NewsPage binds as App.NewsViewModel
     // (one for the app, so the tab keeps its news between visits).
     public partial class App
     {

@@ -3,8 +3,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Controls
 {
-    // Round progress indicator with a caption in its middle (declared by no fragment; written from its caller, the
-    // TradeDropPlayerPage row template). The ring itself is the renderer's business: here the caption is shown in
+    // Round progress indicator with a caption in its middle (used by the TradeDropPlayerPage row template). The ring itself is the renderer's business: here the caption is shown in
     // TextColor, the whole view is hidden while Hidden is set, and a tap raises Tapped (the template turns it into a command).
     public class CircularProgressBar : ContentView
     {

@@ -3,7 +3,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Controls
 {
-    // Roster row of the lineup, roster-popup and draft-room templates (declared by no fragment; written from those callers).
+    // Roster row of the lineup, roster-popup and draft-room templates.
     // Shows the player's name (a tap runs ShowPlayerCardCommand with the player), team and position, injury, the next game
     // (the bye week in the draft room) and the projection; "Empty" when the slot is not filled. A tap on the row runs
     // TapRowCommand with LineupRowIdentifier.

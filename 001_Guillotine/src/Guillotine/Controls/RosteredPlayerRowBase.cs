@@ -4,7 +4,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Controls
 {
-    // What RosteredPlayerRow and RosteredPlayerRowCompact share (declared by no fragment; written from their callers):
+    // What RosteredPlayerRow and RosteredPlayerRowCompact share:
     // the bindable properties, the player's name whose tap runs ShowPlayerCardCommand with the player, the row whose tap
     // runs TapRowCommand with LineupRowIdentifier, and the player's details or "Empty" when the slot is not filled.
     public abstract class RosteredPlayerRowBase : ContentView

@@ -3,7 +3,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Controls
 {
-    // One-line roster row of the compact lineup/roster view (declared by no fragment; written from its callers in the
+    // One-line roster row of the compact lineup/roster view (used by the
     // SetLineupPage and TeamRosterPopupFL templates): name (a tap runs ShowPlayerCardCommand with the player), team and
     // position, projection; "Empty" when the slot is not filled. A tap on the row runs TapRowCommand with LineupRowIdentifier.
     public class RosteredPlayerRowCompact : RosteredPlayerRowBase

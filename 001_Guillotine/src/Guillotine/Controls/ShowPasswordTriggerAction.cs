@@ -4,7 +4,7 @@ using Xamarin.Forms;
 namespace Guillotine
 {
     /// <summary>
-    /// Declared nowhere in the first commit; LoginPage.xaml puts it on the eye button next to the password.
+    /// LoginPage.xaml puts it on the eye button next to the password.
     /// Each click toggles HidePassword (the password entry's IsPassword is bound to it) and swaps the button's icon.
     /// </summary>
     public class ShowPasswordTriggerAction : TriggerAction<ImageButton>, INotifyPropertyChanged

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 
 namespace Guillotine.Services
 {
-    // Declared nowhere in the first commit. The app hands the signed-in user's registration event to its
+    // The app hands the signed-in user's registration event to its
     // analytics service after launch; no analytics service is reachable here, so the event is written to the log.
     public static class Analytics
     {

@@ -1,6 +1,6 @@
 namespace Guillotine.Services
 {
-    // Declared nowhere in the first commit: the platform's soft-keyboard helper, registered with DependencyService.
+    // The platform's soft-keyboard helper, registered with DependencyService.
     public interface IKeyboardHelper
     {
         void HideKeyboard();

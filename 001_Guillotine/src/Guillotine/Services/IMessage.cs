@@ -1,6 +1,6 @@
 namespace Guillotine.Services
 {
-    // Declared nowhere in the first commit: the toast service each platform registers with DependencyService.
+    // The toast service each platform registers with DependencyService.
     public interface IMessage
     {
         void LongAlert(string message);

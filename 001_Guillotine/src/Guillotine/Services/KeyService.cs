@@ -1,6 +1,6 @@
 namespace Guillotine.Services
 {
-    // Declared nowhere in the first commit: the names under which the app keeps its flags in SecureStorage.
+    // The names under which the app keeps its flags in SecureStorage.
     public static class KeyService
     {
         public const string KeyContestLobbyViewIndex = "ContestLobbyViewIndex";

@@ -1,6 +1,6 @@
 namespace Guillotine.Services
 {
-    // Declared nowhere in the first commit: the Shell routes the view models navigate to by name.
+    // The Shell routes the view models navigate to by name.
     // Tab pages are AppShell items, reached by absolute route; the others are the routes AppShell registers.
     public static class Routes
     {

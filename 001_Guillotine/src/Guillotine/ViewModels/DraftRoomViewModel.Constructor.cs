@@ -8,7 +8,7 @@ using Command = MvvmHelpers.Commands.Command;
 
 namespace Guillotine.ViewModels
 {
-    // The constructor no fragment has: it sets the 42 commands (each to the method of the same name) and the lists,
+    // The constructor: it sets the 42 commands (each to the method of the same name) and the lists,
     // and readies the 1 s and 5 s timers that the first Appearing starts once the draft room is loaded.
     public partial class DraftRoomViewModel : ViewModelBase
     {

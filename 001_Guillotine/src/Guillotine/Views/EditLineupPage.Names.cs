@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // What InitializeComponent (Guillotine/Views/EditLineupPage.xaml.cs) builds in code and no fragment declares: the
+    // What InitializeComponent (Guillotine/Views/EditLineupPage.xaml.cs) builds in code: the
     // page's named elements, and the two row-template loaders it hands to the starters and bench lists.
     public partial class EditLineupPage : ContentPage
     {

@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // The roster row template that the page's C# InitializeComponent (Guillotine/Guillotine/Views/FAABDropPlayerPageOBSOLETE.xaml.cs) uses and no fragment declares.
+    // The roster row template that the page's C# InitializeComponent (Guillotine/Guillotine/Views/FAABDropPlayerPageOBSOLETE.xaml.cs) uses.
     public partial class FAABDropPlayerPage
     {
         // One rostered player: name, team and position, and a button that puts the player on the bid group's drop list.

@@ -3,8 +3,8 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // What the popup's C# InitializeComponent (BELSANEX.1/Guillotine/Views/FAABDropPlayerPopup.xaml.cs) uses and no fragment declares:
-    // the two x:Name fields of its lost XAML and the row template of its roster list.
+    // What the popup's C# InitializeComponent (BELSANEX.1/Guillotine/Views/FAABDropPlayerPopup.xaml.cs) uses:
+    // its two named elements and the row template of its roster list.
     public partial class FAABDropPlayerPopup
     {
         private PopupPage GuillotineFAABDropPlayerPopupPage;

@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // What InitializeComponent (Guillotine/Views/GraveyardPageObsolete.2.xaml.cs) builds in code and no fragment declares:
+    // What InitializeComponent (Guillotine/Views/GraveyardPageObsolete.2.xaml.cs) builds in code:
     // the page's named element, and the loader of the weekly-chop rows it hands to the chops list.
     public partial class GraveyardPage : ContentPage
     {

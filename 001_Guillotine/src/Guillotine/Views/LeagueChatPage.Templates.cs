@@ -3,7 +3,7 @@ using Xamarin.Forms;
 namespace Guillotine.Views
 {
     // The direct-message row that InitializeComponent (Guillotine/Guillotine/Views/LeagueChatPage.xaml.cs) hands to the
-    // direct messages list and no fragment declares: one conversation (GuillotineDirectMessage) with the other team's
+    // direct messages list: one conversation (GuillotineDirectMessage) with the other team's
     // name, its most recent message and the new-message marker. Tapping it runs ShowDirectMessageThreadCommand (the list's
     // ItemTapped behaviour).
     public partial class LeagueChatPage : ContentPage

@@ -4,7 +4,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // What InitializeComponent (Guillotine/Views/LeagueTransactionsPopup.xaml.cs) builds in code and no fragment declares:
+    // What InitializeComponent (Guillotine/Views/LeagueTransactionsPopup.xaml.cs) builds in code:
     // the popup's named elements, the handler of the arrow beside the teams picker, and the row-template loader
     // it hands to the transactions list.
     public partial class LeagueTransactionsPopup : PopupPage

@@ -3,7 +3,7 @@ using Xamarin.Forms;
 namespace Guillotine.Views
 {
     // The two template loaders that InitializeComponent (Guillotine/Guillotine/Views/NotificationsPage.xaml.cs) hands to
-    // the activity list and that no fragment declares: a group's header (the date the list is grouped by) and one
+    // the activity list: a group's header (the date the list is grouped by) and one
     // activity (UserActivityItem), which taps through the page's ActivityTappedCommand.
     public partial class NotificationsPage : ContentPage
     {

@@ -2,8 +2,8 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // Busy indicator named by TradeCreatePage's submit handler (Views/TradeCreatePage.xaml.cs) and declared by no
-    // fragment: Show marks the current page busy while the work runs, Hide clears it.
+    // Busy indicator named by TradeCreatePage's submit handler (Views/TradeCreatePage.xaml.cs):
+    // Show marks the current page busy while the work runs, Hide clears it.
     public static class ProgressOverlay
     {
         static Page busyPage;

@@ -17,7 +17,7 @@ namespace Guillotine.Views
         {
             InitializeComponent ();
 
-            // The rows are the page's own roster-slot cell (TeamRosterPopup.2.xaml.cs): the XAML's row templates bind another app's members.
+            // The rows are the page's own roster-slot cell (TeamRosterPopup.2.xaml.cs).
             StartersListView.ItemTemplate = new DataTemplate(CreateRosterSlotCell);
             BenchListView.ItemTemplate = new DataTemplate(CreateRosterSlotCell);
 

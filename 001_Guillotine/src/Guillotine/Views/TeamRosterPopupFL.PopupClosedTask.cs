@@ -3,8 +3,8 @@ using Rg.Plugins.Popup.Pages;
 
 namespace Guillotine.Views
 {
-    // What the callers (SetLineupViewModel, LeagueScoreboardViewModel) await after pushing the popup and no fragment
-    // declares: a task that completes when the popup goes away (as TeamRosterPopup's does).
+    // What the callers (SetLineupViewModel, LeagueScoreboardViewModel) await after pushing the popup:
+    // a task that completes when the popup goes away (as TeamRosterPopup's does).
     public partial class TeamRosterPopupFL : PopupPage
     {
         readonly TaskCompletionSource<bool> popupClosed = new TaskCompletionSource<bool>();

@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // What InitializeComponent (Views/ViewMessageThreadPage.xaml.cs) builds in code and no fragment declares: the page's
+    // What InitializeComponent (Views/ViewMessageThreadPage.xaml.cs) builds in code: the page's
     // named element, and the loader of the reply rows it hands to the replies list.
     public partial class ViewMessageThreadPage : ContentPage
     {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 namespace Guillotine.Shared.Models
 {
-    // Account, payment and notification models the server returns through GuillotineWebAPIService,
-    // named in the first commit but declared nowhere; members are the ones their users read.
+    // Account, payment and notification models the server returns through GuillotineWebAPIService;
+    // members are the ones their users read.
 
     public class RegistrationViewModel
     {

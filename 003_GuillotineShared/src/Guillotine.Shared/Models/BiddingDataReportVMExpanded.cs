@@ -1,6 +1,6 @@
 namespace Guillotine.Shared.Models
 {
-    // The constructor GuillotineWebAPIService.GetBiddingDataReportVM calls and the first commit declares nowhere:
+    // The constructor GuillotineWebAPIService.GetBiddingDataReportVM calls:
     // builds the expanded report (the rows the bidding-data screens show) from the report the server sends.
     public partial class BiddingDataReportVMExpanded
     {

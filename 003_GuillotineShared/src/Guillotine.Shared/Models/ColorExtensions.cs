@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Shared.Models
 {
-    // Color.GetHexString(), which the message board models call and no file declares: "#RRGGBB".
+    // Color.GetHexString(), which the message board models call: "#RRGGBB".
     public static class ColorExtensions
     {
         public static string GetHexString(this Color color)

@@ -3,7 +3,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Shared.Models
 {
-    // Declared nowhere in the first commit; the standings, scoreboard and draft-order rows call it to shade a rank.
+    // The standings, scoreboard and draft-order rows call it to shade a rank.
     public static class ColorGradient
     {
         // The color at position index of count steps going evenly from start (index 0) to end (index count - 1).

@@ -1,6 +1,6 @@
 namespace Guillotine.Shared.Models
 {
-    // Declared nowhere in the first commit: the league draft states (MyTeamsTeam.DraftCurrState) the My Teams rows
+    // The league draft states (MyTeamsTeam.DraftCurrState) the My Teams rows
     // switch on; the values are the server's draft-state codes (see DraftRoomState).
     public static class Constant
     {

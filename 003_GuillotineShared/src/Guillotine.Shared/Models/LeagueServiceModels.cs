@@ -6,8 +6,8 @@ using Xamarin.Forms;
 
 namespace Guillotine.Shared.Models
 {
-    // League, team, draft-room and chat models the server returns through GuillotineWebAPIService,
-    // named in the first commit but declared nowhere; members are the ones their users read.
+    // League, team, draft-room and chat models the server returns through GuillotineWebAPIService;
+    // members are the ones their users read.
 
     public class MyTeamsFlyoutViewModel
     {

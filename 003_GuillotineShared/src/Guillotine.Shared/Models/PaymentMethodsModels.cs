@@ -1,7 +1,7 @@
 namespace Guillotine.Shared.Models
 {
     // Payment-method models the server returns in ResponseModel.Data (Account/GetPaymentMethodsVM,
-    // Account/AddPaymentMethod), named in the first commit but declared nowhere; members are the ones their users read.
+    // Account/AddPaymentMethod); members are the ones their users read.
 
     public class PaymentMethodsVM
     {

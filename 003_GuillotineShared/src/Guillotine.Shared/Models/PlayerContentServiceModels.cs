@@ -6,8 +6,8 @@ using Xamarin.Forms;
 
 namespace Guillotine.Shared.Models
 {
-    // Player card, news, content and rankings models the server returns through GuillotineWebAPIService,
-    // named in the first commit but declared nowhere; members are the ones their users read.
+    // Player card, news, content and rankings models the server returns through GuillotineWebAPIService;
+    // members are the ones their users read.
 
     public class PlayerCardViewModelForMobile
     {

@@ -506,10 +506,10 @@ namespace Guillotine.ViewModels
                 {
 
                     // PRIMARY PLAYERS BELOW
-                    case (int)BidGroupMapItemType.PrimaryPlayer:
+                    case (int)BidGroupMapItem.ItemTypeEnum.primary:
 
                         // DRAGGED PRIMARY -> DROPPED CONTINGENCY
-                        if (droppedItem.ItemType == (int)BidGroupMapItemType.ContingencyPlayer)
+                        if (droppedItem.ItemType == (int)BidGroupMapItem.ItemTypeEnum.contingency)
                         {
                             System.Console.WriteLine("Primary -> Contingency swap");
                             // swap
@@ -518,7 +518,7 @@ namespace Guillotine.ViewModels
                             break;
                         }
                         // DRAGGED PRIMARY -> DROPPED CONTINGENCY PLACEHOLDER
-                        if (droppedItem.ItemType == (int)BidGroupMapItemType.AddContingencyPlayers)
+                        if (droppedItem.ItemType == (int)BidGroupMapItem.ItemTypeEnum.contingency_placeholder)
                         {
                             System.Console.WriteLine("Primary -> Empty Contingency");
                             // add
@@ -533,10 +533,10 @@ namespace Guillotine.ViewModels
                         break;
 
                     // CONTINGENCY PLAYERS BELOW
-                    case (int)BidGroupMapItemType.ContingencyPlayer:
+                    case (int)BidGroupMapItem.ItemTypeEnum.contingency:
 
                         // DRAGGED CONTINGENCY -> DROPPED CONTINGENCY
-                        if (droppedItem.ItemType == (int)BidGroupMapItemType.ContingencyPlayer)
+                        if (droppedItem.ItemType == (int)BidGroupMapItem.ItemTypeEnum.contingency)
                         {
                             System.Console.WriteLine("Contingency -> Contingency swap");
                             // swap
@@ -546,7 +546,7 @@ namespace Guillotine.ViewModels
                         }
 
                         // DRAGGED CONTINGENCY -> DROPPED PRIMARY
-                        if (droppedItem.ItemType == (int)BidGroupMapItemType.PrimaryPlayer)
+                        if (droppedItem.ItemType == (int)BidGroupMapItem.ItemTypeEnum.primary)
                         {
                             System.Console.WriteLine("Contingency -> Primary swap");
                             // swap
@@ -556,7 +556,7 @@ namespace Guillotine.ViewModels
                         }
 
                         // DRAGGED CONTINGENCY -> DROPPED PRIMARY PLACEHOLDER
-                        if (droppedItem.ItemType == (int)BidGroupMapItemType.AddPrimaryPlayer)
+                        if (droppedItem.ItemType == (int)BidGroupMapItem.ItemTypeEnum.primary_placeholder)
                         {
                             System.Console.WriteLine("Contingency -> Empty Primary");
                             // add
@@ -571,10 +571,10 @@ namespace Guillotine.ViewModels
                         break;
 
                     // DROP PLAYERS BELOW
-                    case (int)BidGroupMapItemType.DropPlayer:
+                    case (int)BidGroupMapItem.ItemTypeEnum.drop:
 
                         // DRAGGED DROP -> DROPPED DROP
-                        if (droppedItem.ItemType == (int)BidGroupMapItemType.DropPlayer)
+                        if (droppedItem.ItemType == (int)BidGroupMapItem.ItemTypeEnum.drop)
                         {
                             System.Console.WriteLine("Drop -> Drop swap");
                             // swap

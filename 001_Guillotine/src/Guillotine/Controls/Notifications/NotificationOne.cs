@@ -7,7 +7,7 @@ using Xamarin.Forms;
 namespace Guillotine.Controls.Notifications
 {
     /// <summary>
-    /// Declared nowhere in the first commit. The card that App.checkForActionNotificationsAsync and the lineup page put
+    /// The card that App.checkForActionNotificationsAsync and the lineup page put
     /// into the NotificationPopup for a standard (type 1) action notification: the league's draft room is open.
     /// It shows the notification and offers to go to that draft room or to dismiss it; a dismissed notification
     /// is not shown again during this run of the app.

@@ -646,6 +646,16 @@ namespace Guillotine.Shared.Models
     
     public class BidGroupMapItem
     {
+        // The item types the bid group map's drag and drop moves players between.
+        public enum ItemTypeEnum
+        {
+            primary = 2,
+            primary_placeholder = 3,
+            contingency = 5,
+            contingency_placeholder = 6,
+            drop = 8
+        }
+
         public int ItemType { get; set; }
         public BidGroupRequestedPlayer RequestedPlayer { get; set; }
         public BidGroupDropPlayer DropPlayer { get; set; }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Guillotine.Shared.Models
 {
-    // Models the server returns and the first commit names but declares nowhere;
+    // Models the server returns;
     // members are the ones their users read.
 
     public class Lookup
