@@ -6,19 +6,16 @@ namespace GuillotineApi
 {
     public static class Program
     {
-        // dotnet run --project stubs/GuillotineApi [-- --urls http://127.0.0.1:5080] [--seed path/to/seed.json]
+        // dotnet run --project stubs/GuillotineApi [-- --urls http://127.0.0.1:5080]
         public static async Task Main(string[] args)
         {
             string url = Environment.GetEnvironmentVariable("GUILLOTINE_API_URLS");
-            string seed = null;
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--urls")
                     url = args[i + 1];
-                else if (args[i] == "--seed")
-                    seed = args[i + 1];
             }
-            var server = await GuillotineApiServer.StartAsync(string.IsNullOrEmpty(url) ? GuillotineApiServer.DefaultUrl : url.Split(';')[0], seed);
+            var server = await GuillotineApiServer.StartAsync(string.IsNullOrEmpty(url) ? GuillotineApiServer.DefaultUrl : url.Split(';')[0]);
             Console.WriteLine("Guillotine API stand-in listening: GUILLOTINE_API_URL=" + server.BaseUrl);
             Console.WriteLine("Run a league's FAAB bids: curl -X POST '" + server.RootUrl + "/admin/faab-round?leagueId=301'");
             Console.WriteLine("Set the NFL week (1 = pre-season renewals): curl -X POST '" + server.RootUrl + "/admin/nfl-week?week=1'");

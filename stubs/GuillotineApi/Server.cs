@@ -27,9 +27,9 @@ namespace GuillotineApi
     {
         public const string DefaultUrl = "http://127.0.0.1:5080";
 
-        public static async Task<RunningServer> StartAsync(string url = "http://127.0.0.1:0", string seedPath = null)
+        public static async Task<RunningServer> StartAsync(string url = "http://127.0.0.1:0")
         {
-            var state = State.Load(seedPath);
+            var state = State.Load();
             var builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.ClearProviders();
             builder.WebHost.UseUrls(url);

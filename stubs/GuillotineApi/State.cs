@@ -50,18 +50,13 @@ namespace GuillotineApi
             return ++nextId;
         }
 
-        // Reads seed.json from the given path, else the copy built into this assembly.
-        public static State Load(string seedPath = null)
+        // Reads the seed.json built into this assembly.
+        public static State Load()
         {
             string json;
-            if (!string.IsNullOrEmpty(seedPath))
-                json = File.ReadAllText(seedPath);
-            else
-            {
-                using (var stream = typeof(State).Assembly.GetManifestResourceStream("GuillotineApi.seed.json"))
-                using (var reader = new StreamReader(stream))
-                    json = reader.ReadToEnd();
-            }
+            using (var stream = typeof(State).Assembly.GetManifestResourceStream("GuillotineApi.seed.json"))
+            using (var reader = new StreamReader(stream))
+                json = reader.ReadToEnd();
             var state = JsonConvert.DeserializeObject<State>(json);
             state.AfterLoad();
             return state;
@@ -183,7 +178,7 @@ namespace GuillotineApi
         public string CountryCode { get; set; } = "US";
         public string Phone { get; set; } = "";
         public string Dob { get; set; } = "";
-        // Set only by the outside identity verifier, which the stand-in never reaches: seed data only.
+        // Set only by the outside identity verifier, which the stand-in never reaches: no seed or endpoint sets it, only a test.
         public bool Verified { get; set; }
         public bool Closed { get; set; }
         public int DeactivatedMonths { get; set; }

@@ -34,6 +34,11 @@ namespace Syncfusion.SfPicker.XForms
 
     public class PickerBase : View
     {
+        public PickerBase()
+        {
+            Licensing.SyncfusionLicenseProvider.ValidateLicense();
+        }
+
         public static readonly BindableProperty ItemsSourceProperty =
             BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(PickerBase), null);
 
@@ -78,6 +83,11 @@ namespace Syncfusion.XForms.Pickers
 
     public class SfTimePicker : View
     {
+        public SfTimePicker()
+        {
+            Licensing.SyncfusionLicenseProvider.ValidateLicense();
+        }
+
         public static readonly BindableProperty TimeProperty =
             BindableProperty.Create(nameof(Time), typeof(TimeSpan), typeof(SfTimePicker), TimeSpan.Zero, BindingMode.TwoWay);
 

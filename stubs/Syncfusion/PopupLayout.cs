@@ -27,6 +27,11 @@ namespace Syncfusion.XForms.PopupLayout
     // Opening the popup asks the phone's alert: Caption as its title, the header as its message, and the popup's buttons.
     public class SfPopupLayout : ContentView
     {
+        public SfPopupLayout()
+        {
+            Licensing.SyncfusionLicenseProvider.ValidateLicense();
+        }
+
         public static readonly BindableProperty IsOpenProperty =
             BindableProperty.Create(nameof(IsOpen), typeof(bool), typeof(SfPopupLayout), false,
                 propertyChanged: (bindable, oldValue, newValue) =>

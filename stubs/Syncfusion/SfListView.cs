@@ -89,6 +89,7 @@ namespace Syncfusion.ListView.XForms
 
         public SfListView()
         {
+            Licensing.SyncfusionLicenseProvider.ValidateLicense();
             SelectedItems = new ObservableCollection<object>();
             LayoutManager = new LinearLayout(this);
             BindingContextChanged += (s, e) => UpdateHeaderContext();

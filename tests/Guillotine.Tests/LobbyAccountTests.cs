@@ -182,7 +182,7 @@ namespace Guillotine.Tests
                     app.Server.State.UserByEmail("carol@example.com").Verified = true;
                 app.LogIn("carol@example.com");
                 app.Do("tap Account Settings");
-                Assert.Contains("$30.00", app.Do("tap Add Funds"));
+                Assert.Contains("$0.00", app.Do("tap Add Funds"));
                 app.Do("type Deposit Amount 20");
                 Assert.Contains("Card number is required.", app.Do("tap Add Funds"));
 
@@ -193,7 +193,7 @@ namespace Guillotine.Tests
                 app.Do("pick Year 29");
                 app.Do("toggle AgreeToTerms");
                 Assert.Contains("Your deposit of $20.00 failed: the card was declined", app.Do("tap Add Funds"));
-                Assert.Equal(30, app.Server.State.Balance(app.Server.State.UserByEmail("carol@example.com")));
+                Assert.Equal(0, app.Server.State.Balance(app.Server.State.UserByEmail("carol@example.com")));
             }
         }
 

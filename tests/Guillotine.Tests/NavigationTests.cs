@@ -19,7 +19,7 @@ namespace Guillotine.Tests
                 Assert.Contains("- [Draft Night Live]", screen);
                 Assert.Contains("- [Sunday Survivors]", screen);
 
-                Assert.Contains("[$80.00]", app.Do("tap Close"));
+                Assert.Contains("[$0.00]", app.Do("tap Close"));
                 Assert.Contains("== DraftRoomPage ==", app.Do("tap fl_icon_Menu_Light") + app.Do("tap Draft Night Live"));
                 Assert.Equal(401, app.Server.State.UserByEmail("alice@example.com").LastViewedLeagueId);
             }

@@ -13,6 +13,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
+                app.Server.State.SetBalance("carol@example.com", 30);
                 OpenLeagueSetup(app, "carol@example.com");
                 app.Do("type League Name Carols Crew");
                 app.Do("type Team Name Carolers");
@@ -49,6 +50,7 @@ namespace Guillotine.Tests
                 Assert.Contains("[CONFIRM PAYMENT] (disabled)", screen);
                 Assert.Contains("CONFIRM PAYMENT is disabled", app.Do("tap CONFIRM PAYMENT"));
                 Assert.DoesNotContain(app.Server.State.Leagues, l => l.Name == "Bobs League");
+                Assert.Equal(0, app.Server.State.Balance(app.Server.State.UserByEmail("bob@example.com")));
             }
         }
 
@@ -117,6 +119,7 @@ namespace Guillotine.Tests
         {
             using (var app = new AppHarness())
             {
+                app.Server.State.SetBalance("alice@example.com", 80);
                 Assert.Contains("Friends & Foes 2024", OpenRenewals(app, "alice@example.com"));
                 Assert.Contains("Renewal price: $20.00", app.Do("tap Friends & Foes 2024"));
                 Assert.Contains("Your league has been renewed.", app.Do("tap Renew"));
@@ -127,7 +130,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // Only last season's commissioner may renew; a too small balance makes the server refuse.
+        // Only last season's commissioner may renew; with no balance the server refuses and charges nothing.
         [Fact]
         public void RenewalNeedsTheCommissionerAndTheFee()
         {
@@ -138,12 +141,12 @@ namespace Guillotine.Tests
             }
             using (var app = new AppHarness())
             {
-                app.Server.State.SetBalance("alice@example.com", 5);
                 OpenRenewals(app, "alice@example.com");
                 app.Do("tap Friends & Foes 2024");
                 Assert.Contains("Your account needs additional funds to renew your league", app.Do("tap Renew"));
                 Assert.Contains("[Add Funds]", app.Do("answer OK"));
                 Assert.False(app.Server.State.LeagueById(200).Renewed);
+                Assert.Equal(0, app.Server.State.Balance(app.Server.State.UserByEmail("alice@example.com")));
             }
         }
 
