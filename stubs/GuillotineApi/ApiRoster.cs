@@ -208,8 +208,8 @@ namespace GuillotineApi
                 FirstName = p.First, LastName = p.Last, Position = p.Pos, HeadshotImageUrl = "", TeamLogoFilename = p.Team + ".png", TeamLogoFilenameLarge = p.Team + "_large.png",
                 OwnedByFantasyTeamName = owner?.Name ?? "Free agent", PositionRanking = p.Pos + PositionRank(p), YtdAvgFP = p.AvgPoints, ProjectedFP = p.Proj,
                 OwnedPercentageFormatted = OwnedPercentage(p).ToString("0.#", CultureInfo.InvariantCulture) + "%",
-                CurrentSeasonWeeklyStats = p.Points.Select((pts, i) => new PlayerStatsForMobile { Week = i + 1, ShowValue = true }).ToList(),
-                PreviousSeasonWeeklyStats = new List<PlayerStatsForMobile>(), News = NewsFor(p)
+                CurrentSeasonWeeklyStats = p.Points.Select((pts, i) => new PlayerStatsForMobile { Week = i + 1, FantasyPoints = pts, ShowValue = true }).ToList(),
+                PreviousSeasonWeeklyStats = p.LastSeasonPoints.Select((pts, i) => new PlayerStatsForMobile { Week = i + 1, FantasyPoints = pts, ShowValue = true }).ToList(), News = NewsFor(p)
             });
         }
 

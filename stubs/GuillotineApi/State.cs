@@ -272,6 +272,8 @@ namespace GuillotineApi
         public string Kickoff { get; set; } = "";
         // Fantasy points by NFL week, week 1 first.
         public List<decimal> Points { get; set; } = new List<decimal>();
+        // Last season's fantasy points by NFL week, where the seed has them.
+        public List<decimal> LastSeasonPoints { get; set; } = new List<decimal>();
 
         public string FullName => First + " " + Last;
         public decimal PointsIn(int week) => week >= 1 && week <= Points.Count ? Points[week - 1] : 0m;

@@ -63,11 +63,11 @@ namespace Guillotine.Tests
                 Assert.True(screen.IndexOf("Bob's Blades", StringComparison.Ordinal) < screen.IndexOf("Carol's Cleavers", StringComparison.Ordinal));
 
                 app.Do("tap STANDINGS");
-                screen = app.Do("tap FAAB");
-                Assert.True(screen.IndexOf("Bob's Blades avg", StringComparison.Ordinal) < screen.IndexOf("Alice's Axes avg", StringComparison.Ordinal));
-                Assert.Contains("Week 1: Lumberjacks", screen);
+                screen = app.Do("tap FAAB").Replace("\r", "");
+                Assert.True(screen.IndexOf("Bob's Blades\n  89.95", StringComparison.Ordinal) < screen.IndexOf("Alice's Axes\n  96.6", StringComparison.Ordinal));
+                Assert.Contains("Lumberjacks\n  WEEK CHOPPED\n  1", screen);
 
-                screen = app.Do("tap 2. Carol's Cleavers");
+                screen = app.Do("tap Carol's Cleavers");
                 Assert.Contains("popup: TeamRosterPopupFL", screen);
                 Assert.Contains("Carol's Cleavers", screen);
             }
@@ -124,6 +124,8 @@ namespace Guillotine.Tests
                 var screen = app.OpenLeagueData("Standings");
                 Assert.Contains("== LeagueStandingsZombiePage ==", screen);
                 Assert.Contains("Human Teams", screen);
+                Assert.Contains("Bob's Bunker\n90.20", screen.Replace("\r", ""));
+                Assert.Contains("Dave's Ghouls\n75.10", screen.Replace("\r", ""));
                 var vm = (Guillotine.ViewModels.LeagueStandingsZombieViewModel)app.Phone.CurrentPage.BindingContext;
                 Assert.Equal(new[] { "Bob's Bunker", "Alice's Survivors" }, vm.HumanTeams.Select(t => t.TeamName));
                 Assert.Equal(new[] { "Dave's Ghouls", "Carol's Corpses" }, vm.ZombieTeams.Select(t => t.TeamName));

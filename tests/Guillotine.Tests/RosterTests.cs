@@ -183,8 +183,9 @@ namespace Guillotine.Tests
                 Assert.Contains("Hector", card);
                 Assert.Contains("Alice's Axes", card);
                 Assert.Contains("Hector Tate was a full participant in Wednesday's practice.", card);
+                Assert.Contains("Week 2: 17.70 pts", app.Do("tap GAME LOG"));
                 Assert.Contains("[Surviving the chop: lineup advice for week 5]", app.Do("tap ARTICLES"));
-                Assert.Contains("== SetLineupPage ==", app.Do("tap CLOSE"));
+                Assert.Contains("== SetLineupPage ==", app.Do("tap X"));
             }
         }
 
@@ -200,7 +201,7 @@ namespace Guillotine.Tests
                 var draft = app.Server.State.LeagueById(401).Draft;
 
                 var card = app.Do("tap Chris Upton");
-                Assert.Contains("[DRAFT]", card);
+                Assert.Contains("[Draft]", card);
                 app.Do("tap QUEUE");
                 Assert.Contains("P08", draft.Queues[4011]);
 

@@ -12,6 +12,13 @@ namespace Guillotine.Views
         {
             InitializeComponent();
             BindingContext = new LeagueScoreboardViewModel();
+
+            StandingsList.ItemTemplate = CreateAliveTeamStandingsTemplate();
+            var choppedTeamTemplateLoader = new cx();
+            var choppedTeamTemplate = new DataTemplate(choppedTeamTemplateLoader.LoadDataTemplate);
+            choppedTeamTemplateLoader.parentValues = new object[] { choppedTeamTemplate, ChoppedTeamsList, this };
+            choppedTeamTemplateLoader.root = this;
+            ChoppedTeamsList.ItemTemplate = choppedTeamTemplate;
         }
 
         private static DataTemplate CreateAliveTeamStandingsTemplate()

@@ -12,6 +12,7 @@ namespace Guillotine.Views
             InitializeComponent();
 
             BindingContext = new LeagueStandingsZombieViewModel();
+            BindableLayout.SetItemTemplate(HumanTeamsLayout, CreateHumanTeamStandingsTemplate());
         }
     }
 }

@@ -19,6 +19,8 @@ namespace Guillotine.Views
         public LeagueStandingsPage()
         {
             InitializeComponent();
+            BindableLayout.SetItemTemplate(AliveTeamsLayout, CreateStandingsItemTemplate());
+            BindableLayout.SetItemTemplate(ChoppedTeamsLayout, new DataTemplate(CreateChoppedTeamRow));
         }
 
         // Row of the chopped teams table: week and team, average points, near misses and wins, followed by a separator.

@@ -50,6 +50,7 @@ namespace Guillotine.Shared.Models
     public class PlayerStatsForMobile
     {
         public int Week { get; set; }
+        public decimal FantasyPoints { get; set; }
         public bool ShowValue { get; set; }
     }
 

@@ -17,6 +17,11 @@ namespace Guillotine.Views
         {
             InitializeComponent();
             CloseWhenBackgroundIsClicked = false;
+
+            PlayerCardLayout.Content = BuildPlayerCardLayout();
+            PlayerNewsList.ItemTemplate = new DataTemplate(CreatePlayerNewsCell);
+            BindableLayout.SetItemTemplate(ArticlesLayout, CreateArticleTemplate());
+            BindableLayout.SetItemTemplate(VideosLayout, new DataTemplate(CreateArticleCard));
         }
 
         protected override void OnAppearing()
