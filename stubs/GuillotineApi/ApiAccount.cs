@@ -221,8 +221,9 @@ namespace GuillotineApi
         ResponseModel GetLeagueActionNotificationsForUser(Req r)
         {
             var team = TeamOf(r);
+            var user = UserOf(r);
             var list = new List<ActionNotification>();
-            if (team == null)
+            if (team == null || user == null || team.OwnerId != user.Id)
                 return Fail("Unknown team.", list);
             var league = S.LeagueOf(team);
             if (league.Draft.State == DraftStateCode.InProgress || league.Draft.State == DraftStateCode.Paused)

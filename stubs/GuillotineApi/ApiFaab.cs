@@ -39,12 +39,13 @@ namespace GuillotineApi
 
         IEnumerable<BidGroup> PendingBidGroups(Team team) => S.BidGroups.Where(g => g.TeamId == team.Id && !g.Processed).OrderBy(g => g.Created).ThenBy(g => g.Id);
 
-        static DateTime NextFaabRun()
+        // FAAB runs Wednesday at 11 PM; schedule 1 runs it Friday at 11 PM too (schedule 2: once a week).
+        static DateTime NextFaabRun(League league)
         {
-            var d = DateTime.Today;
-            while (d.DayOfWeek != DayOfWeek.Wednesday)
+            var d = DateTime.Today.AddHours(23);
+            while (d < DateTime.Now || (d.DayOfWeek != DayOfWeek.Wednesday && (league.FaabScheduleId != 1 || d.DayOfWeek != DayOfWeek.Friday)))
                 d = d.AddDays(1);
-            return d.AddHours(23);
+            return d;
         }
 
         [Endpoint("Team/GetFAABLandingVM", DataKind.Object)]
@@ -60,7 +61,7 @@ namespace GuillotineApi
             return Ok(Wire.With(new FAABLandingVM
             {
                 LogosFolderUrl = LogosFolderUrl, NotifyUpcomingFAABRuns = user?.NotifyUpcomingFaabRuns ?? false, FAABPeriodIsOpen = league.FaabOpen, FCFSIsOpen = league.FcfsOpen,
-                TradingAllowed = league.AllowTrading, NextBidGroupProcessingDate = NextFaabRun().ToString("ddd MMM d, h:mm tt", CultureInfo.InvariantCulture),
+                TradingAllowed = league.AllowTrading, NextBidGroupProcessingDate = NextFaabRun(league).ToString("ddd MMM d, h:mm tt", CultureInfo.InvariantCulture),
                 BidGroups = PendingBidGroups(team).Select(Landing).ToList(),
                 DropPlayerRequired = RosterFull(league, team), OverallPanelVM = OverviewPanel(league, team), FreeAgentBiddingState = state,
                 EnableFARequests = league.FaabOpen || league.FcfsOpen, FAStatusMessage = state.StatusMessage, FirstFAABPeriodOfWeek = league.FaabOpen

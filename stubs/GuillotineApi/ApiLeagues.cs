@@ -50,10 +50,10 @@ namespace GuillotineApi
             return Ok(vm);
         }
 
-        // Last season's private leagues the user had a team in and that were not renewed yet.
+        // In the pre-season (NFL week 0 or 1): last season's private leagues the user had a team in and that were not renewed yet.
         IEnumerable<League> RenewableLeagues(User user)
         {
-            return S.TeamsOf(user).Select(t => S.LeagueOf(t)).Where(l => l.Private && l.Season < S.Season && !l.Renewed).Distinct();
+            return S.TeamsOf(user).Select(t => S.LeagueOf(t)).Where(l => S.NflWeek <= 1 && l.Private && l.Season < S.Season && !l.Renewed).Distinct();
         }
 
         [Endpoint("Team/GetUserActivityFeedVM", DataKind.Object)]

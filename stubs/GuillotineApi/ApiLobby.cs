@@ -29,7 +29,8 @@ namespace GuillotineApi
                 return new GuillotineMobile_ContestLobbyLeague
                 {
                     LeagueID = l.Id, CALMEDORLeagueTypeID = l.LeagueTypeId, DraftSpeedInSeconds = l.Draft.PickSeconds, LeagueName = l.Name,
-                    DraftStartDate = start.ToString("ddd MMM d, h:mm tt", CultureInfo.InvariantCulture),
+                    // Round-trip UTC: the app reads it with DateTime.TryParse and compares its date with today's UTC date.
+                    DraftStartDate = start.ToUniversalTime().ToString("o", CultureInfo.InvariantCulture),
                     DraftStartDetails = "Draft " + start.ToString("ddd MMM d, h:mm tt", CultureInfo.InvariantCulture),
                     LeagueTypeCategory = LeagueTypeLabel(l), DraftSpeedCategory = DraftSpeedLabel(l.Draft.PickSeconds),
                     TeamManagementMode = l.TeamManagementMode,
@@ -252,8 +253,7 @@ namespace GuillotineApi
             int id = S.NewId();
             var team = new Team { Id = id, LeagueId = league.Id, Ltuid = (70000000 + id).ToString(), OwnerId = user.Id, Name = name, Faab = league.FaabBudget, Joined = DateTime.Now };
             league.Teams.Add(team);
-            if (!league.Draft.Order.Contains(team.Id))
-                league.Draft.Order.Add(team.Id);
+            league.Draft.Order = league.Draft.Order.Concat(league.Teams.Select(t => t.Id)).Distinct().ToList();
             return team;
         }
 

@@ -84,7 +84,8 @@ namespace GuillotineApi
                     {
                         LeagueID = league.Id, TeamID = t.Id, TeamName = t.Name, LeagueWeek = league.LeagueWeek(t.ChoppedWeek), NFLWeek = t.ChoppedWeek, OwnerEmailAddress = u?.Email ?? "",
                         OwnerFirstName = u?.FirstName ?? "", OwnerLastName = u?.LastName ?? "", PointsScoreForWeek = PointsIn(t, t.ChoppedWeek), PointsScoreForSeason = t.TotalPoints,
-                        AveragePointsPerWeek = AveragePoints(t), FAABFundsAvailable = t.Faab, NumberOfNearMisses = NearMisses(league, t), InfectionWeek = t.ChoppedWeek
+                        AveragePointsPerWeek = AveragePoints(t), FAABFundsAvailable = t.Faab, NumberOfNearMisses = NearMisses(league, t), InfectionWeek = t.ChoppedWeek,
+                        HumansInfected = league.Teams.Count(x => x.InfectedBy == t.Id)
                     };
                 }).ToList()
             });
@@ -178,6 +179,8 @@ namespace GuillotineApi
                 foreach (var id in t.ChoppedRoster)
                     S.AddToRoster(league, lineup, id);
                 var roster = lineup.Roster.Select(x => Rostered(league, t, x)).Where(x => x != null).ToList();
+                // Each player's points in the week of the chop.
+                roster.ForEach(x => x.WeekPoints = S.PlayerById(x.PlayerID).PointsIn(t.ChoppedWeek));
                 return new GraveyardWeeklyChop
                 {
                     LeagueID = league.Id, LeagueName = league.Name, NFLWeek = t.ChoppedWeek, LeagueWeek = league.LeagueWeek(t.ChoppedWeek), LowestPointsScoreForWeek = PointsIn(t, t.ChoppedWeek),

@@ -47,6 +47,9 @@ namespace GuillotineApi
 
         int PositionRank(Player p) => S.Players.Where(x => x.Pos == p.Pos).OrderByDescending(x => x.Proj).ToList().IndexOf(p) + 1;
 
+        // The next opponent's defensive rank against the player's position (0 when the seed has none).
+        int OpponentRank(Player p) => S.OpponentRanks.TryGetValue(p.Opp, out var ranks) && ranks.TryGetValue(p.Pos, out int rank) ? rank : 0;
+
         decimal OwnedPercentage(Player p)
         {
             var leagues = S.Leagues.Where(l => l.DraftComplete).ToList();
@@ -85,7 +88,7 @@ namespace GuillotineApi
                 RecentNews = RecentNews(p),
                 InjuryStatus = p.Injury ?? "",
                 PositionRank = PositionRank(p),
-                OpponentPositionRank = 16,
+                OpponentPositionRank = OpponentRank(p),
                 StartingPercentage = OwnedPercentage(p) / 2,
                 OwnedPercentage = OwnedPercentage(p),
                 AvgFP = p.AvgPoints,
@@ -186,7 +189,7 @@ namespace GuillotineApi
                 ADP = p.Adp,
                 ProjectedFantasyPoints = p.Proj,
                 PositionRank = PositionRank(p),
-                OpponentPositionRank = 16,
+                OpponentPositionRank = OpponentRank(p),
                 StartingPercentage = OwnedPercentage(p) / 2,
                 OwnedPercentage = OwnedPercentage(p),
                 AvgFP = p.AvgPoints,

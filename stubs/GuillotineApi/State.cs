@@ -24,6 +24,8 @@ namespace GuillotineApi
         public List<Code> Countries { get; set; } = new List<Code>();
         public List<BannerAd> BannerAds { get; set; } = new List<BannerAd>();
         public List<PromoCode> PromoCodes { get; set; } = new List<PromoCode>();
+        // Each NFL team's defensive rank against each position (1 = allows the fewest fantasy points).
+        public Dictionary<string, Dictionary<string, int>> OpponentRanks { get; set; } = new Dictionary<string, Dictionary<string, int>>();
 
         // Built up while the server runs.
         public List<Session> Sessions { get; } = new List<Session>();
@@ -33,7 +35,7 @@ namespace GuillotineApi
         public List<BoardThread> Board { get; set; } = new List<BoardThread>();
         public List<Trade> Trades { get; set; } = new List<Trade>();
         public List<BidGroup> BidGroups { get; } = new List<BidGroup>();
-        public List<FaabReportItem> FaabReports { get; } = new List<FaabReportItem>();
+        public List<FaabReportItem> FaabReports { get; set; } = new List<FaabReportItem>();
         public List<Transaction> Transactions { get; set; } = new List<Transaction>();
         public List<ActivityEvent> Activity { get; set; } = new List<ActivityEvent>();
         public List<ErrorLogEntry> ErrorLog { get; } = new List<ErrorLogEntry>();
@@ -90,6 +92,13 @@ namespace GuillotineApi
                 .Concat(Chat.Select(c => c.Id)).Concat(Board.Select(b => b.Id)).Concat(Activity.Select(a => a.Id))
                 .Concat(Trades.Select(t => t.Id)).Concat(Ledger.Select(e => e.Id));
             nextId = Math.Max(nextId, ids.DefaultIfEmpty(0).Max());
+            // The seed's FAAB runs of past weeks: their won bids are the league's FAAB adds.
+            foreach (var x in FaabReports)
+            {
+                x.RunDate = DateTime.Today.AddDays(-7 * (NflWeek - x.Week)).AddHours(23);
+                if (x.Won)
+                    Transactions.Add(new Transaction { Id = NewId(), LeagueId = x.LeagueId, Type = TransactionType.FaabPickup, Date = x.RunDate, Week = x.Week, TeamId = x.TeamId, AddedPlayerId = x.Bid.PlayerId, DroppedPlayerId = x.DroppedPlayerId, Bid = x.Bid.Amount });
+            }
             foreach (var m in Chat.Where(c => c.Date == default))
                 m.Date = DateTime.Now.AddMinutes(-m.Id % 600);
         }
@@ -403,6 +412,8 @@ namespace GuillotineApi
         public bool Chopped { get; set; }
         public int ChoppedWeek { get; set; }
         public bool Zombie { get; set; }
+        // The zombie team that infected this one (0 = none).
+        public int InfectedBy { get; set; }
         public bool InsurancePurchased { get; set; }
         public DateTime Joined { get; set; } = DateTime.Now;
         public List<RosterSpot> Roster { get; set; } = new List<RosterSpot>();

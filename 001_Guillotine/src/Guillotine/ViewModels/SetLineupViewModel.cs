@@ -858,7 +858,7 @@ namespace Guillotine.ViewModels
 
             if (setLineupVM.DraftCurrentState != 3)
             {
-                IEnumerable<ActionNotification> actionNotifications = await GuillotineWebAPIService.GetLeagueActionNotificationsForUser(new ActionNotificationsInputModel(App.ltuid));
+                IEnumerable<ActionNotification> actionNotifications = await GuillotineWebAPIService.GetLeagueActionNotificationsForUser(new ActionNotificationsInputModel(App.ltuid) { SessionID = App.sessionID });
 
                 foreach (ActionNotification notification in actionNotifications)
                 {

@@ -183,7 +183,7 @@ namespace Guillotine
 
             if (string.IsNullOrEmpty(ltuid) == false)
             {
-                var checkForNotifications = await GuillotineWebAPIService.GetLeagueActionNotificationsForUser(new ActionNotificationsInputModel(ltuid));
+                var checkForNotifications = await GuillotineWebAPIService.GetLeagueActionNotificationsForUser(new ActionNotificationsInputModel(ltuid) { SessionID = sessionID });
                     
                 Console.WriteLine("Check for action notifications ... " + DateTime.Now.ToString() + " ... " + ltuid);
 
