@@ -114,7 +114,8 @@ namespace Guillotine.Tests
             app.Do("tap " + team);
         }
 
-        // Zombie leagues (type 204): the standings open the zombie page, humans by points, zombies by week infected.
+        // Zombie leagues (type 204): the standings open the zombie page, humans by points, zombies by week infected
+        // with the humans each infected.
         [Fact]
         public void ZombieLeagueStandingsListHumansAndZombies()
         {
@@ -127,6 +128,7 @@ namespace Guillotine.Tests
                 var vm = (Guillotine.ViewModels.LeagueStandingsZombieViewModel)app.Phone.CurrentPage.BindingContext;
                 Assert.Equal(new[] { "Bob's Bunker", "Alice's Survivors" }, vm.HumanTeams.Select(t => t.TeamName));
                 Assert.Equal(new[] { "Dave's Ghouls", "Carol's Corpses" }, vm.ZombieTeams.Select(t => t.TeamName));
+                Assert.Equal(new[] { 0, 1 }, vm.ZombieTeams.Select(t => t.HumansInfected));
             }
         }
 
@@ -148,7 +150,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J26: the graveyard: each week's chopped team, its score, and its roster when opened.
+        // J26: the graveyard: each week's chopped team, its score, and its roster with the chop week's points when opened.
         [Fact]
         public void GraveyardListsChoppedTeamsByWeek()
         {
@@ -160,6 +162,19 @@ namespace Guillotine.Tests
                 Assert.Contains("Week 1\n  Lumberjacks\n  56.00 points", screen.Replace("\r", ""));
                 screen = app.Do("tap arrow_down_green");
                 Assert.Contains("Starters", screen);
+                Assert.Contains("M. Dalton\n    LAR - QB\n    19.40 pts", screen.Replace("\r", ""));
+            }
+        }
+
+        // J20: on a fresh server the FAAB Report shows the latest FAAB run the seed records.
+        [Fact]
+        public void FaabReportShowsTheSeededLatestRun()
+        {
+            using (var app = LoggedIn())
+            {
+                var screen = app.OpenLeagueData("FAAB Report").Replace("\r", "");
+                Assert.Contains("[E. Webb]", screen);
+                Assert.Contains("[Alice's Axes]\nNext highest:\n$\n360\n$200", screen);
             }
         }
 

@@ -33,6 +33,23 @@ namespace Guillotine.Tests
             }
         }
 
+        // TOMORROW keeps exactly the leagues whose draft starts tomorrow.
+        [Fact]
+        public void TomorrowKeepsTheLeaguesThatDraftTomorrow()
+        {
+            using (var app = new AppHarness())
+            {
+                lock (app.Server.State)
+                    app.Server.State.LeagueById(101).Draft.StartDate = DateTime.Today.AddDays(1);
+                app.LogInAndCloseMyTeams("bob@example.com");
+                app.Do("tab Lobby");
+                app.Do("tap FILTERS");
+                var screen = app.Do("tap TOMORROW");
+                Assert.Contains("Chopping Block Free-For-All", screen);
+                Assert.DoesNotContain("- High Stakes Chop", screen);
+            }
+        }
+
         // Refresh asks the server again; the swipe demo row, once swiped away, stays hidden through Preferences.
         [Fact]
         public void RefreshReloadsAndTheSwipeDemoIsRemembered()
@@ -57,7 +74,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J7: a free league joins outright and opens the new team's draft room.
+        // J7: a free league joins outright and opens the new team's draft room, whose order holds every team.
         [Fact]
         public void JoinAFreePublicLeagueOpensItsDraftRoom()
         {
@@ -69,7 +86,9 @@ namespace Guillotine.Tests
                 Assert.Contains("This league is free to enter.", app.Do("tap Join League"));
                 Assert.Contains("Please enter a Team Name.", app.Do("tap Confirm"));
                 app.Do("type Team Name Bob Cats");
-                Assert.Contains("== DraftRoomPage ==", app.Do("tap Confirm"));
+                var screen = app.Do("tap Confirm");
+                Assert.Contains("== DraftRoomPage ==", screen);
+                Assert.Contains("Dave's Free Agents", screen);
                 Assert.Contains(app.Server.State.LeagueById(101).Teams, t => t.Name == "Bob Cats" && t.OwnerId == 2);
             }
         }

@@ -59,13 +59,13 @@ namespace Guillotine.Tests
             }
         }
 
-        // The flyout's links: help, the public lobby, and sign-out back to the login page.
+        // The flyout's links: help, the public lobby, and sign-out back to the login page; no Renewals after the pre-season.
         [Fact]
         public void FlyoutLinksOpenTheirPagesAndSignOut()
         {
             using (var app = new AppHarness())
             {
-                app.LogIn("alice@example.com");
+                Assert.DoesNotContain("Renewals", app.LogIn("alice@example.com"));
                 Assert.Contains("== Support ==", app.Do("tap Help"));
                 app.Do("back");
                 app.Do("tap fl_icon_Menu_Light");
@@ -156,6 +156,25 @@ namespace Guillotine.Tests
                 Assert.DoesNotContain("Draft room open", app.Do("tap Dismiss"));
                 Assert.DoesNotContain("Draft room open", app.Do("wait 6"));
                 Assert.Contains("== popup: LeagueMenuPopup ==", app.Do("tap LEAGUE MENU"));
+            }
+        }
+
+        // After Account Settings > Logout the polls ask for the old team with a logged-out session: no card pops up.
+        [Fact]
+        public void LoggedOutPhoneGetsNoActionNotification()
+        {
+            typeof(App).GetField("popup", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            using (var app = new AppHarness())
+            {
+                app.LogIn("alice@example.com");
+                app.Do("tap Commish Draft Club");
+                app.Do("tap Close");
+                app.Do("tap MENU");
+                app.Do("tap Account Settings");
+                Assert.Contains("== LoginPage ==", app.Do("tap Logout"));
+                lock (app.Server.State)
+                    app.Server.State.StartDraft(app.Server.State.LeagueById(402), System.DateTime.Now);
+                Assert.DoesNotContain("Draft room open", app.Do("wait 6"));
             }
         }
 
