@@ -160,7 +160,7 @@ namespace Guillotine.Tests
         }
 
         // J39: the league menu's My Teams opens the page: the admin message, the teams and the withdrawal status;
-        // the confirmation email can be sent again.
+        // the confirmation email can be sent again; a drafting team's row opens its draft room.
         [Fact]
         public void MyTeamsPageShowsTeamsAndWithdrawalStatus()
         {
@@ -174,13 +174,15 @@ namespace Guillotine.Tests
                 Assert.Contains("$20.00 Withdrawal Pending", screen);
                 Assert.Contains("Commish Draft Club", screen);
 
-                Assert.Contains("Check your email to confirm this withdrawal.", app.Do("tap Status"));
+                Assert.Contains("Check your email to confirm this withdrawal.", app.Do("tap info_icon"));
                 app.Do("answer OK");
                 Assert.Contains("The confirmation email was sent again to alice@example.com.", app.Do("tap Resend Email"));
                 app.Do("answer OK");
                 Assert.Equal("alice@example.com", app.Server.State.Emails.Last().To);
 
-                Assert.Contains("ALICE DRAFTS", app.Do("tap Draft Night Live").ToUpperInvariant());
+                screen = app.Do("tap Draft In Progress");
+                Assert.Contains("== DraftRoomPage ==", screen);
+                Assert.Contains("Draft Night Live", screen);
             }
         }
 

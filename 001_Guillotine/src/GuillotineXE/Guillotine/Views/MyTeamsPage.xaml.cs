@@ -7,13 +7,6 @@ namespace Guillotine.Views
 {
     public partial class MyTeamsPage : ContentPage
     {
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            return Application.Current.Resources[key];
-        }
-
         private ViewCell CreateMyTeamCell()
         {
             var grid = new Grid

@@ -3,29 +3,26 @@ using Guillotine.ViewModels;
 using Xamarin.CommunityToolkit.Behaviors;
 using Xamarin.CommunityToolkit.Converters;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Shapes;
 using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyTeamsPage : ContentPage
     {
         #region Controls
-        MyTeamsPage GuillotineMyTeamsPage;
+        ContentPage GuillotineMyTeamsPage;
         CarouselView MainCarouselView;
         IndicatorView MainCarouselIndicator;
         Frame feConnection;
         #endregion
 
-        public MyTeamsPage()
-        {
-            InitializeComponent();
-        }
-
         private void InitializeComponent()
         {
             GuillotineMyTeamsPage = this;
+            NameScope.SetNameScope(this, new NameScope());
+            NameScope.GetNameScope(this).RegisterName("GuillotineMyTeamsPage", this);
 
             Resources = new ResourceDictionary
             {
@@ -84,7 +81,7 @@ namespace Guillotine.Views
                 Loop = true,
                 Margin = new Thickness(15, 20, 15, 10),
                 HorizontalOptions = LayoutOptions.FillAndExpand,
-                ItemTemplate = new DataTemplate(LoadBannerItemTemplate)
+                ItemTemplate = CreateBannerItemTemplate()
             };
             MainCarouselView.SetBinding(ItemsView.ItemsSourceProperty, "BannerItems");
             Grid.SetRow(MainCarouselView, 0);
@@ -209,7 +206,7 @@ namespace Guillotine.Views
                 Margin = new Thickness(0, 0, 0, 15)
             };
             renewableStack.SetBinding(BindableLayout.ItemsSourceProperty, "RenewableLeagues");
-            BindableLayout.SetItemTemplate(renewableStack, new DataTemplate(LoadRenewableLeagueTemplate));
+            BindableLayout.SetItemTemplate(renewableStack, CreateRenewableLeagueTemplate());
             contentStack.Children.Add(renewableStack);
 
             // Create / join actions
@@ -285,7 +282,7 @@ namespace Guillotine.Views
                 BackgroundColor = Color.Transparent,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
-                ItemTemplate = new DataTemplate(LoadTeamTemplate)
+                ItemTemplate = new DataTemplate(new dx { parentValues = new object[] { this } }.LoadDataTemplate)
             };
             teamsListView.SetBinding(ListView.ItemsSourceProperty, new Binding("Teams", BindingMode.OneWay));
             teamsListView.SetBinding(VisualElement.HeightRequestProperty, "LiveTeamsListViewHeight");
@@ -349,7 +346,7 @@ namespace Guillotine.Views
                 BackgroundColor = Color.Transparent,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
-                ItemTemplate = new DataTemplate(LoadChoppedTeamTemplate)
+                ItemTemplate = new DataTemplate(CreateMyTeamCell)
             };
             choppedListView.SetBinding(ListView.ItemsSourceProperty, new Binding("ChoppedTeams", BindingMode.OneWay));
             choppedListView.SetBinding(VisualElement.IsVisibleProperty, "ShowChoppedTeams");
@@ -374,7 +371,7 @@ namespace Guillotine.Views
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
             superChopStack.SetBinding(BindableLayout.ItemsSourceProperty, "SuperChopContestPurchases");
-            BindableLayout.SetItemTemplate(superChopStack, new DataTemplate(LoadSuperChopContestTemplate));
+            BindableLayout.SetItemTemplate(superChopStack, new DataTemplate(new ContestItemTemplate().LoadDataTemplate));
             contentStack.Children.Add(superChopStack);
 
             scrollGrid.Children.Add(contentStack);
