@@ -12,7 +12,15 @@ namespace GuillotineApi
         MyTeamsFlyoutTeam FlyoutTeam(Team t)
         {
             var league = S.LeagueOf(t);
-            return new MyTeamsFlyoutTeam { LTUID = t.Ltuid, LeagueID = league.Id, LeagueName = league.Name, TeamID = t.Id, Favorite = t.Favorite, DraftComplete = league.DraftComplete };
+            // Highlighted: the team's starters with the most points this season, shown by their headshots.
+            var headshots = t.Roster.Where(s => s.Slot != "BN" && s.Slot != "IR").Select(s => S.PlayerById(s.PlayerId)).Where(p => p != null)
+                .OrderByDescending(p => p.SeasonPoints).Take(3).Select(p => WebSiteUrl + "images/Players/" + p.Id + ".png").ToList();
+            return new MyTeamsFlyoutTeam
+            {
+                LTUID = t.Ltuid, LeagueID = league.Id, LeagueName = league.Name, TeamID = t.Id, Favorite = t.Favorite, DraftComplete = league.DraftComplete,
+                HighlightedPlayer1HeadshotSource = headshots.ElementAtOrDefault(0), HighlightedPlayer2HeadshotSource = headshots.ElementAtOrDefault(1),
+                HighlightedPlayer3HeadshotSource = headshots.ElementAtOrDefault(2), WaiversActive = PendingBidGroups(t).Any()
+            };
         }
 
         bool CurrentSeason(Team t) => S.LeagueOf(t).Season == S.Season;

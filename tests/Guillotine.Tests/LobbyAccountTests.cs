@@ -16,11 +16,11 @@ namespace Guillotine.Tests
                 app.LogInAndCloseMyTeams("bob@example.com");
                 var screen = app.Do("tab Lobby");
                 Assert.Contains("Join the High Stakes Chop", screen);
-                Assert.Contains("Chopping Block Free-For-All", screen);
-                Assert.Contains("Entry fee: $25", screen);
+                Assert.Contains("- CLASSIC", screen);
+                Assert.Contains("250 Prize Pool", screen);
 
                 screen = app.Do("tap COMPACT / EXPANDED");
-                Assert.Contains("- CLASSIC", screen);
+                Assert.Contains("Chopping Block Free-For-All", screen);
                 app.Do("tap FILTERS");
                 screen = app.Do("type From #2 10");
                 Assert.Contains("$25", screen);
@@ -45,7 +45,7 @@ namespace Guillotine.Tests
                     app.Do("tab Lobby");
                     lock (app.Server.State)
                         app.Server.State.LeagueById(101).Locked = true;
-                    Assert.DoesNotContain("Chopping Block Free-For-All", app.Do("tap REFRESH"));
+                    Assert.Single(app.Do("tap REFRESH").Split('\n'), line => line.Contains("[ENTER]"));
 
                     Assert.DoesNotContain("Swipe me away", app.Do("swipe Swipe me away to try it out right"));
                     Assert.False(Preferences.Get("ShowContestLobbyDemoRow", true));

@@ -5,6 +5,7 @@ using Guillotine.ViewModels;
 using MvvmHelpers;
 using Plugin.FirebasePushNotification;
 using Rg.Plugins.Popup.Services;
+using Syncfusion.DataSource;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -24,6 +25,9 @@ namespace Guillotine.Views
         public ContestLobbyPage()
         {
             InitializeComponent();
+            listLeagues.ItemTemplate = new DataTemplate(LoadLeagueTemplate);
+            listLeagues.GroupHeaderTemplate = CreateGroupHeaderTemplate();
+            listLeagues.DataSource.GroupDescriptors.Add(new GroupDescriptor { PropertyName = "LeagueFormatString" });
             BindingContext = new ContestLobbyViewModel();
             ((ContestLobbyViewModel)BindingContext).ApplyFilters = () => ApplyAllFilters();
         }

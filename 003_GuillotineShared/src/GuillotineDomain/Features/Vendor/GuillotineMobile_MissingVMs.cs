@@ -51,6 +51,18 @@ namespace Guillotine.Shared.Models
 
         // The flyout's favourite button (its template binds it): the star is lit for a favourite, else in the theme's colour.
         public string FavoriteImageSource => Favorite ? "fl_icon_Favorite_Active.png" : DarkMode ? "fl_icon_Favorite_Dark.png" : "fl_icon_Favorite_Light.png";
+
+        // Headshots of up to three highlighted players of the team, beside the league name in the flyout's team cell.
+        public string HighlightedPlayer1HeadshotSource { get; set; }
+        public string HighlightedPlayer2HeadshotSource { get; set; }
+        public string HighlightedPlayer3HeadshotSource { get; set; }
+        public bool ShowHighlightedPlayer1 => !string.IsNullOrEmpty(HighlightedPlayer1HeadshotSource);
+        public bool ShowHighlightedPlayer2 => !string.IsNullOrEmpty(HighlightedPlayer2HeadshotSource);
+        public bool ShowHighlightedPlayer3 => !string.IsNullOrEmpty(HighlightedPlayer3HeadshotSource);
+
+        // The team's waivers icon: active while it has bids waiting for the waiver run.
+        public bool WaiversActive { get; set; }
+        public string WaiversImageSource => (WaiversActive ? "fl_icon_WaiversActive" : "fl_icon_WaiversInactive") + (DarkMode ? "_Dark.png" : "_Light.png");
     }
 
     public class GuillotinePrivateLeagueForRollover
