@@ -1,6 +1,7 @@
 // Stand-in for Rg.Plugins.Popup (not served here): the popup page, shown by the phone above the app's pages.
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using Rg.Plugins.Popup.Interfaces.Animations;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -27,6 +28,9 @@ namespace Rg.Plugins.Popup.Pages
 
         public static readonly BindableProperty AnimationProperty =
             BindableProperty.Create(nameof(Animation), typeof(IPopupAnimation), typeof(PopupPage), null);
+
+        public static readonly BindableProperty BackgroundClickedCommandProperty =
+            BindableProperty.Create("BackgroundClickedCommand", typeof(ICommand), typeof(PopupPage), null);
 
         // The phone's back button and taps outside a popup go through the popup navigation.
         static PopupPage()
@@ -77,9 +81,13 @@ namespace Rg.Plugins.Popup.Pages
             set => SetValue(AnimationProperty, value);
         }
 
-        // A tap outside the popup's content (the phone's "outside"): the popup closes when OnBackgroundClicked says so.
+        // A tap outside the popup's content (the phone's "outside"): the background command runs, and the popup closes
+        // when OnBackgroundClicked says so.
         public async void SendBackgroundClick()
         {
+            var command = (ICommand)GetValue(BackgroundClickedCommandProperty);
+            if (command?.CanExecute(null) == true)
+                command.Execute(null);
             if (OnBackgroundClicked() && PopupNavigation.Instance.PopupStack.Contains(this))
             {
                 await PopupNavigation.Instance.RemovePageAsync(this);

@@ -168,7 +168,8 @@ namespace Guillotine.Tests
             }
         }
 
-        // J21: league menu > Players > Add > DROP > Submit: the player joins the roster and the dropped one leaves.
+        // J21: league menu > Players > the player > DROP > Submit: the player joins the roster and the dropped one leaves.
+        // Among all players a rostered player's row takes no tap.
         [Fact]
         public void FcfsPickupJoinsTheRosterAndDropsThePlayer()
         {
@@ -177,7 +178,9 @@ namespace Guillotine.Tests
                 app.LogInAndCloseMyTeams();
                 app.Do("tap LEAGUE MENU");
                 app.Do("tap Players");
-                Assert.Contains("Marcus Dalton", app.Do("tap Add #1"));
+                app.Do("tap All players");
+                Assert.Contains("! Hector Tate is disabled\n== FCFSAddPlayerPage ==", app.Do("tap Hector Tate").Replace("\r", ""));
+                Assert.Contains("Marcus Dalton", app.Do("tap Marcus Dalton"));
                 Assert.Contains("Hector Tate", app.Do("tap DROP #2"));
                 Assert.Contains("Marcus Dalton was added to your team and Hector Tate was dropped.", app.Do("tap Submit"));
 

@@ -23,7 +23,7 @@ namespace Guillotine.Tests
             app.Do("tab Players");
             app.Do("tap TRADES");
             app.Do("tap CREATE TRADE OFFER");
-            Assert.Contains("IN TRADE", app.Do("tap Add #6"));
+            Assert.Contains("IN TRADE", app.Do("tap tap #12"));
             app.Do("tap +");
             app.Do("type TextBox 20");
             app.Do("tap Next");
@@ -66,7 +66,7 @@ namespace Guillotine.Tests
                 app.Do("tab Players");
                 app.Do("tap TRADES");
                 app.Do("tap CREATE TRADE OFFER");
-                app.Do("tap Add #6");
+                app.Do("tap tap #12");
                 app.Do("tap TRADE #1");
                 app.Do("tap Next");
                 app.Do("tap TRADE #5");

@@ -11,6 +11,11 @@ namespace Guillotine.Views
         public TradeLaunchPage()
         {
             InitializeComponent();
+            AddAppearingBehavior();
+            TradeLaunchLayout.Children.Insert(0, CreateCloseButton());
+            TradeLaunchLayout.Children.Insert(1, CreateFilterBar());
+            TradeLaunchLayout.Children.Insert(2, CreateSearchPanel());
+            AvailablePlayersList.ItemTemplate = new DataTemplate(new fn { root = this, parentValues = new object[] { AvailablePlayersList, TradeLaunchLayout, this } }.LoadDataTemplate);
         }
     }
 }

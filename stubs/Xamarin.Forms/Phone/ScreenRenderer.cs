@@ -281,9 +281,12 @@ namespace Xamarin.Forms.Platform.Phone
                 if (child is View || child is Cell)
                     Walk(child, depth, host, item, itemRoot);
             }
-            // A tappable container with nothing to read inside shows as a button of its own.
+            // A tappable container with nothing to read inside shows as a button of its own, and is tapped by what it shows.
             if (HasTap(e) && !_entries.Skip(before).Any(x => x.Shown))
+            {
                 _entries[before].Line = "[" + (name ?? "tap") + "]";
+                _entries[before].MatchText = name ?? "tap";
+            }
             _entries[before].Shown = _entries[before].Line != null;
         }
 

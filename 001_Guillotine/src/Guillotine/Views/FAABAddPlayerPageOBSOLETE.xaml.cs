@@ -19,6 +19,8 @@ namespace Guillotine.Views
         public FAABAddPlayerPage()
         {
             this.InitializeComponent();
+            BindableLayout.SetItemTemplate(ContingencyPlayersLayout, new DataTemplate(new bf { root = this, parentValues = new object[] { ContingencyPlayersLayout, this } }.LoadDataTemplate));
+            PlayerPoolList.ItemTemplate = new DataTemplate(new bg { root = this, parentValues = new object[] { PlayerPoolList, this } }.LoadDataTemplate);
         }
     }
 }

@@ -2,6 +2,7 @@ using Guillotine.Shared.Models;
 using Guillotine.ViewModels;
 using Xamarin.CommunityToolkit.Behaviors;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
@@ -13,6 +14,10 @@ namespace Guillotine.Views
         private void InitializeComponent()
         {
             var viewModel = new FAABDropPlayerViewModelObsolete();
+
+            var nameScope = NameScope.GetNameScope(this) ?? new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("GuillotineFAABDropPlayerPage", this);
 
             Shell.SetPresentationMode(this, PresentationMode.NotAnimated);
             Shell.SetNavBarIsVisible(this, false);

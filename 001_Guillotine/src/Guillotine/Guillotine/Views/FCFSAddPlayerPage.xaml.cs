@@ -12,6 +12,8 @@ namespace Guillotine.Views
             try
             {
                 InitializeComponent();
+                AddPlayerPageLayout.Children.Insert(0, CreateAddPlayerLayout());
+                AvailablePlayersList.ItemTemplate = CreateFreeAgentTemplate();
             }
             catch (Exception)
             {

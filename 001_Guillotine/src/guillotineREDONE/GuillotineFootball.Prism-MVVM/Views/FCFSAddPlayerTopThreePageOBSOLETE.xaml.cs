@@ -15,7 +15,7 @@ namespace Guillotine.Views
         public FCFSAddPlayerTopThreePage()
         {
             InitializeComponent();
-            lvQBs.ItemTemplate = lvRBs.ItemTemplate = lvWRs.ItemTemplate = lvTEs.ItemTemplate = CreateFreeAgentTemplate();
+            lvQBs.ItemTemplate = lvRBs.ItemTemplate = lvWRs.ItemTemplate = lvTEs.ItemTemplate = new DataTemplate(CreateFreeAgentCell);
         }
 
         // Row layout for a single free agent in the pickup list.

@@ -19,7 +19,7 @@ namespace Guillotine.Views
             Behaviors.Add(appearingBehavior);
 
             var closeButton = new ImageButton();
-            closeButton.SetBinding(Button.CommandProperty, nameof(FCFSAddPlayerViewModel.CloseCommand));
+            closeButton.SetBinding(ImageButton.CommandProperty, nameof(FCFSAddPlayerViewModel.CloseCommand));
 
             var validationLabel = new Label();
             validationLabel.SetBinding(Label.TextProperty,

@@ -17,7 +17,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LeagueTransactionsPopup : PopupPage
     {
         public LeagueTransactionsPopup(LeagueTransactionsPopupViewModel viewModel)

@@ -1,0 +1,21 @@
+using Xamarin.Forms;
+
+namespace Guillotine.Views
+{
+    // What InitializeComponent (Guillotine/Guillotine/Views/FAABDropPlayerPageOBSOLETE.xaml.cs) uses and no fragment declares:
+    // the loader of the roster rows it hands to the roster list.
+    public partial class FAABDropPlayerPage : ContentPage
+    {
+        // One rostered player, with its drop button: the page's roster template (Guillotine/Views/FAABDropPlayerPageOBSOLETE.2.xaml.cs).
+        private object LoadRosterPlayerTemplate()
+        {
+            return new bk { root = this, parentValues = new object[] { this } }.LoadDataTemplate();
+        }
+
+        private sealed partial class bk
+        {
+            internal FAABDropPlayerPage root;
+            internal object[] parentValues;
+        }
+    }
+}
