@@ -33,7 +33,8 @@ namespace Guillotine.Tests
                 screen = app.Do("tap Bob's Blades");
                 Assert.Contains("popup: TeamScoreboardPopup", screen);
                 Assert.Contains("Bob's Blades", screen);
-                Assert.Contains("[E. Brooks PHI]", screen);
+                Assert.Contains("E. Brooks PHI", screen);
+                Assert.Contains("- FLEX", screen);
             }
         }
 
@@ -44,11 +45,11 @@ namespace Guillotine.Tests
             using (var app = LoggedIn())
             {
                 app.Do("tap LIVE SCORING");
-                Assert.DoesNotContain("22.50", app.Do("tap Bob's Blades"));
+                Assert.DoesNotContain("22.5", app.Do("tap Bob's Blades"));
                 lock (app.Server.State)
                     app.Server.State.PlayerById("P10").Points.Add(22.5m);
-                Assert.DoesNotContain("22.50", app.Do("wait 5"));
-                Assert.Contains("22.50", app.Do("wait 11"));
+                Assert.DoesNotContain("22.5", app.Do("wait 5"));
+                Assert.Contains("22.5", app.Do("wait 11"));
             }
         }
 

@@ -75,10 +75,10 @@ namespace Guillotine.Views
             var weekPointsLabel = new Label();
             weekPointsLabel.SetBinding(Label.TextProperty, "ViewingTeam.Points");
 
-            var startingLineupList = new SfListView { ItemTemplate = (DataTemplate)Resources["PlayerScoreTemplate"] };
+            var startingLineupList = new SfListView { ItemTemplate = CreatePlayerScoreTemplate() };
             startingLineupList.SetBinding(SfListView.ItemsSourceProperty, nameof(TeamScoreboardPopupViewModel.StartingLineup));
 
-            var benchList = new SfListView { ItemTemplate = (DataTemplate)Resources["PlayerScoreTemplate"] };
+            var benchList = new SfListView { ItemTemplate = CreatePlayerScoreTemplate() };
             benchList.SetBinding(SfListView.ItemsSourceProperty, nameof(TeamScoreboardPopupViewModel.Bench));
 
             var header = new StackLayout
