@@ -73,6 +73,10 @@ namespace Syncfusion.ListView.XForms
             BindableProperty.Create(nameof(AllowSwiping), typeof(bool), typeof(SfListView), false,
                 propertyChanged: (bindable, oldValue, newValue) => ((SfListView)bindable).Rebuild());
 
+        public static readonly BindableProperty RightSwipeTemplateProperty =
+            BindableProperty.Create(nameof(RightSwipeTemplate), typeof(DataTemplate), typeof(SfListView), null,
+                propertyChanged: (bindable, oldValue, newValue) => ((SfListView)bindable).Rebuild());
+
         public static readonly BindableProperty OrientationProperty =
             BindableProperty.Create(nameof(Orientation), typeof(Orientation), typeof(SfListView), Orientation.Vertical);
 
@@ -84,6 +88,7 @@ namespace Syncfusion.ListView.XForms
         static readonly object HeaderMarker = new object();
 
         readonly List<object> shown = new List<object>();
+        View openSwipeView;
         readonly HashSet<object> collapsedGroups = new HashSet<object>();
         ItemsRealizer realizer;
 
@@ -208,6 +213,13 @@ namespace Syncfusion.ListView.XForms
             set => SetValue(AllowSwipingProperty, value);
         }
 
+        // Shown beside a row swiped left, bound to the row's item, until another row is swiped or ResetSwipe.
+        public DataTemplate RightSwipeTemplate
+        {
+            get => (DataTemplate)GetValue(RightSwipeTemplateProperty);
+            set => SetValue(RightSwipeTemplateProperty, value);
+        }
+
         public Orientation Orientation
         {
             get => (Orientation)GetValue(OrientationProperty);
@@ -248,9 +260,14 @@ namespace Syncfusion.ListView.XForms
         {
         }
 
-        // A swiped row springs back by itself here: nothing stays swiped open.
+        // Closes the row swiped open, if any.
         public void ResetSwipe(bool animated = true)
         {
+            if (openSwipeView != null)
+            {
+                openSwipeView.IsVisible = false;
+                openSwipeView = null;
+            }
         }
 
         public void TapItem(object item)
@@ -480,9 +497,16 @@ namespace Syncfusion.ListView.XForms
             var view = content as View ?? (content as ViewCell)?.View;
             if (view != null && AllowSwiping && !(item is GroupResult))
             {
+                var swipeContent = RightSwipeTemplate == null ? null : ItemsRealizer.CreateFromTemplate(RightSwipeTemplate, item, this);
+                var swipeView = swipeContent as View ?? (swipeContent as ViewCell)?.View;
                 var swipe = new SwipeGestureRecognizer { Direction = SwipeDirection.Left | SwipeDirection.Right };
-                swipe.Swiped += (s, e) => OnSwiped(item, e.Direction);
+                swipe.Swiped += (s, e) => OnSwiped(item, e.Direction, swipeView);
                 view.GestureRecognizers.Add(swipe);
+                if (swipeView != null)
+                {
+                    swipeView.IsVisible = false;
+                    return new StackLayout { Spacing = 0, Children = { view, swipeView } };
+                }
             }
             return content as Element ?? new Label { Text = item?.ToString() };
         }
@@ -496,8 +520,9 @@ namespace Syncfusion.ListView.XForms
             }
         }
 
-        // A swipe of a row: started, moved a whole row's width (right positive, left negative), ended.
-        void OnSwiped(object item, SwipeDirection direction)
+        // A swipe of a row: started, moved a whole row's width (right positive, left negative), ended; a swipe left opens
+        // the row's RightSwipeTemplate view.
+        void OnSwiped(object item, SwipeDirection direction, View swipeView)
         {
             var records = shown.Where(x => !(x is GroupResult) && !ReferenceEquals(x, HeaderMarker)).ToList();
             var index = records.IndexOf(item);
@@ -510,6 +535,12 @@ namespace Syncfusion.ListView.XForms
             var offset = direction == SwipeDirection.Left ? -FullSwipe : FullSwipe;
             SwipeOffsetChanged?.Invoke(this, new SwipeOffsetChangedEventArgs { ItemIndex = index, ItemData = item, Offset = offset });
             SwipeEnded?.Invoke(this, new SwipeEndedEventArgs { ItemIndex = index, ItemData = item, SwipeOffset = offset });
+            if (direction == SwipeDirection.Left && swipeView != null)
+            {
+                ResetSwipe();
+                swipeView.IsVisible = true;
+                openSwipeView = swipeView;
+            }
         }
     }
 

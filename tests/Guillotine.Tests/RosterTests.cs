@@ -29,11 +29,12 @@ namespace Guillotine.Tests
             using (var app = Alice())
             {
                 var screen = app.Screen;
-                foreach (var line in new[] { "Alice's Axes", "STARTERS", "[QB]", "[T. Irving]", "[FLX]", "BENCH", "[C. Upton]", "IR", "[E. Webb]" })
+                foreach (var line in new[] { "Alice's Axes", "STARTERS", "QB", "[T. Irving]", "FLX", "BENCH", "[C. Upton]", "IR", "[E. Webb]" })
                     Assert.Contains(line, screen);
 
-                app.Do("tap MOVE #8");
-                var after = app.Do("tap QB");
+                app.Do("swipe C. Upton left");
+                app.Do("tap MOVE");
+                var after = app.Do("tap LAC - QB");
 
                 Assert.Contains("(Lineups updated)", after);
                 Assert.Equal("QB", SlotOf(app, "P08"));
@@ -42,23 +43,25 @@ namespace Guillotine.Tests
             }
         }
 
-        // Moves go through ProcessMovePlayerRequest: a player out of position is refused with the server's message;
+        // Moves go through ProcessMovePlayerRequest: a player's move shows only the slots he fits;
         // a starter sits (to the bench) and a bench player starts in the open slot.
         [Fact]
-        public void TheServerRefusesAPlayerOutOfPositionAndStoresMovesThatFit()
+        public void MovesShowOnlyTheSlotsThatFitAndAreStored()
         {
             using (var app = Alice())
             {
-                app.Do("tap MOVE #8");
-                Assert.Contains("(Chris Upton (QB) cannot play in the RB slot.)", app.Do("tap RB"));
+                app.Do("swipe C. Upton left");
+                Assert.DoesNotContain("BUF - RB", app.Do("tap MOVE"));
                 Assert.Equal("BN", SlotOf(app, "P08"));
 
-                app.Do("tap MOVE #1");
-                Assert.Matches(@"\[QB\]\s+Empty", app.Do("tap MOVE TO BENCH"));
+                app.Do("swipe T. Irving left");
+                app.Do("tap MOVE");
+                Assert.Matches(@"QB\s+Empty", app.Do("tap MOVE TO BENCH"));
                 Assert.Equal("BN", SlotOf(app, "P03"));
 
-                app.Do("tap MOVE #8");
-                Assert.Contains("(Lineups updated)", app.Do("tap QB"));
+                app.Do("swipe C. Upton left");
+                app.Do("tap MOVE");
+                Assert.Contains("(Lineups updated)", app.Do("tap Empty"));
                 Assert.Equal("QB", SlotOf(app, "P08"));
             }
         }
@@ -68,16 +71,16 @@ namespace Guillotine.Tests
         {
             using (var app = Alice())
             {
-                Assert.Contains("Are you sure you want to drop Ethan Marsh (WR)?", app.Do("tap DROP #9"));
+                Assert.Contains("Are you sure you want to drop Evan Webb (RB)?", app.Do("tap DROP"));
                 app.Do("answer Cancel");
-                Assert.Equal("BN", SlotOf(app, "P55"));
+                Assert.NotNull(SlotOf(app, "P34"));
 
-                app.Do("tap DROP #9");
+                app.Do("tap DROP");
                 var screen = app.Do("answer Yes");
 
-                Assert.Contains("(Ethan Marsh has been dropped.)", screen);
-                Assert.DoesNotContain("E. Marsh", screen);
-                Assert.Null(SlotOf(app, "P55"));
+                Assert.Contains("(Evan Webb has been dropped.)", screen);
+                Assert.DoesNotContain("E. Webb", screen);
+                Assert.Null(SlotOf(app, "P34"));
             }
         }
 

@@ -13,6 +13,11 @@ namespace Guillotine.Views
         public SetLineupPage()
         {
             InitializeComponent();
+
+            sflvStartingSlots.ItemTemplate = CreateStartingLineupSlotTemplate();
+            sflvStartingSlots.RightSwipeTemplate = new DataTemplate(CreateMoveStartingPlayerView);
+            sflvBench.ItemTemplate = new DataTemplate(CreateBenchPlayerCell);
+            sflvBench.RightSwipeTemplate = LoadDataTemplate();
         }
     }
 }
