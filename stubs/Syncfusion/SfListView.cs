@@ -228,6 +228,9 @@ namespace Syncfusion.ListView.XForms
 
         public event EventHandler<ItemSelectionChangedEventArgs> SelectionChanged;
 
+        // The view a row shows beside it while swiped right; a swipe on the phone ends at once, so it is never shown.
+        public DataTemplate LeftSwipeTemplate { get; set; }
+
         public event EventHandler<SwipeStartedEventArgs> SwipeStarted;
 
         public event EventHandler<SwipeOffsetChangedEventArgs> SwipeOffsetChanged;

@@ -22,7 +22,8 @@ namespace Guillotine.Tests
             return app.Do("tap Add #2");
         }
 
-        // J18: the hub lists the team's bid groups with their links, and turns on the FAAB run notices.
+        // J18: the hub shows the week's top chops and lists the team's bid groups with their links; its free agents
+        // filter by position and show all players; it turns on the FAAB run notices.
         [Fact]
         public void PlayersHubListsBidGroupsAndTurnsOnFaabRunNotices()
         {
@@ -30,9 +31,16 @@ namespace Guillotine.Tests
             {
                 AddBidGroup(app, 3011, "P02", 45, "P13");
                 app.LogInAndCloseMyTeams();
-                var hub = app.Do("tab Players");
-                Assert.Contains("Bid: Marcus Dalton\n$45\nDrop: Hector Tate\n[EDIT]\n[COPY]\n[DELETE]", hub.Replace("\r", ""));
+                var hub = app.Do("tab Players").Replace("\r", "");
+                Assert.Contains("WEEK 3\n  - Marcus Dalton", hub);
+                Assert.Contains("[Marcus Dalton]\nQB\nHector Tate\nQ\nRB\n[45]\n[COPY]\n[DELETE]", hub);
                 Assert.Contains("[FAAB RESULTS]", hub);
+
+                var freeAgents = app.Do("tap FREE AGENTS");
+                Assert.Contains("(o) Free agents only\n( ) All players", freeAgents.Replace("\r", ""));
+                Assert.DoesNotContain("Hector Tate", app.Do("tap FLEX"));
+                Assert.Contains("Hector Tate", app.Do("tap All players"));
+                app.Do("tap WAIVERS");
 
                 var after = app.Do("tap NOTIFY ME OF FAAB RUNS");
                 Assert.Contains("(Congratulations, you will now receive notifications of upcoming FAAB runs.)", after);
@@ -113,7 +121,7 @@ namespace Guillotine.Tests
                 app.Do("tap SUBMIT DROP PLAYER(S)");
                 var hub = app.Do("tap Create Bid Group");
 
-                Assert.Contains("Bid: Marcus Dalton\n$50\nDrop: Hector Tate", hub.Replace("\r", ""));
+                Assert.Contains("[Marcus Dalton]\nQB\nHector Tate\nQ\nRB\n[50]", hub.Replace("\r", ""));
                 var group = app.Server.State.BidGroups.Single();
                 Assert.Equal(("P02", 50), (group.Requested.Single().PlayerId, group.Requested.Single().Amount));
                 Assert.Equal(new[] { "P13" }, group.Drops);

@@ -14,6 +14,7 @@ namespace Guillotine.Views
 
                 var playersFromOtherTeam = new StackLayout();
                 playersFromOtherTeam.SetBinding(BindableLayout.ItemsSourceProperty, nameof(TradeOffer.PlayersTradedAwayByOtherTeam));
+                BindableLayout.SetItemTemplate(playersFromOtherTeam, CreateRosteredPlayerTemplate());
 
                 var faabFromOtherTeamLabel = new Label();
                 faabFromOtherTeamLabel.SetBinding(VisualElement.IsVisibleProperty, nameof(TradeOffer.ShowFAABDollarsByOtherTeam));
@@ -21,6 +22,7 @@ namespace Guillotine.Views
 
                 var playersFromOfferingTeam = new StackLayout();
                 playersFromOfferingTeam.SetBinding(BindableLayout.ItemsSourceProperty, nameof(TradeOffer.PlayersTradedAwayByOfferingTeam));
+                BindableLayout.SetItemTemplate(playersFromOfferingTeam, CreateRosteredPlayerTemplate());
 
                 var faabFromOfferingTeamLabel = new Label();
                 faabFromOfferingTeamLabel.SetBinding(VisualElement.IsVisibleProperty, nameof(TradeOffer.ShowFAABDollarsByOfferingTeam));
@@ -32,10 +34,14 @@ namespace Guillotine.Views
                 var expiryDateLabel = new Label();
                 expiryDateLabel.SetBinding(Label.TextProperty, nameof(TradeOffer.ExpiryDateLabel));
 
-                var firstOfferButton = new Button();
+                var firstOfferButton = new Button { Text = "ACCEPT" };
+                firstOfferButton.SetBinding(VisualElement.IsVisibleProperty, nameof(TradeOffer.ShowAcceptButton));
+                firstOfferButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.AcceptTradeCommand", source: this));
                 firstOfferButton.SetBinding(Button.CommandParameterProperty, ".");
 
-                var secondOfferButton = new Button();
+                var secondOfferButton = new Button { Text = "REJECT" };
+                secondOfferButton.SetBinding(VisualElement.IsVisibleProperty, nameof(TradeOffer.ShowRejectButton));
+                secondOfferButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.RejectTradeCommand", source: this));
                 secondOfferButton.SetBinding(Button.CommandParameterProperty, ".");
 
                 return new StackLayout

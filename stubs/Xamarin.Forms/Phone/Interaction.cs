@@ -50,7 +50,12 @@ namespace Xamarin.Forms.Platform.Phone
                     return;
                 case Switch _:
                 case CheckBox _:
-                case RadioButton _:
+                    Toggle(element);
+                    return;
+                case RadioButton radio:
+                    // The tap recognizers of a radio button see the tap, then it is checked.
+                    foreach (var tap in radio.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
+                        tap.SendTapped(radio);
                     Toggle(element);
                     return;
                 case InputView input:

@@ -150,7 +150,7 @@ namespace Xamarin.Forms.Platform.Phone
             if (slash >= 0)
                 text = text.Substring(slash + 1);
             var dot = text.LastIndexOf('.');
-            return dot > 0 ? text.Substring(0, dot) : text;
+            return dot > 0 ? text.Substring(0, dot) : text.Length > 0 ? text : null;
         }
 
         // The text of the label just before an unnamed switch or check box in the same layout (what a user reads as its name).

@@ -42,16 +42,20 @@ namespace Guillotine.Views
 
                 var dropPlayers = new StackLayout();
                 dropPlayers.SetBinding(BindableLayout.ItemsSourceProperty, "BidGroupDropPlayers");
+                BindableLayout.SetItemTemplate(dropPlayers, new DataTemplate(CreateDropPlayerView));
 
                 var headshotTap = new TapGestureRecognizer();
+                headshotTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.EditBidGroupCommand", source: this));
                 headshotTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
                 headshot.GestureRecognizers.Add(headshotTap);
 
                 var nameTap = new TapGestureRecognizer();
+                nameTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.EditBidGroupCommand", source: this));
                 nameTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
                 nameLabel.GestureRecognizers.Add(nameTap);
 
                 var bidTap = new TapGestureRecognizer();
+                bidTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.EditBidGroupCommand", source: this));
                 bidTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
                 bidAmountLabel.GestureRecognizers.Add(bidTap);
 

@@ -27,6 +27,7 @@ namespace Guillotine.Views
         public FAABLandingPage() 
         {
             InitializeComponent();
+            LoadLandingSections();
 
             ClearSearchBarText(this, new EventArgs());
         }

@@ -27,7 +27,7 @@ namespace Guillotine.Views
 			var nextBidGroupProcessingDateLabel = new Label();
 			nextBidGroupProcessingDateLabel.SetBinding(Label.TextProperty, "FAABLandingPageVM.NextBidGroupProcessingDate");
 
-			var notifyFAABRunsButton = new Button();
+			var notifyFAABRunsButton = new Button { Text = "NOTIFY ME OF FAAB RUNS" };
 			notifyFAABRunsButton.SetBinding(Button.CommandProperty, "NotifyFAABRunsCommand");
 			notifyFAABRunsButton.SetBinding(VisualElement.IsVisibleProperty, "ShowNotifyFAABRunsOption");
 
@@ -39,15 +39,16 @@ namespace Guillotine.Views
 
 			var topFreeAgentPickupsList = new ListView();
 			topFreeAgentPickupsList.SetBinding(ListView.ItemsSourceProperty, "FAABLandingPageVM.TopFreeAgentPickups");
+			topFreeAgentPickupsList.ItemTemplate = CreateFreeAgentRowTemplate(topFreeAgentPickupsList, topChopsSection, activeLeagueContent);
 
-			var showChopDataButton = new Button();
+			var showChopDataButton = new Button { Text = "CHOP DATA" };
 			showChopDataButton.SetBinding(Button.CommandProperty, "ShowChopDataCommand");
 
 			topChopsSection.Children.Add(currentLeagueWeekLabel);
 			topChopsSection.Children.Add(topFreeAgentPickupsList);
 			topChopsSection.Children.Add(showChopDataButton);
 
-			var showTopChopsButton = new Button();
+			var showTopChopsButton = new Button { Text = "SHOW TOP CHOPS" };
 			showTopChopsButton.SetBinding(VisualElement.IsVisibleProperty, "TopChopsSectionIsHidden");
 			showTopChopsButton.SetBinding(Button.CommandProperty, "ShowTopChopsSectionCommand");
 
@@ -60,7 +61,7 @@ namespace Guillotine.Views
 			addPlayerButton.SetBinding(Button.CommandProperty, "AddPlayerCommand");
 			addPlayerButton.SetBinding(VisualElement.IsVisibleProperty, "ShowAddPlayerButton");
 
-			var createTradeOfferButton = new Button();
+			var createTradeOfferButton = new Button { Text = "CREATE TRADE OFFER" };
 			createTradeOfferButton.SetBinding(VisualElement.IsVisibleProperty, "ShowCreateTradeOfferButton");
 			createTradeOfferButton.SetBinding(Button.CommandProperty, "CreateTradeOfferCommand");
 

@@ -12,6 +12,7 @@ namespace Guillotine.Views
         public FAABResultsPage()
         {
             InitializeComponent();
+            BindableLayout.SetItemTemplate(WinningBidsList, new DataTemplate(CreateBidResultItemView));
         }
     }
 }
