@@ -39,6 +39,7 @@ namespace Guillotine.Views
 
                 var contingencyPlayers = new StackLayout();
                 contingencyPlayers.SetBinding(BindableLayout.ItemsSourceProperty, "ContingencyPlayers");
+                BindableLayout.SetItemTemplate(contingencyPlayers, new DataTemplate(LoadDataTemplate));
 
                 var dropPlayers = new StackLayout();
                 dropPlayers.SetBinding(BindableLayout.ItemsSourceProperty, "BidGroupDropPlayers");

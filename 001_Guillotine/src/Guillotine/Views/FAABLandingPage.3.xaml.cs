@@ -32,7 +32,7 @@ namespace Guillotine.Views
             };
 
             Grid.SetColumn(playerContainer, 0);
-            playerContainer.SetAppThemeColor(BackgroundColorProperty, (Color)Resources["SystemGray5Light"], (Color)Resources["SystemGray5Dark"]);
+            playerContainer.SetAppThemeColor(BackgroundColorProperty, (Color)FindResource("SystemGray5Light"), (Color)FindResource("SystemGray5Dark"));
 
             var innerGrid = new StackLayout
             {
@@ -128,13 +128,13 @@ namespace Guillotine.Views
             };
 
             Grid.SetColumn(bidContainer, 1);
-            bidContainer.SetAppThemeColor(BackgroundColorProperty, (Color)Resources["SystemGray5Light"], (Color)Resources["SystemGray5Dark"]);
+            bidContainer.SetAppThemeColor(BackgroundColorProperty, (Color)FindResource("SystemGray5Light"), (Color)FindResource("SystemGray5Dark"));
 
             var bidLabel = new Label
             {
                 FontSize = 12,
-                Style = (Style)Resources["TableData"],
-                TextColor = (Color)Resources["Silver1"],
+                Style = (Style)FindResource("TableData"),
+                TextColor = (Color)FindResource("Silver1"),
                 HorizontalTextAlignment = TextAlignment.Start,
                 HorizontalOptions = LayoutOptions.Start
             };
