@@ -16,7 +16,7 @@ namespace Syncfusion.ListView.XForms
 {
     using DataSource = Syncfusion.DataSource.DataSource;
 
-    public class SfListView : View, IItemsHost
+    public class SfListView : View, IItemsDragHost
     {
         public static readonly BindableProperty ItemsSourceProperty =
             BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(SfListView), null,
@@ -72,6 +72,10 @@ namespace Syncfusion.ListView.XForms
         public static readonly BindableProperty AllowSwipingProperty =
             BindableProperty.Create(nameof(AllowSwiping), typeof(bool), typeof(SfListView), false,
                 propertyChanged: (bindable, oldValue, newValue) => ((SfListView)bindable).Rebuild());
+
+        // What a row swiped to the right uncovers; rows spring back here (ResetSwipe), so the phone does not show it.
+        public static readonly BindableProperty LeftSwipeTemplateProperty =
+            BindableProperty.Create(nameof(LeftSwipeTemplate), typeof(DataTemplate), typeof(SfListView), null);
 
         public static readonly BindableProperty OrientationProperty =
             BindableProperty.Create(nameof(Orientation), typeof(Orientation), typeof(SfListView), Orientation.Vertical);
@@ -206,6 +210,12 @@ namespace Syncfusion.ListView.XForms
         {
             get => (bool)GetValue(AllowSwipingProperty);
             set => SetValue(AllowSwipingProperty, value);
+        }
+
+        public DataTemplate LeftSwipeTemplate
+        {
+            get => (DataTemplate)GetValue(LeftSwipeTemplateProperty);
+            set => SetValue(LeftSwipeTemplateProperty, value);
         }
 
         public Orientation Orientation

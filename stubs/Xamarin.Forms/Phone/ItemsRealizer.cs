@@ -28,6 +28,12 @@ namespace Xamarin.Forms.Platform.Phone
         void TapItem(object item);
     }
 
+    // A list whose items the user can hold and drop at another index (the phone's "drag").
+    public interface IItemsDragHost : IItemsHost
+    {
+        void DragItem(object item, int newIndex);
+    }
+
     public sealed partial class ItemsRealizer
     {
         readonly Element _owner;

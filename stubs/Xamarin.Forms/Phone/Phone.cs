@@ -204,6 +204,12 @@ namespace Xamarin.Forms.Platform.Phone
                 case "refresh":
                     Refresh(arg);
                     break;
+                case "drag":
+                    var words = arg.Split(' ');
+                    if (words.Length < 2 || !int.TryParse(words.Last(), out var position))
+                        throw new PhoneException("drag needs an item and the position to drop it at, e.g. drag Bob 1");
+                    Drag(string.Join(" ", words.Take(words.Length - 1)), position);
+                    break;
                 case "outside":
                     TapOutside();
                     break;
@@ -221,7 +227,7 @@ namespace Xamarin.Forms.Platform.Phone
                     OpenUri(uri);
                     break;
                 default:
-                    throw new PhoneException("unknown command: " + verb + " (commands: tap, type, pick, toggle, back, answer, tab, swipe, refresh, outside, wait, screen, open, quit)");
+                    throw new PhoneException("unknown command: " + verb + " (commands: tap, type, pick, toggle, back, answer, tab, swipe, refresh, drag, outside, wait, screen, open, quit)");
             }
         }
 
@@ -307,6 +313,20 @@ namespace Xamarin.Forms.Platform.Phone
                 throw new PhoneException("swipe direction must be left, right, up or down");
             var entry = new ScreenRenderer(this).Find(target, e => true);
             Interaction.Swipe(entry, dir);
+        });
+
+        // Holds a list item and drops it at a position (1 = first) of its list.
+        public void Drag(string target, int position) => OnMain(() =>
+        {
+            var entry = new ScreenRenderer(this).Find(target, e => e.Host is IItemsDragHost);
+            try
+            {
+                ((IItemsDragHost)entry.Host).DragItem(entry.Item, position - 1);
+            }
+            catch (Exception e) when (e is InvalidOperationException || e is ArgumentException)
+            {
+                throw new PhoneException(e.Message);
+            }
         });
 
         public void Refresh(string target) => OnMain(() =>

@@ -8,13 +8,13 @@ namespace Guillotine.Views
     {
         private View BuildDraftHeader()
         {
-            var closeButton = new Button();
+            var closeButton = new Button { Text = "Close" };
             closeButton.SetBinding(Button.CommandProperty, nameof(DraftRoomViewModel.CloseCommand));
 
-            var closeButtonAlternate = new Button();
+            var closeButtonAlternate = new Button { Text = "Close" };
             closeButtonAlternate.SetBinding(Button.CommandProperty, nameof(DraftRoomViewModel.CloseCommand));
 
-            var messagesButton = new Button();
+            var messagesButton = new Button { Text = "Messages" };
             messagesButton.SetBinding(Button.CommandProperty, nameof(DraftRoomViewModel.ShowMessagesCommand));
 
             var chatIconButton = new ImageButton();
@@ -24,10 +24,10 @@ namespace Guillotine.Views
             var leagueNameLabel = new Label();
             leagueNameLabel.SetBinding(Label.TextProperty, "DraftRoomVM.LeagueName");
 
-            var commishButton = new Button();
+            var commishButton = new Button { Text = "Commish" };
             commishButton.SetBinding(Button.CommandProperty, nameof(DraftRoomViewModel.ShowCommishCommand));
 
-            var leagueSettingsButton = new Button();
+            var leagueSettingsButton = new Button { Text = "League Settings" };
             leagueSettingsButton.SetBinding(Button.CommandProperty, nameof(DraftRoomViewModel.ShowLeagueSettingsCommand));
 
             var picksAwayLabel = new Label();
@@ -40,7 +40,7 @@ namespace Guillotine.Views
             var announcementContainerFrame = new Frame { Content = announcementFrame };
             announcementContainerFrame.SetBinding(Frame.StyleProperty, nameof(DraftRoomViewModel.DraftAnnouncementContainerFrameStyle));
 
-            var turnOffAutoDraftButton = new Button();
+            var turnOffAutoDraftButton = new Button { Text = "Turn Off Auto Draft" };
             turnOffAutoDraftButton.SetBinding(Button.IsVisibleProperty, nameof(DraftRoomViewModel.ShowTurnOffAutoDraftButton));
             turnOffAutoDraftButton.SetBinding(Button.CommandProperty, nameof(DraftRoomViewModel.TurnOffAutoDraftCommand));
 
@@ -48,10 +48,10 @@ namespace Guillotine.Views
             pickClockLabel.SetBinding(Label.TextProperty, nameof(DraftRoomViewModel.PickClock));
             pickClockLabel.SetBinding(Label.TextColorProperty, nameof(DraftRoomViewModel.DraftClockColor));
 
-            var settingsButton = new Button();
+            var settingsButton = new Button { Text = "Settings" };
             settingsButton.SetBinding(Button.CommandProperty, nameof(DraftRoomViewModel.ShowSettingsCommand));
 
-            var leagueTeamsInfoButton = new Button();
+            var leagueTeamsInfoButton = new Button { Text = "Teams" };
             leagueTeamsInfoButton.SetBinding(Button.IsVisibleProperty, nameof(DraftRoomViewModel.ShowLeagueTeamsInfoModalButton));
             leagueTeamsInfoButton.SetBinding(Button.CommandProperty, nameof(DraftRoomViewModel.ShowLeagueTeamsInfoModalCommand));
 
@@ -61,7 +61,7 @@ namespace Guillotine.Views
             startYourDraftLabel.SetBinding(Label.TextProperty, nameof(DraftRoomViewModel.StartYourDraftMessage));
             startYourDraftLabel.SetBinding(Label.TextColorProperty, nameof(DraftRoomViewModel.StartYourDraftMessageColor));
 
-            var commishStartDraftButton = new Button();
+            var commishStartDraftButton = new Button { Text = "Start Draft" };
             commishStartDraftButton.SetBinding(Button.CommandProperty, nameof(DraftRoomViewModel.CommishStartDraftCommand));
             commishStartDraftButton.SetBinding(Button.IsVisibleProperty, nameof(DraftRoomViewModel.ShowCommishStartDraftButton));
 
@@ -71,11 +71,11 @@ namespace Guillotine.Views
             };
             privateLeagueSettingsSection.SetBinding(StackLayout.IsVisibleProperty, nameof(DraftRoomViewModel.ShowPrivateLeagueSettingsSection));
 
-            var playersMenuButton = new Button();
+            var playersMenuButton = new Button { Text = "Players" };
             playersMenuButton.SetBinding(Button.CommandProperty, nameof(DraftRoomViewModel.ShowPlayersCommand));
             playersMenuButton.SetBinding(Button.StyleProperty, nameof(DraftRoomViewModel.PlayersMenuButtonStyle));
 
-            var queueMenuButton = new Button();
+            var queueMenuButton = new Button { Text = "My Queue" };
             queueMenuButton.SetBinding(Button.CommandProperty, nameof(DraftRoomViewModel.ShowQueueCommand));
             queueMenuButton.SetBinding(Button.StyleProperty, nameof(DraftRoomViewModel.QueueMenuButtonStyle));
 
@@ -86,7 +86,7 @@ namespace Guillotine.Views
             var queuedPlayersBubble = new Frame { Content = queuedPlayersCountLabel };
             queuedPlayersBubble.SetBinding(Frame.IsVisibleProperty, nameof(DraftRoomViewModel.ShowNumberOfQueuedPlayersBubble));
 
-            var draftBoardMenuButton = new Button();
+            var draftBoardMenuButton = new Button { Text = "Draft Board" };
             draftBoardMenuButton.SetBinding(Button.CommandProperty, nameof(DraftRoomViewModel.ShowDraftBoardCommand));
             draftBoardMenuButton.SetBinding(Button.StyleProperty, nameof(DraftRoomViewModel.DraftBoardMenuButtonStyle));
 

@@ -35,6 +35,13 @@ namespace Guillotine.Views
             try
             {
                 InitializeComponent();
+                draftHeader.Content = BuildDraftHeader();
+                sflvAvailablePlayers.ItemTemplate = CreateRankedPlayerTemplate();
+                sflvAvailablePlayers.LeftSwipeTemplate = new DataTemplate(new av { root = this }.LoadDataTemplate);
+                sflvQueuedPlayers.LeftSwipeTemplate = new DataTemplate(new ax { root = this }.LoadDataTemplate);
+                draftBoard.ItemTemplate = new DataTemplate(LoadDraftBoardPickTemplate);
+                starters.ItemTemplate = new DataTemplate(new RosterSlotTemplate().LoadDataTemplate);
+                bench.ItemTemplate = new DataTemplate(new BenchSlotTemplate().LoadDataTemplate);
                 viewModel = (DraftRoomViewModel)BindingContext;
 
                 ClearSearchBarText(this, new EventArgs());
