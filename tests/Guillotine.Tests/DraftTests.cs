@@ -38,7 +38,7 @@ namespace Guillotine.Tests
                 Assert.Contains("Isaiah Cobb", screen);
                 Assert.DoesNotContain("Jalen Stone", screen);
 
-                Assert.Contains("Are you sure you want to draft Isaiah Cobb (RB)?", app.Do("tap Draft"));
+                Assert.Contains("Are you sure you want to draft Isaiah Cobb (RB)?", app.Do("swipe Isaiah Cobb right"));
                 app.Do("answer Yes");
                 Assert.Contains("You are 4 picks away", app.WaitFor("You are 4 picks away"));
                 lock (app.Server.State)
@@ -54,28 +54,31 @@ namespace Guillotine.Tests
             }
         }
 
-        // Drafting off the clock, or a player someone has just taken, shows the server's refusal.
+        // Swiping to draft off the clock is refused; a pick confirmed after the clock ran out shows the server's refusal.
         [Fact]
-        public void DraftingOffTheClockOrATakenPlayerShowsTheServersRefusal()
+        public void DraftingOffTheClockOrAfterTheClockRanOutIsRefused()
         {
             using (var app = new AppHarness())
             {
                 EnterDraftRoom(app, "bob@example.com", 401);
                 app.Do("tap Search");
                 app.Do("type Search players Cobb");
-                app.Do("tap Draft");
-                Assert.Contains("It is not your turn to pick.", app.Do("answer Yes"));
+                Assert.Contains("You are not on the clock at the moment.", app.Do("swipe Isaiah Cobb right"));
                 app.Do("answer OK");
 
-                // While bob confirms, alice (on autodraft with Cobb queued) takes him; then bob is on the clock.
-                app.Do("tap Draft");
+                // Alice (on autodraft with Stone queued) picks; bob is on the clock, and his clock runs out while he confirms.
                 lock (app.Server.State)
                 {
-                    League(app, 401).Draft.Queues[4011] = new System.Collections.Generic.List<string> { "P14" };
+                    League(app, 401).Draft.Queues[4011] = new System.Collections.Generic.List<string> { "P01" };
                     League(app, 401).Teams.First(t => t.Id == 4011).AutoDraft = 1;
                 }
+                app.WaitFor("You are on the clock");
+                app.Do("wait 1");
+                Assert.Contains("Are you sure you want to draft Isaiah Cobb (RB)?", app.Do("swipe Isaiah Cobb right"));
+                lock (app.Server.State)
+                    League(app, 401).Draft.PickSeconds = 1;
                 app.Do("wait 2");
-                Assert.Contains("Isaiah Cobb has already been drafted by Alice Drafts.", app.Do("answer Yes"));
+                Assert.Contains("It is not your turn to pick.", app.Do("answer Yes"));
             }
         }
 
@@ -86,8 +89,9 @@ namespace Guillotine.Tests
             using (var app = new AppHarness())
             {
                 EnterDraftRoom(app, "alice@example.com", 401);
-                app.Do("tap Queue #2");
-                app.Do("tap Queue #3");
+                // The second and third rows' queue buttons (a queued row's button turns fl_icon_Queue_Active_Light).
+                app.Do("tap fl_icon_Queue_Light #2");
+                app.Do("tap fl_icon_Queue_Light #2");
                 var screen = app.Do("tap My Queue");
                 Assert.True(screen.IndexOf("J. Stone") < screen.IndexOf("G. Price"));
                 screen = app.Do("tap Down");
@@ -152,8 +156,8 @@ namespace Guillotine.Tests
             }
         }
 
-        // J15: the commissioner saves the first-round order, turns on randomizing, sets the draft time, sees the
-        // league settings page, then starts the draft.
+        // J15: the commissioner drags Dave's Club to the top and saves the order, turns on randomizing, sets the draft
+        // time, sees the new order in the draft room and the league settings page, then starts the draft.
         [Fact]
         public void CommissionerSetsOrderAndTimeThenStartsTheDraft()
         {
@@ -164,6 +168,8 @@ namespace Guillotine.Tests
                 screen = app.Do("tap Commish");
                 Assert.Contains("Randomize draft order", screen);
                 Assert.Contains("Dave's Club", screen);
+                screen = app.Do("drag Dave's Club 1");
+                Assert.True(screen.IndexOf("Dave's Club") < screen.IndexOf("Alice's Club"));
                 app.Do("tap Save Order");
                 Assert.Contains("Draft Order Updated", app.Screen);
                 app.Do("answer OK");
@@ -175,9 +181,11 @@ namespace Guillotine.Tests
                 {
                     var draft = League(app, 402).Draft;
                     Assert.True(draft.OrderManuallySet && draft.AutoRandomizeOrder);
+                    Assert.Equal(new[] { 4024, 4021, 4022, 4023 }, draft.Order);
                     Assert.Equal("21:30", draft.StartTime);
                 }
-                app.Do("tap Close");
+                screen = app.Do("tap Close");
+                Assert.True(screen.IndexOf("1.1") < screen.IndexOf("Dave's Club") && screen.IndexOf("Dave's Club") < screen.IndexOf("Alice's Club"));
 
                 screen = app.Do("tap Private League Settings");
                 Assert.Contains("(web: https://website.example/GuillotinePrivateLeagueSettingsMobile.aspx?sessionID=", screen);
