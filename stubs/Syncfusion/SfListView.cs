@@ -16,7 +16,7 @@ namespace Syncfusion.ListView.XForms
 {
     using DataSource = Syncfusion.DataSource.DataSource;
 
-    public class SfListView : View, IItemsHost
+    public class SfListView : View, IItemsDragHost
     {
         public static readonly BindableProperty ItemsSourceProperty =
             BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(SfListView), null,
@@ -76,6 +76,9 @@ namespace Syncfusion.ListView.XForms
         public static readonly BindableProperty RightSwipeTemplateProperty =
             BindableProperty.Create(nameof(RightSwipeTemplate), typeof(DataTemplate), typeof(SfListView), null,
                 propertyChanged: (bindable, oldValue, newValue) => ((SfListView)bindable).Rebuild());
+        // What a row swiped to the right uncovers; rows spring back here (ResetSwipe), so the phone does not show it.
+        public static readonly BindableProperty LeftSwipeTemplateProperty =
+            BindableProperty.Create(nameof(LeftSwipeTemplate), typeof(DataTemplate), typeof(SfListView), null);
 
         public static readonly BindableProperty OrientationProperty =
             BindableProperty.Create(nameof(Orientation), typeof(Orientation), typeof(SfListView), Orientation.Vertical);
@@ -221,6 +224,12 @@ namespace Syncfusion.ListView.XForms
             set => SetValue(RightSwipeTemplateProperty, value);
         }
 
+        public DataTemplate LeftSwipeTemplate
+        {
+            get => (DataTemplate)GetValue(LeftSwipeTemplateProperty);
+            set => SetValue(LeftSwipeTemplateProperty, value);
+        }
+
         public Orientation Orientation
         {
             get => (Orientation)GetValue(OrientationProperty);
@@ -240,9 +249,6 @@ namespace Syncfusion.ListView.XForms
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
 
         public event EventHandler<ItemSelectionChangedEventArgs> SelectionChanged;
-
-        // The view a row shows beside it while swiped right; a swipe on the phone ends at once, so it is never shown.
-        public DataTemplate LeftSwipeTemplate { get; set; }
 
         public event EventHandler<SwipeStartedEventArgs> SwipeStarted;
 
