@@ -43,10 +43,11 @@ namespace Guillotine.Tests
                     app.Server.State.LeagueById(101).Draft.StartDate = DateTime.Today.AddDays(1);
                 app.LogInAndCloseMyTeams("bob@example.com");
                 app.Do("tab Lobby");
+                app.Do("tap COMPACT / EXPANDED");
                 app.Do("tap FILTERS");
                 var screen = app.Do("tap TOMORROW");
                 Assert.Contains("Chopping Block Free-For-All", screen);
-                Assert.DoesNotContain("- High Stakes Chop", screen);
+                Assert.DoesNotContain("  High Stakes Chop", screen);
             }
         }
 

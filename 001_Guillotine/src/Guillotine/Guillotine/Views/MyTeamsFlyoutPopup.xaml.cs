@@ -21,5 +21,10 @@ namespace Guillotine.Views
             bool isClosed = true;
             _taskCompletionSource.SetResult(isClosed);
         }
+
+        protected override bool OnBackButtonPressed()
+        {
+            return true;
+        }
     }
 }
