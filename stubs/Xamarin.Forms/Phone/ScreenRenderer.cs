@@ -307,6 +307,10 @@ namespace Xamarin.Forms.Platform.Phone
             else
                 Walk(view, depth, host, realized.Item, view);
             var firstShown = _entries.Skip(start).FirstOrDefault(x => x.Shown);
+            // A row whose template hides its parts (or the whole row) takes no line.
+            var rowView = (view as ViewCell)?.View ?? view;
+            if (firstShown == null && rowView != null && new[] { rowView }.Concat(rowView.Descendants()).OfType<VisualElement>().Any(e => !e.IsVisible))
+                return;
             if (firstShown == null)
             {
                 var text = OneLine(realized.Item?.ToString());
