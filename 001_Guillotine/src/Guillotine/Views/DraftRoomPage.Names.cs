@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // What the swipe templates read and no fragment declares: the page whose handlers their DRAFT image and label use
+    // What the swipe templates read: the page whose handlers their DRAFT image and label use
     // (ax: the queued players' row, Compiled/Views/DraftRoomPage.xaml.cs; av: the available players' row, Guillotine/Views/DraftRoomPage.xaml.cs).
     public partial class DraftRoomPage : ContentPage
     {

@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // What the page's row templates read and no fragment declares: the page, and the elements its lists sit in,
+    // What the page's row templates read: the page, and the elements its lists sit in,
     // which the constructor hands them when it makes the lists' DataTemplates.
     public partial class FAABAddPlayerPage : ContentPage
     {

@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // What InitializeComponent (Guillotine/Guillotine/Views/FAABDropPlayerPageOBSOLETE.xaml.cs) uses and no fragment declares:
+    // What InitializeComponent (Guillotine/Guillotine/Views/FAABDropPlayerPageOBSOLETE.xaml.cs) uses:
     // the loader of the roster rows it hands to the roster list.
     public partial class FAABDropPlayerPage : ContentPage
     {
