@@ -76,7 +76,7 @@ namespace Syncfusion.ListView.XForms
         public static readonly BindableProperty RightSwipeTemplateProperty =
             BindableProperty.Create(nameof(RightSwipeTemplate), typeof(DataTemplate), typeof(SfListView), null,
                 propertyChanged: (bindable, oldValue, newValue) => ((SfListView)bindable).Rebuild());
-        // What a row swiped to the right uncovers; rows spring back here (ResetSwipe), so the phone does not show it.
+
         public static readonly BindableProperty LeftSwipeTemplateProperty =
             BindableProperty.Create(nameof(LeftSwipeTemplate), typeof(DataTemplate), typeof(SfListView), null);
 
@@ -224,6 +224,7 @@ namespace Syncfusion.ListView.XForms
             set => SetValue(RightSwipeTemplateProperty, value);
         }
 
+        // What a row swiped to the right uncovers; rows spring back here (ResetSwipe), so the phone does not show it.
         public DataTemplate LeftSwipeTemplate
         {
             get => (DataTemplate)GetValue(LeftSwipeTemplateProperty);
@@ -329,7 +330,7 @@ namespace Syncfusion.ListView.XForms
             {
                 throw new InvalidOperationException("The list does not allow dragging.");
             }
-            var records = shown.Where(x => !(x is GroupResult) && !ReferenceEquals(x, HeaderMarker)).ToList();
+            var records = ShownRecords();
             var oldIndex = records.IndexOf(item);
             if (oldIndex < 0 || newIndex < 0 || newIndex >= records.Count)
             {
@@ -369,6 +370,9 @@ namespace Syncfusion.ListView.XForms
                 }
             }
         }
+
+        // The items shown, without group headers and the list's header.
+        List<object> ShownRecords() => shown.Where(x => !(x is GroupResult) && !ReferenceEquals(x, HeaderMarker)).ToList();
 
         void Select(object item)
         {
@@ -534,7 +538,7 @@ namespace Syncfusion.ListView.XForms
         // the row's RightSwipeTemplate view.
         void OnSwiped(object item, SwipeDirection direction, View swipeView)
         {
-            var records = shown.Where(x => !(x is GroupResult) && !ReferenceEquals(x, HeaderMarker)).ToList();
+            var records = ShownRecords();
             var index = records.IndexOf(item);
             var started = new SwipeStartedEventArgs { ItemIndex = index, ItemData = item };
             SwipeStarted?.Invoke(this, started);
