@@ -200,7 +200,8 @@ namespace Xamarin.Forms.Platform.Phone
                         string.IsNullOrEmpty(entry.Placeholder) && name == null && !entry.IsPassword ? entry.Text : entry.Placeholder, depth, host, item, itemRoot);
                     return;
                 case SearchBar search:
-                    AddElement(e, $"[search {search.Placeholder ?? name}: {search.Text}]", search.Placeholder, depth, host, item, itemRoot);
+                    // A search field with neither placeholder nor name is known by the word it is printed with.
+                    AddElement(e, $"[search {search.Placeholder ?? name}: {search.Text}]", search.Placeholder ?? (name == null ? "search" : null), depth, host, item, itemRoot);
                     return;
                 case Switch sw:
                     var switchName = name ?? NeighbourText(e);
