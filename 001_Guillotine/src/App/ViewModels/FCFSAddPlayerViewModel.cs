@@ -257,6 +257,7 @@ namespace Guillotine.ViewModels
             AvailablePlayers = new ObservableRangeCollection<FreeAgentForPickup>();
 
             PageAppearingCommand = new AsyncCommand(Appearing);
+            PageDisappearingCommand = new AsyncCommand(Disappearing);
             SearchPlayersCommand = new AsyncCommand(SearchPlayers);
             SearchTextChangedCommand = new AsyncCommand(SearchTextChanged);
             PlayerCardCommand = new AsyncCommand<FreeAgentForPickup>(ShowPlayerCard);
@@ -293,6 +294,7 @@ namespace Guillotine.ViewModels
         }
         async Task Disappearing()
         {
+            Xamarin.Essentials.Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
         }
 
         void Connectivity_ConnectivityChanged(object sender, Xamarin.Essentials.ConnectivityChangedEventArgs e)
@@ -802,7 +804,7 @@ namespace Guillotine.ViewModels
 
         async Task WaiversActionForCurrentState()
         {
-            if (FreeAgentPickupPageVM.FAABOpen)
+            if (FreeAgentPickupPageVM?.FAABOpen == true)
                 await NavigationUtility.GoToAsync("FAABLandingPage");
         }
     }
