@@ -50,7 +50,7 @@ namespace Guillotine.Views
             stackLayout.SetBinding(StackLayout.BindingContextProperty, "BindingContext.MyRoster");
             StackLayoutWrapper.Children.Add(stackLayout);
 
-            Task.Run(() => AddRosterTableViews(stackLayout));
+            Device.BeginInvokeOnMainThread(() => AddRosterTableViews(stackLayout));
         }
 
 
