@@ -21,7 +21,7 @@ namespace Guillotine.Views
 
         }
 
-        public new void OnAppearing()
+        protected override void OnAppearing()
         {
             Padding = new Thickness(0, 0, 0, Constants.FooterHeightMinimum);
             base.OnAppearing();
