@@ -70,6 +70,7 @@ namespace Guillotine.Views
 
             var sortByAvgFPButton = new ImageButton { CommandParameter = "AvgFP" };
             sortByAvgFPButton.SetBinding(ImageButton.SourceProperty, nameof(FCFSAddPlayerViewModel.SortByAvgFPButtonImageSourceFile));
+            sortByAvgFPButton.SetBinding(ImageButton.CommandProperty, nameof(FCFSAddPlayerViewModel.SortByColumnCommand));
 
             var sortLayout = new StackLayout { Orientation = StackOrientation.Horizontal };
             sortLayout.Children.Add(sortByLWPtsButton);
