@@ -142,7 +142,7 @@ namespace Guillotine.ViewModels
 
         async Task JoinLeague()
         {
-            if (!networkConnectionFound)
+            if (!networkConnectionFound || PublicLeagueLandingVMInstance == null)
             {
                 return;
             }
