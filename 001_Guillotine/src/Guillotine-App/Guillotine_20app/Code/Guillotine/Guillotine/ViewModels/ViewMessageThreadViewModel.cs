@@ -78,7 +78,8 @@ namespace Guillotine.ViewModels
 
         private async Task Appearing()
         {
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             SetBackgroundImageSource();
@@ -127,13 +128,13 @@ namespace Guillotine.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 //reload the data when the network connection is found
                 Refresh();
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
