@@ -22,6 +22,7 @@ namespace Guillotine.Views
 
         public TeamRosterPopupFL(TeamDetailsViewModel viewmodel)
         {
+            InitializeComponent();
             BindingContext = viewmodel;
             viewModel = viewmodel;
 
