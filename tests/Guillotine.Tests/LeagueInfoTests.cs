@@ -181,6 +181,20 @@ namespace Guillotine.Tests
             }
         }
 
+        // A league without a FAAB run yet (Zombie Horde) opens an empty report.
+        [Fact]
+        public void FaabReportOfALeagueWithoutARunOpensEmpty()
+        {
+            using (var app = LoggedIn())
+            {
+                app.Do("tap MENU");
+                app.Do("tap Zombie Horde");
+                var screen = app.OpenLeagueData("FAAB Report");
+                Assert.Contains("== popup: FAABResultsPopup ==", screen);
+                Assert.DoesNotContain("app error", screen);
+            }
+        }
+
         // J27: the transactions the other jobs made, filtered by team.
         [Fact]
         public void TransactionsListAddsDropsAndTradesByTeam()

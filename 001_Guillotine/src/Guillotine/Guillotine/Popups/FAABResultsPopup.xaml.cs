@@ -32,6 +32,9 @@ namespace Guillotine.Views
             var appearingBehavior = new EventToCommandBehavior { EventName = "Appearing" };
             appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "PageAppearingCommand");
             Behaviors.Add(appearingBehavior);
+            var disappearingBehavior = new EventToCommandBehavior { EventName = "Disappearing" };
+            disappearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "PageDisappearingCommand");
+            Behaviors.Add(disappearingBehavior);
 
             Padding = Device.RuntimePlatform == Device.iOS
                 ? new Thickness(0d, 20d, 0d, 0d)
