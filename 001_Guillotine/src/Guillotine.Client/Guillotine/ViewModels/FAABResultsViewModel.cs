@@ -21,7 +21,7 @@ namespace Guillotine.ViewModels
         public ObservableRangeCollection<BidGroupReportItem> WinningBids { get; set; }
         public string BackgroundImageSourceFile { get => backgroundImageSourceFile; set => SetProperty(ref backgroundImageSourceFile, value); }
         public FAABResultsVM FAABResultsPageVM { get => faabResultsPageVM; set => SetProperty(ref faabResultsPageVM, value); }
-        public FAABResultsDate FAABRunDate { get => faabRunDate; set { var faabDateCheck = DateTime.MinValue; if (FAABRunDate != null) faabDateCheck = FAABRunDate.FAABProcessingDate; SetProperty(ref faabRunDate, value); if (value.FAABProcessingDate != faabDateCheck) Refresh(); } }
+        public FAABResultsDate FAABRunDate { get => faabRunDate; set { var faabDateCheck = DateTime.MinValue; if (FAABRunDate != null) faabDateCheck = FAABRunDate.FAABProcessingDate; SetProperty(ref faabRunDate, value); if (value != null && value.FAABProcessingDate != faabDateCheck) Refresh(); } }
         public bool NetworkConnectionFound { get => networkConnectionFound; set { SetProperty(ref networkConnectionFound, value); OnPropertyChanged(nameof(NetworkConnectionNotFound)); } }
         public bool NetworkConnectionNotFound { get => !networkConnectionFound; }
         public AsyncCommand PageAppearingCommand { get; }
@@ -37,6 +37,7 @@ namespace Guillotine.ViewModels
             WinningBids = new ObservableRangeCollection<BidGroupReportItem>();
 
             PageAppearingCommand = new AsyncCommand(Appearing);
+            PageDisappearingCommand = new AsyncCommand(Disappearing);
             RefreshCommand = new AsyncCommand(Refresh);
             BackCommand = new AsyncCommand(Back);
             PlayerCardCommand = new AsyncCommand<BidGroupReportItem>(ShowPlayerCard);
@@ -45,6 +46,7 @@ namespace Guillotine.ViewModels
         async Task Appearing()
         {
             networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             SetBackgroundImageSource();
