@@ -173,6 +173,8 @@ namespace Guillotine.Tests
                 var chopData = app.Do("tap CHOP DATA");
                 Assert.Contains("[M. Dalton]", chopData);
                 Assert.Contains("$70", chopData);
+                // The season view also lists the seed's week-3 winners, who won nothing last week.
+                Assert.Contains("[J. Ames]", app.Do("tap SEASON"));
             }
         }
 

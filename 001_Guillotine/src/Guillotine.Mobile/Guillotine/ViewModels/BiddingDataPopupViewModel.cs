@@ -469,7 +469,10 @@ namespace Guillotine.ViewModels
             filteredReportItems = new List<GuillotineBiddingDataReportItemExpanded>();
             foreach (GuillotineBiddingDataReportItemExpanded reportItem in BiddingDataReportPageVM.ReportItems)
             {
-                if(reportItem.MinWinBidLastWeek == 0)
+                if((SeasonViewMode == 2 ? reportItem.MinWinBidLast3Week :
+                    SeasonViewMode == 3 ? reportItem.MinWinBidLast6Week :
+                    SeasonViewMode == 4 ? reportItem.MinWinBidSeason :
+                    reportItem.MinWinBidLastWeek) == 0)
                 {
                     continue;
                 }
