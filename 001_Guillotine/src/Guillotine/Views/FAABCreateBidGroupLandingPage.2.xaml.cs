@@ -49,6 +49,9 @@ namespace Guillotine.Views
             var appearingBehavior = new EventToCommandBehavior { EventName = nameof(Appearing) };
             appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, nameof(FAABCreateBidGroupLandingViewModel.PageAppearingCommand));
             Behaviors.Add(appearingBehavior);
+            var disappearingBehavior = new EventToCommandBehavior { EventName = nameof(Disappearing) };
+            disappearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, nameof(FAABCreateBidGroupLandingViewModel.PageDisappearingCommand));
+            Behaviors.Add(disappearingBehavior);
 
             var backButton = new Button { Text = "Back" };
             backButton.SetBinding(Button.CommandProperty, nameof(FAABCreateBidGroupLandingViewModel.BackCommand));

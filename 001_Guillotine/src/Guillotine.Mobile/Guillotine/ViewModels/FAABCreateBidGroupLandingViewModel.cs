@@ -37,6 +37,7 @@ namespace Guillotine.ViewModels
             BidGroupMapItems = new ObservableRangeCollection<BidGroupMapItem>();
 
             PageAppearingCommand = new AsyncCommand(Appearing);
+            PageDisappearingCommand = new AsyncCommand(Disappearing);
             BackCommand = new AsyncCommand(Back);            
             ShowLeagueFAABBalancesCommand = new AsyncCommand(ShowLeagueFAABBalances);
             CreateBidGroupCommand = new AsyncCommand(CreateBidGroup);
@@ -179,6 +180,9 @@ namespace Guillotine.ViewModels
 
         private async Task Appearing()
         {
+            Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
+            Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
+
             // just going over there to view balances.
             if (returningFromFAABBalances)
             {
@@ -187,13 +191,15 @@ namespace Guillotine.ViewModels
             }
 
             networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
-            Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
             
             CurrentBidGroupObject = new BidGroup(BidGroupSerialized);                                    
 
             await GetData();
 
-            UpdateUI();
+            if (FAABCreateBidGroupLandingVMObject != null)
+            {
+                UpdateUI();
+            }
         }
 
         private async Task Disappearing()
@@ -201,11 +207,15 @@ namespace Guillotine.ViewModels
             Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
         }
 
-        private void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
+        private async void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
                 networkConnectionFound = true;
+                if (FAABCreateBidGroupLandingVMObject == null)
+                {
+                    await GetData();
+                }
                 UpdateUI();
             }
             else
