@@ -79,7 +79,7 @@ namespace Guillotine.ViewModels
 
         async Task Appearing()
         {
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             SetBackgroundImageSource();
@@ -102,12 +102,12 @@ namespace Guillotine.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 Refresh();
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
