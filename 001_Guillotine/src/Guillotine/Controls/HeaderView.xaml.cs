@@ -201,6 +201,8 @@ namespace Guillotine.Controls
                 return;
             }
             openingMenu = true;
+            try
+            {
 
             MyTeamsFlyoutPopup modalPage = new MyTeamsFlyoutPopup();
             MyTeamsFlyoutPopupViewModel vm = new MyTeamsFlyoutPopupViewModel();
@@ -254,7 +256,11 @@ namespace Guillotine.Controls
                 }
             }
 
-            openingMenu = false;
+            }
+            finally
+            {
+                openingMenu = false;
+            }
         }
 
         async Task OpenNotifications()
