@@ -95,7 +95,7 @@ namespace Guillotine.ViewModelModels
         public string LastName { get; set; }
         public string PositionCode { get; set; }
         public string NFLTeamCode { get; set; }
-        public string TeamLogoSourceFilename { get { return "logo_" + NFLTeamCode.Trim() + ".png"; } }
+        public string TeamLogoSourceFilename { get { return "logo_" + (NFLTeamCode ?? string.Empty).Trim() + ".png"; } }
         public string PositionTeamLabel
         {
             get
@@ -356,6 +356,7 @@ namespace Guillotine.ViewModelModels
             NotifyPropertyChanged("PositionCode");
             NotifyPropertyChanged("NFLTeamCode");
             NotifyPropertyChanged("TeamLogoSourceFilename");
+            NotifyPropertyChanged("PositionTeamLabel");
             NotifyPropertyChanged("ShowTeamAlreadyPickedCell");
             NotifyPropertyChanged("ShowTeamOnTheClockCell");
             NotifyPropertyChanged("ShowTeamNotOnTheClockCell");
