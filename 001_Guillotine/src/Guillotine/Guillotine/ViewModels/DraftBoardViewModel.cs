@@ -155,6 +155,7 @@ namespace Guillotine.ViewModels
                 }
             catch (Exception)
                 {
+                firstLoad = true;
                 return;
                 }
             finally
