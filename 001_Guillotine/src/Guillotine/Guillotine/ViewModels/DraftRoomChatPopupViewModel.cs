@@ -87,12 +87,18 @@ namespace Guillotine.ViewModels
             keepRunningTimerFunctions = true;
 
             updatingMessages = true;
-            ChatStateVM = await GuillotineWebAPIService.GetChatUpdateStatusVM(new ChatInputModel(App.sessionID, App.ltuid));
-            ChatStateVM.UnviewedLeagueMessage = (ChatStateVM.NewLeagueMessageThreadState != null);
-            ChatVM = await GuillotineWebAPIService.GetChatVM(new ChatInputModel(App.sessionID, App.ltuid));
-            LeagueChatMessages.ReplaceRange(ChatVM.LeagueChatMessages);
-            await GuillotineWebAPIService.SetLastViewedChatMessage(new ChatInputModel(App.sessionID, App.ltuid) { OtherTeamID = 0, LastMessageIDViewed = ChatVM.MaxLeagueMessageID });
-            updatingMessages = false;
+            try
+                {
+                ChatStateVM = await GuillotineWebAPIService.GetChatUpdateStatusVM(new ChatInputModel(App.sessionID, App.ltuid));
+                ChatStateVM.UnviewedLeagueMessage = (ChatStateVM.NewLeagueMessageThreadState != null);
+                ChatVM = await GuillotineWebAPIService.GetChatVM(new ChatInputModel(App.sessionID, App.ltuid));
+                LeagueChatMessages.ReplaceRange(ChatVM.LeagueChatMessages);
+                await GuillotineWebAPIService.SetLastViewedChatMessage(new ChatInputModel(App.sessionID, App.ltuid) { OtherTeamID = 0, LastMessageIDViewed = ChatVM.MaxLeagueMessageID });
+                }
+            finally
+                {
+                updatingMessages = false;
+                }
 
             RefreshChatScrollDown();
 
