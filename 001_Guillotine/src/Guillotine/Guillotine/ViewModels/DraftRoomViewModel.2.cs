@@ -473,8 +473,10 @@ namespace Guillotine.ViewModels
                             return;
                         }
 
-                        // Let's call the webapi service to swap the players in the draft queue
-                        await GuillotineWebAPIService.SwapPlayersInDraftQueue(new SwapQueuedPlayersInputModel { LeagueID = DraftRoomVM.LeagueID, TeamID = DraftRoomVM.UsersTeamID, MovingPlayerID = movingPlayer.PlayerID, ReplacedPlayerID = replacedPlayer.PlayerID });
+                        // Let's call the webapi service to swap the moving player past each player up to the drop position
+                        int step = e.NewIndex > e.OldIndex ? 1 : -1;
+                        for (int i = e.OldIndex + step; i != e.NewIndex + step; i += step)
+                            await GuillotineWebAPIService.SwapPlayersInDraftQueue(new SwapQueuedPlayersInputModel { LeagueID = DraftRoomVM.LeagueID, TeamID = DraftRoomVM.UsersTeamID, MovingPlayerID = movingPlayer.PlayerID, ReplacedPlayerID = teamDraftQueue.ElementAt(i).PlayerID });
 
                         // Repopulate the queue from the server
                         this.teamDraftQueue = await GuillotineWebAPIService.GetTeamDraftQueue(new DraftRoomInputModel(DraftRoomVM.LeagueID, DraftRoomVM.UsersTeamID));
@@ -586,26 +588,34 @@ namespace Guillotine.ViewModels
             ShowDraftOrderPickAssignments = true;
             ShowTurnOffAutoDraftButton = false;
 
+            try
+            {
             // We need to determine if the underlying pick has changed ...
             if (UIDraftRound != DraftRoomVM.DraftState.DraftRound || UIDraftRoundPick != DraftRoomVM.DraftState.DraftRoundPick || UIDraftState != DraftRoomVM.DraftState.DraftCurrentState)
             {
                 if (!UpdatingRecentEvents)
                 {
                     UpdatingRecentEvents = true;
-
+                    try
+                    {
                     // Only update the recent events if they have changed on the server since we last checked ....
                     IEnumerable<DraftRoomMobileVM_DraftRoomEvent> updatedDraftRoomEvents = await GuillotineWebAPIService.GetRecentDraftRoomEvents(new DraftRoomInputModel(DraftRoomVM.LeagueID, UILastDraftRoomEventID, false));
                     if (updatedDraftRoomEvents.Count() > 0)
                     {
                         this.applyDraftRoomEvents(updatedDraftRoomEvents);
                     }
-                    UpdatingRecentEvents = false;
+                    }
+                    finally
+                    {
+                        UpdatingRecentEvents = false;
+                    }
                 }
 
                 if (!UpdatingDraftBoard)
                 {
                     UpdatingDraftBoard = true;
-
+                    try
+                    {
                     // Get some data for the draft order grid ...
                     IEnumerable<DraftRoomMobileVM_DraftPosition> draftPositions = await GuillotineWebAPIService.GetDraftOrder(new DraftRoomInputModel(DraftRoomVM.LeagueID, DraftRoomVM.UsersTeamID));
 
@@ -616,12 +626,21 @@ namespace Guillotine.ViewModels
                     DraftRoomMobileVM_DraftBoard lastDraftComplete = await GuillotineWebAPIService.GetDraftBoard(new DraftRoomInputModel(DraftRoomVM.LeagueID, DraftRoomVM.UsersTeamID));
                     this.populateDraftBoardData(lastDraftComplete);
 
-                    UpdatingDraftBoard = false;
+                    }
+                    finally
+                    {
+                        UpdatingDraftBoard = false;
+                    }
                 }
 
                 UIDraftRound = DraftRoomVM.DraftState.DraftRound;
                 UIDraftRoundPick = DraftRoomVM.DraftState.DraftRoundPick;
                 UIDraftState = DraftRoomVM.DraftState.DraftCurrentState;
+            }
+            }
+            catch (Exception ex)
+            {
+                System.Console.WriteLine("setupUIForCompletedDraft ... " + ex.Message);
             }
         }
 
