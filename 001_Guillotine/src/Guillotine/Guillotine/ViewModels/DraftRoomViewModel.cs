@@ -360,11 +360,17 @@ namespace Guillotine.ViewModels
                 if (!UpdatingDraftBoard)
                 {
                     UpdatingDraftBoard = true;
-                    var draftBoardHeaderData = await GuillotineWebAPIService.GetDraftOrder(new DraftRoomInputModel(DraftRoomVM.LeagueID, DraftRoomVM.UsersTeamID));
-                    updateDraftBoardHeaderRow(draftBoardHeaderData);
-                    var draftBoardData = await GuillotineWebAPIService.GetDraftBoard(new DraftRoomInputModel(DraftRoomVM.LeagueID, DraftRoomVM.UsersTeamID));
-                    populateDraftBoardData(draftBoardData);
-                    UpdatingDraftBoard = false;
+                    try
+                    {
+                        var draftBoardHeaderData = await GuillotineWebAPIService.GetDraftOrder(new DraftRoomInputModel(DraftRoomVM.LeagueID, DraftRoomVM.UsersTeamID));
+                        updateDraftBoardHeaderRow(draftBoardHeaderData);
+                        var draftBoardData = await GuillotineWebAPIService.GetDraftBoard(new DraftRoomInputModel(DraftRoomVM.LeagueID, DraftRoomVM.UsersTeamID));
+                        populateDraftBoardData(draftBoardData);
+                    }
+                    finally
+                    {
+                        UpdatingDraftBoard = false;
+                    }
                 }
                 updatePickInformationForUser();
 
