@@ -61,7 +61,7 @@ namespace Guillotine.ViewModels
         {
             get 
             {
-                if (currentBidGroup != null && currentBidGroup.BidGroupDropPlayers.Count > 1)
+                if (currentBidGroup != null && currentBidGroup.BidGroupDropPlayers.Count > 0)
                     return currentBidGroup.BidGroupDropPlayers;
                 else
                     return new List<BidGroupDropPlayer>(); 
