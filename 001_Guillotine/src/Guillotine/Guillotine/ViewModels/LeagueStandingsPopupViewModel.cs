@@ -19,6 +19,8 @@ namespace Guillotine.ViewModels
 
         bool networkConnectionFound = true;
 
+        bool refreshing = false;
+
         string backgroundImageSourceFile = "guillotine_background_full.png";
 
         string tableHeader1 = "Remaining Teams";
@@ -48,6 +50,7 @@ namespace Guillotine.ViewModels
             ChoppedTeams = new ObservableRangeCollection<GuillotineChoppedTeamStandingsRecord>();
 
             PageAppearingCommand = new AsyncCommand(Appearing);
+            PageDisappearingCommand = new AsyncCommand(Disappearing);
             RefreshCommand = new AsyncCommand(Refresh);
             CloseCommand = new AsyncCommand(Close);
             RosterCardCommand = new AsyncCommand<GuillotineAliveTeamStandingsRecord>(ShowRosterCard);
@@ -71,12 +74,19 @@ namespace Guillotine.ViewModels
             Xamarin.Essentials.Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
         }
 
-        private void Connectivity_ConnectivityChanged(object sender, Xamarin.Essentials.ConnectivityChangedEventArgs e)
+        private async void Connectivity_ConnectivityChanged(object sender, Xamarin.Essentials.ConnectivityChangedEventArgs e)
         {
             if (e.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
             {
                 networkConnectionFound = true;
-                Refresh();
+                try
+                {
+                    await Refresh();
+                }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Debug.WriteLine(ex);
+                }
             }
             else
             {
@@ -86,11 +96,14 @@ namespace Guillotine.ViewModels
 
         async Task Refresh()
         {
-            if (!networkConnectionFound)
+            if (!networkConnectionFound || refreshing)
             {
                 return;
             }
 
+            refreshing = true;
+            try
+            {
             AliveTeams.Clear();
             ChoppedTeams.Clear();
 
@@ -137,6 +150,11 @@ namespace Guillotine.ViewModels
 
             AliveTeams.AddRange(aliveTeamStandingRecords, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
             ChoppedTeams.AddRange(choppedTeamStandingRecords, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+            }
+            finally
+            {
+                refreshing = false;
+            }
         }
 
         async Task Close()
