@@ -19,6 +19,8 @@ namespace Guillotine.ViewModels
 
         bool networkConnectionFound = true;
 
+        bool connectivityRefreshRunning = false;
+
         string backgroundImageSourceFile = "guillotine_background_full.png";
 
         string tableHeader1 = "Remaining Teams";
@@ -46,6 +48,7 @@ namespace Guillotine.ViewModels
             ChoppedTeams = new ObservableRangeCollection<GuillotineChoppedTeamStandingsRecord>();
             
             PageAppearingCommand = new AsyncCommand(Appearing);
+            PageDisappearingCommand = new AsyncCommand(Disappearing);
             RefreshCommand = new AsyncCommand(Refresh);
             BackCommand = new AsyncCommand(Back);
         }
@@ -53,6 +56,7 @@ namespace Guillotine.ViewModels
         async Task Appearing()
         {
             networkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
+            Xamarin.Essentials.Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
             Xamarin.Essentials.Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             if (firstLoad == true)
@@ -72,7 +76,26 @@ namespace Guillotine.ViewModels
             if (e.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
             {
                 networkConnectionFound = true;
-                Refresh();
+                Device.BeginInvokeOnMainThread(async () =>
+                {
+                    if (connectivityRefreshRunning)
+                    {
+                        return;
+                    }
+                    connectivityRefreshRunning = true;
+                    try
+                    {
+                        await Refresh();
+                    }
+                    catch (Exception ex)
+                    {
+                        System.Diagnostics.Debug.WriteLine(ex);
+                    }
+                    finally
+                    {
+                        connectivityRefreshRunning = false;
+                    }
+                });
             }
             else
             {
