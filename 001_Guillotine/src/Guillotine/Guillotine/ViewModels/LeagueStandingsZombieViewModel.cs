@@ -47,6 +47,7 @@ namespace Guillotine.ViewModels
             ZombieTeams = new ObservableRangeCollection<GuillotineZombieTeamStandings>();
             
             PageAppearingCommand = new AsyncCommand(Appearing);
+            PageDisappearingCommand = new AsyncCommand(Disappearing);
             RefreshCommand = new AsyncCommand(Refresh);
             BackCommand = new AsyncCommand(Back);
         }
@@ -54,6 +55,7 @@ namespace Guillotine.ViewModels
         async Task Appearing()
         {
             networkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
+            Xamarin.Essentials.Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
             Xamarin.Essentials.Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
             
             SetBackgroundImageSource();
@@ -75,7 +77,7 @@ namespace Guillotine.ViewModels
             if (e.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
             {
                 networkConnectionFound = true;
-                Refresh();
+                Device.BeginInvokeOnMainThread(async () => await Refresh());
             }
             else
             {
@@ -89,9 +91,6 @@ namespace Guillotine.ViewModels
             {
                 return;
             }
-
-            HumanTeams.Clear();
-            ZombieTeams.Clear();
 
             string sessionID = App.sessionID;
 
@@ -121,6 +120,9 @@ namespace Guillotine.ViewModels
                     zombieTeamStandingRecord.TeamName = zombieTeamStandingRecord.TeamName.Substring(0, 23) + "..";
                 }
             }
+
+            HumanTeams.Clear();
+            ZombieTeams.Clear();
 
             HumanTeams.AddRange(humanTeamStandingRecords, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
             ZombieTeams.AddRange(zombieTeamStandingRecords, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
