@@ -99,7 +99,7 @@ namespace Guillotine.ViewModels
         }
         private async Task Appearing()
         {
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
             SetBackgroundImageSource();
             if (firstLoad)
@@ -125,11 +125,11 @@ namespace Guillotine.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 Refresh();
             }
             else
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
         }
 
         private async Task Refresh()
