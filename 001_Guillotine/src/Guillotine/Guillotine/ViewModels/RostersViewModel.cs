@@ -62,7 +62,7 @@ namespace Guillotine.ViewModels
 
         async Task Appearing()
         {
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             SetBackgroundImageSource();
@@ -80,10 +80,10 @@ namespace Guillotine.ViewModels
         private void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
         {
             if (e.NetworkAccess == NetworkAccess.Internet) {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 Refresh();
             }
-            else networkConnectionFound = false;
+            else NetworkConnectionFound = false;
         }
 
         async Task Refresh()
