@@ -61,6 +61,14 @@ namespace Guillotine.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+
+            this.listLeagues.SwipeStarted -= this.ListLeagues_SwipeStarted;
+            this.listLeagues.SwipeEnded -= this.ListLeagues_SwipeEnded;
+            this.listLeagues.SwipeOffsetChanged -= this.ListLeagues_SwipeOffsetChanged;
+            this.listLeagues.SwipeStarted += this.ListLeagues_SwipeStarted;
+            this.listLeagues.SwipeEnded += this.ListLeagues_SwipeEnded;
+            this.listLeagues.SwipeOffsetChanged += this.ListLeagues_SwipeOffsetChanged;
+
             Xamarin.Forms.Device.BeginInvokeOnMainThread(async () =>
             {
                 if ((await SecureStorage.GetAsync(
