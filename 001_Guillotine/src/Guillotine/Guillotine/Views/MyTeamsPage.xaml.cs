@@ -14,6 +14,8 @@ namespace Guillotine.Views {
         InitializeComponent();
       }
       catch (Exception e) {
+        System.Diagnostics.Debug.WriteLine(e);
+        throw;
       }
     }
     //------------------------------------
