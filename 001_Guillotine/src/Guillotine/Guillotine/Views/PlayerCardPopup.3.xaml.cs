@@ -18,6 +18,7 @@ namespace Guillotine.Views
                 articleImage.SetBinding(Image.SourceProperty, nameof(TortaFenContentArticle.image));
 
                 var imageTap = new TapGestureRecognizer();
+                imageTap.Command = new Command(p => Browser.OpenAsync(p.ToString()));
                 imageTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, nameof(TortaFenContentArticle.uri));
                 articleImage.GestureRecognizers.Add(imageTap);
 
@@ -25,6 +26,7 @@ namespace Guillotine.Views
                 titleLabel.SetBinding(Label.TextProperty, nameof(TortaFenContentArticle.title));
 
                 var titleTap = new TapGestureRecognizer();
+                titleTap.Command = new Command(p => Browser.OpenAsync(p.ToString()));
                 titleTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, nameof(TortaFenContentArticle.uri));
                 titleLabel.GestureRecognizers.Add(titleTap);
 
