@@ -76,8 +76,9 @@ namespace Guillotine.Views
 
         private View CreateSortHeader()
         {
-            var sortByProjFPButton = new ImageButton();
+            var sortByProjFPButton = new ImageButton { CommandParameter = "ProjFP" };
             sortByProjFPButton.SetBinding(ImageButton.SourceProperty, nameof(TradeLaunchViewModel.SortByProjFPButtonImageSourceFile));
+            sortByProjFPButton.SetBinding(ImageButton.CommandProperty, nameof(TradeLaunchViewModel.SortByColumnCommand));
 
             return new StackLayout
             {
