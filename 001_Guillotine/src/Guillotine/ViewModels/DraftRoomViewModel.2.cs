@@ -134,6 +134,7 @@ namespace Guillotine.ViewModels
             }
             catch (Exception)
             {
+                UpdatingDraftBoard = false;
             }
             finally
             {
@@ -331,11 +332,17 @@ namespace Guillotine.ViewModels
             }
             Starters.Clear();
             Bench.Clear();
-            var rosterSlots = await GuillotineWebAPIService.GetTeamRosterForFLDraftRoomVM(new TeamRosterInputModel(DraftRoomVM.LeagueID, RosterTeamID));
-            List<TeamRosterForPopupVM_RosterSlot> starters = rosterSlots.ToList().FindAll(x => x.StartingSlot == true);
-            List<TeamRosterForPopupVM_RosterSlot> bench = rosterSlots.ToList().FindAll(x => x.StartingSlot == false);
-            Starters.ReplaceRange(starters);
-            Bench.ReplaceRange(bench);
+            try
+            {
+                var rosterSlots = await GuillotineWebAPIService.GetTeamRosterForFLDraftRoomVM(new TeamRosterInputModel(DraftRoomVM.LeagueID, RosterTeamID));
+                List<TeamRosterForPopupVM_RosterSlot> starters = rosterSlots.ToList().FindAll(x => x.StartingSlot == true);
+                List<TeamRosterForPopupVM_RosterSlot> bench = rosterSlots.ToList().FindAll(x => x.StartingSlot == false);
+                Starters.ReplaceRange(starters);
+                Bench.ReplaceRange(bench);
+            }
+            catch (Exception)
+            {
+            }
         }
 
         void FilterBySearch()
