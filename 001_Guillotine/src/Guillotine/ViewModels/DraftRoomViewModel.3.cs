@@ -204,7 +204,7 @@ namespace Guillotine.ViewModels {
             if (teamRosterInfo == null) {
                 return true;
             }
-            return (teamRosterInfo.MinRequiredAtPosition > 0);
+            return (teamRosterInfo.NumPlayersDraftedAtPosition < teamRosterInfo.MinRequiredAtPosition);
 
 
         }
