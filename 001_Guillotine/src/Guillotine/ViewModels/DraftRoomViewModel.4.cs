@@ -171,6 +171,7 @@ namespace Guillotine.ViewModels
                 return;
             }
 
+            var draftBoardUpdateStarted = false;
             try
             {
                 modalDisplayed = true;
@@ -183,6 +184,7 @@ namespace Guillotine.ViewModels
                         if (!UpdatingDraftBoard)
                         {
                             UpdatingDraftBoard = true;
+                            draftBoardUpdateStarted = true;
                             var updatedDraftBoardData = await GuillotineWebAPIService.GetDraftBoard(new DraftRoomInputModel(DraftRoomVM.LeagueID, DraftRoomVM.UsersTeamID));
                             populateDraftBoardData(updatedDraftBoardData);
                             UpdatingDraftBoard = false;
@@ -193,6 +195,7 @@ namespace Guillotine.ViewModels
                         if (!UpdatingDraftBoard)
                         {
                             UpdatingDraftBoard = true;
+                            draftBoardUpdateStarted = true;
                             var refreshedDraftBoardData = await GuillotineWebAPIService.GetDraftBoard(new DraftRoomInputModel(DraftRoomVM.LeagueID, DraftRoomVM.UsersTeamID));
                             populateDraftBoardData(refreshedDraftBoardData);
                             UpdatingDraftBoard = false;
@@ -201,8 +204,13 @@ namespace Guillotine.ViewModels
                         break;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine("ShowCommishPopup ... " + ex.Message);
+                if (draftBoardUpdateStarted)
+                {
+                    UpdatingDraftBoard = false;
+                }
             }
             finally
             {
