@@ -372,6 +372,7 @@ namespace Guillotine.ViewModels
         {
             if (!networkConnectionFound)
             {
+                CurrentBidGroup = new BidGroup(BidGroupSerialized);
                 return;
             }
 
@@ -456,7 +457,7 @@ namespace Guillotine.ViewModels
         {
             if (String.IsNullOrEmpty(playerSearchText))
             {
-                await Refresh();
+                getFilteredPlayerPool();
                 DependencyService.Get<IKeyboardHelper>().HideKeyboard();
             }
         }
