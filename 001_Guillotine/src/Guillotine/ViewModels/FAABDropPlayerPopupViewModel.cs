@@ -67,7 +67,7 @@ namespace Guillotine.ViewModels
         {
             get
             {
-                if (currentBidGroup != null && currentBidGroup.BidGroupDropPlayers.Count > 1)
+                if (currentBidGroup != null && currentBidGroup.BidGroupDropPlayers.Count > 0)
                 {
                     return currentBidGroup.BidGroupDropPlayers;
                 }
