@@ -50,7 +50,7 @@ namespace Guillotine.ViewModels
 
 		async Task Appearing()
 		{
-			networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+			NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
 			Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
 			SetBackgroundImageSource();
@@ -79,7 +79,7 @@ namespace Guillotine.ViewModels
 			LeagueFAABBalancesVM vm = await GuillotineWebAPIService.GetLeagueFAABBalancesVM(new FreeAgentPickupInputModel(0, App.sessionID, App.ltuid));
 			List<TeamFAABBalanceVM> _UsersTeam = vm.Teams.FindAll(t => t.TeamID == App.teamID).Select(c => { c.UsersTeam = true; return c; }).ToList();
 			List<TeamFAABBalanceVM> _NotChopped = vm.Teams.FindAll(x => !x.Chopped);
-			Teams.AddRange(_NotChopped, NotifyCollectionChangedAction.Add);
+			Teams.ReplaceRange(_NotChopped);
 		}
 
 		void SetBackgroundImageSource()
@@ -93,13 +93,13 @@ namespace Guillotine.ViewModels
 		{
 			if (e.NetworkAccess == NetworkAccess.Internet)
 			{
-				networkConnectionFound = true;
+				NetworkConnectionFound = true;
 				Refresh();
 				return;
 			}
 			else
 			{
-				networkConnectionFound = false;
+				NetworkConnectionFound = false;
 			}
 		}
 
