@@ -53,7 +53,7 @@ namespace Guillotine.Tests
                 FillRegistration(app);
                 app.Do("tap " + Acknowledgements[0]);
                 var screen = app.Do("tap CREATE ACCOUNT");
-                Assert.Contains("You must acknowledge that you are not an operator of a fantasy sports website offering paid contests.", screen);
+                Assert.Contains("You must acknowledge that you are not an employee.", screen);
                 Assert.Null(app.Server.State.UserByEmail("zed@example.com"));
             }
         }

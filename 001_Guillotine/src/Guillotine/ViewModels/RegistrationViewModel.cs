@@ -425,6 +425,12 @@ namespace Guillotine.ViewModels
                 return false;
             }
 
+            if (this.NotGuillotineEmployee == false)
+            {
+                this.ValidationMessage = "You must acknowledge that you are not an employee.";
+                return false;
+            }
+
             if (this.NotOperatorEmployee == false)
             {
                 this.ValidationMessage = "You must acknowledge that you are not an operator of a fantasy sports website offering paid contests.";
