@@ -79,11 +79,11 @@ namespace Guillotine.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
@@ -94,16 +94,21 @@ namespace Guillotine.ViewModels
                 return;
             }
 
-            GuillotinePrivateLeagueRolloverVM _vm = await GuillotineWebAPIService.GetPrivateLeaguesUserOwnedTeamInPreviousSeason(new MyTeamsInputModel(App.sessionID));
-
-            if (App.nflWeek == 0 || App.nflWeek == 1)
+            try
             {
-                this.RenewableLeagues.Clear();
+                GuillotinePrivateLeagueRolloverVM _vm = await GuillotineWebAPIService.GetPrivateLeaguesUserOwnedTeamInPreviousSeason(new MyTeamsInputModel(App.sessionID));
 
-                this.RenewableLeagues.AddRange(_vm.Leagues);
+                if (App.nflWeek == 0 || App.nflWeek == 1)
+                {
+                    this.RenewableLeagues.Clear();
+
+                    this.RenewableLeagues.AddRange(_vm.Leagues);
+                }
             }
-
-            this.IsBusy = false;
+            finally
+            {
+                this.IsBusy = false;
+            }
         }
 
         async Task RenewableLeagueTapped(GuillotinePrivateLeagueForRollover league)
