@@ -1836,6 +1836,17 @@ namespace Guillotine.ViewModels
                 return;
             }
 
+            if (benchPlayer.StatsSectionVM == null)
+            {
+                DraftQueuePlayerInputModel pm = new DraftQueuePlayerInputModel();
+
+                pm.LeagueID = App.leagueID;
+                pm.TeamID = App.teamID;
+                pm.PlayerID = benchPlayer.PlayerID;
+
+                benchPlayer.StatsSectionVM = await GuillotineWebAPIService.GetDraftRoomPlayerStatsVM(pm);
+            }
+
             benchPlayer.ShowDetailedStatsSection = true;
             SetHeightForLineupListViews();
         }
