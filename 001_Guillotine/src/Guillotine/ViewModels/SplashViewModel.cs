@@ -104,7 +104,7 @@ namespace Guillotine.ViewModels
 
         private async Task Appearing()
         {
-            networkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == EssentialsNetworkAccess.Internet;
+            NetworkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == EssentialsNetworkAccess.Internet;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;                    
 
             int numRecs = await SessionService.GetNumRecsInAppSettings();
@@ -119,7 +119,7 @@ namespace Guillotine.ViewModels
             appSettings = await SessionService.GetSessionInfo();
             App.sessionID = appSettings.SessionID;
 
-            Launch();
+            await Launch();
         }
 
 
@@ -206,12 +206,12 @@ namespace Guillotine.ViewModels
         {            
             if (e.NetworkAccess == EssentialsNetworkAccess.Internet)
             {
-                networkConnectionFound = true;                
+                NetworkConnectionFound = true;                
                 Launch();               
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }            
         }
 
