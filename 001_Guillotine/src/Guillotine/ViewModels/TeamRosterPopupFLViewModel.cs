@@ -131,8 +131,8 @@ namespace Guillotine.ViewModels
             TeamRosterInputModel teamRosterInputModel = new TeamRosterInputModel(leagueID, viewingTeamID);
             TeamRosterVM = await GuillotineWebAPIService.GetTeamLineupVM(teamRosterInputModel);
             
-            Starters.AddRange(TeamRosterVM.Starters, System.Collections.Specialized.NotifyCollectionChangedAction.Add);            
-            Bench.AddRange(TeamRosterVM.BenchPlayers, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+            Starters.ReplaceRange(TeamRosterVM.Starters);            
+            Bench.ReplaceRange(TeamRosterVM.BenchPlayers);
         }
 
         
