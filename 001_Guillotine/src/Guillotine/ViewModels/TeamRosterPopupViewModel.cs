@@ -98,11 +98,15 @@ namespace Guillotine.ViewModels {
                 return;
             }
             ProjHeading = $"W{App.nflWeek} PROJ";
-            var results = (await GuillotineWebAPIService.GetTeamRosterForPopupVM(new TeamRosterInputModel(leagueID, RosterViewTeam.TeamID) { FillLineupSlotsFromDraftOrder = FillLineupSlotsFromDraftOrder })).ToList();
-            var starters = results.ToList().FindAll(x => x.StartingSlot);
-            var bench = results.ToList().FindAll(x => !x.StartingSlot);
-            Starters.ReplaceRange(starters);
-            Bench.ReplaceRange(bench);
+            try {
+                var results = (await GuillotineWebAPIService.GetTeamRosterForPopupVM(new TeamRosterInputModel(leagueID, RosterViewTeam.TeamID) { FillLineupSlotsFromDraftOrder = FillLineupSlotsFromDraftOrder })).ToList();
+                var starters = results.ToList().FindAll(x => x.StartingSlot);
+                var bench = results.ToList().FindAll(x => !x.StartingSlot);
+                Starters.ReplaceRange(starters);
+                Bench.ReplaceRange(bench);
+            } catch (Exception) {
+                return;
+            }
         }
 
         private async Task ShowPlayerCardForDraftedPlayer(TeamRosterForPopupVM_RosterSlot player) {
