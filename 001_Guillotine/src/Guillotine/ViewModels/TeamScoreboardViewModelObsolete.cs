@@ -149,8 +149,13 @@ namespace Guillotine.ViewModels
             {
                 return;
             }
-            ScoreboardInputModel input = new ScoreboardInputModel(App.sessionID, App.ltuid, ViewingWeek, TeamID);
+            int requestedWeek = ViewingWeek;
+            ScoreboardInputModel input = new ScoreboardInputModel(App.sessionID, App.ltuid, requestedWeek, TeamID);
             TeamScoreboardVM tvm = await GuillotineWebAPIService.GetTeamScoreboardVM(input);
+            if (requestedWeek != ViewingWeek)
+            {
+                return;
+            }
             TeamScoreboardVM = tvm;
             TeamScoreVM viewingTeam = tvm.TeamScores.Find(x => x.TeamID == TeamID);
             if (viewingTeam == null)
@@ -227,7 +232,7 @@ namespace Guillotine.ViewModels
             if (ViewingWeek > 1)
             {
                 ViewingWeek -= 1;
-                Refresh();
+                await Refresh();
             }
         }
         private async Task ShowNextWeek()
@@ -235,7 +240,7 @@ namespace Guillotine.ViewModels
             if (ViewingWeek < App.nflWeek)
             {
                 ViewingWeek += 1;
-                Refresh();
+                await Refresh();
             }
         }
         private async Task ShowLeagueMenuPopup()
