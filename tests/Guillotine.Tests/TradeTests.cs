@@ -33,6 +33,29 @@ namespace Guillotine.Tests
             return app.Do("tap Submit Offer");
         }
 
+        // Back from the review, the offer keeps what was added to it.
+        [Fact]
+        public void BackFromTheReviewKeepsTheOffer()
+        {
+            using (var app = new AppHarness())
+            {
+                app.LogInAndCloseMyTeams();
+                app.Do("tab Players");
+                app.Do("tap TRADES");
+                app.Do("tap CREATE TRADE OFFER");
+                app.Do("tap tap #12");
+                app.Do("tap +");
+                app.Do("type TextBox 20");
+                app.Do("tap Next");
+                app.Do("tap TRADE #5");
+                app.Do("tap Next");
+                app.Do("back");
+                var review = app.Do("tap Next");
+                Assert.Contains("[Owen Rivers]", review);
+                Assert.Contains("FAAB Dollars Received: $20", review);
+            }
+        }
+
         // J22: the offer goes to bob and shows on both teams' trade pages.
         [Fact]
         public void ProposedTradeShowsForBothTeams()

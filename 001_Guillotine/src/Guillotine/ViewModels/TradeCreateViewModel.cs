@@ -148,7 +148,8 @@ namespace Guillotine.ViewModels
         // PageAppearing. Set the bound properties
         private async Task Appearing()
         {
-            await Refresh();
+            if (CurrentTradeOffer == null)
+                await Refresh();
         }
 
         // PageDisappearing. Nothing to do here
