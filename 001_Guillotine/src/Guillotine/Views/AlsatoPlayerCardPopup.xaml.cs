@@ -51,6 +51,8 @@ namespace Guillotine.Views
                 VerticalOptions = LayoutOptions.Center
             };
             Grid.SetRow(playButton, 0);
+            playButton.SetBinding(ImageButton.CommandProperty, new Binding("BindingContext.ShowUrlCommand", source: this));
+            playButton.SetBinding(ImageButton.CommandParameterProperty, nameof(TortaFenContentArticle.uri));
             grid.Children.Add(playButton);
 
             var details = new StackLayout
