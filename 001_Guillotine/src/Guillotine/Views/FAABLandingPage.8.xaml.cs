@@ -15,7 +15,7 @@ namespace Guillotine.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
 
-    public class FAABLandingPage : ContentPage
+    public partial class FAABLandingPage : ContentPage
     {
         DataTemplate LoadDataTemplate()
         {
