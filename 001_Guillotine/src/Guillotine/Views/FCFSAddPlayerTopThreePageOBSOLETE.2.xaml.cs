@@ -87,8 +87,11 @@ namespace Guillotine.Views
                 grid.Children.Add(nameStackLayout);
 
                 grid.Children.Add(CreateColumnLabel(2, "NFLTeamAndPositionLabel", "PlayerTeam"));
-                grid.Children.Add(CreateColumnLabel(3, "NextGameOpponent", "PlayerOpp"));
-                grid.Children.Add(CreateColumnLabel(3, "NextGameKickoff", "PlayerGameTime"));
+                var gameStackLayout = new StackLayout { Spacing = 0 };
+                Grid.SetColumn(gameStackLayout, 3);
+                gameStackLayout.Children.Add(CreateColumnLabel(3, "NextGameOpponent", "PlayerOpp"));
+                gameStackLayout.Children.Add(CreateColumnLabel(3, "NextGameKickoff", "PlayerGameTime"));
+                grid.Children.Add(gameStackLayout);
                 grid.Children.Add(CreateColumnLabel(4, "ByeWeek", "TableData"));
                 grid.Children.Add(CreateColumnLabel(5, "ProjectedFantasyPointsLabel", "TableData"));
                 grid.Children.Add(CreateColumnLabel(6, "PositionRank", "TableData"));
