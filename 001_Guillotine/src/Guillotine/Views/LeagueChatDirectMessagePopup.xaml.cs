@@ -233,7 +233,7 @@ namespace Guillotine.Views
             messageEntry.SetBinding(Entry.TextProperty, "Message");
             messageEntry.FontSize = 14d;
             messageEntry.Placeholder = "Enter message";
-            messageEntry.TextColor = Color.White;
+            messageEntry.SetOnAppTheme(Entry.TextColorProperty, Color.Black, Color.White);
             messageEntry.BackgroundColor = Color.Transparent;
             messageEntry.SetOnAppTheme(Entry.PlaceholderColorProperty, (Color)Application.Current.Resources["SystemGrayLight"], (Color)Application.Current.Resources["SystemGrayDark"]);
             messageEntry.VerticalOptions = LayoutOptions.Center;
