@@ -97,12 +97,17 @@ namespace Guillotine.Views
             if (viewModel.Dataset.AFCGroup.Count > 0
                 && viewModel.Dataset.NFCGroup.Count > 0
                 && viewModel.Dataset.AFCGroup.GroupName == GraveyardDataset.DefaultAFCGroupName
-                && viewModel.Dataset.NFCGroup.GroupName == GraveyardDataset.DefaultNFCGroupName)
+                && viewModel.Dataset.NFCGroup.GroupName == GraveyardDataset.DefaultNFCGroupName
+                && !viewModel.GraveyardItems.Contains(viewModel.Dataset.AFCGroup))
             {
                 // only inserts new groups into the group collection the first time the page is created
                 // subsequent attempts to insert the groups will fail because at that point the groups will contain the team playerscore items
-                viewModel.GraveyardItems.Insert(0, viewModel.Dataset.AFCGroup);
-                viewModel.GraveyardItems.Insert(1, viewModel.Dataset.NFCGroup);
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    if (viewModel.GraveyardItems.Contains(viewModel.Dataset.AFCGroup)) return;
+                    viewModel.GraveyardItems.Insert(0, viewModel.Dataset.AFCGroup);
+                    viewModel.GraveyardItems.Insert(1, viewModel.Dataset.NFCGroup);
+                });
             }
         }
 
