@@ -31,10 +31,10 @@ namespace Guillotine.Views
         {
             var task = new Task(async () =>
             {
-                var result = await DisplayAlert("Are you sure bro?", "So, you've made changes to the lineup and you are going to either leave the app, or you are going into starts and the changes are going to be lost?", "Yep", "Yeah, nah.");
+                var result = await Device.InvokeOnMainThreadAsync(() => DisplayAlert("Are you sure bro?", "So, you've made changes to the lineup and you are going to either leave the app, or you are going into starts and the changes are going to be lost?", "Yep", "Yeah, nah."));
                 if (result)
                 {
-                    _ = Device.InvokeOnMainThreadAsync(base.OnBackButtonPressed);
+                    _ = Device.InvokeOnMainThreadAsync(() => Navigation.PopAsync());
                 }
             });
             task.Start();
@@ -44,11 +44,11 @@ namespace Guillotine.Views
         protected override void OnAppearing()
         {
             // want to do the update of image height async so that the image height on the team card is correct for the app theme.
+            BindingContext = new SetLineupViewModel();
             UpdateCardHeight();
             (BindingContext as SetLineupViewModel).UpdatePositions(Shared.Helpers.ApiHelpers.Positions.ToList());
 
             base.OnAppearing();
-            BindingContext = new SetLineupViewModel();
         }
 
         protected override void OnDisappearing()
@@ -221,6 +221,8 @@ namespace Guillotine.Views
             }
 
             if(e.StatusType == GestureStatus.Started &&  swipeStarted > DateTime.UtcNow) { StopDrag(); return; }
+
+            if (movingRow == null) { return; }
 
             var x = (totalX + grid.Width + scrollview.Margin.Left) / 4;
             var y = (totalY + grid.Height - scrollview.Margin.Top) / 200;
