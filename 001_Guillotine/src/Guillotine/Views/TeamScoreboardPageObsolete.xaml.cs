@@ -16,8 +16,8 @@ namespace Guillotine.Views
             var starters = new ObservableRangeCollection<PlayerScoreVM>();
             var viewingWeekID = bindingContext.ViewingWeekId;
             var engine = new ScoreEngine();
-            var viewingWeek = bindingContext.TeamWeeks.Where(x => x.Week == viewingWeekID).First();
-            if(bindingContext.ViewingWeekId > 0)
+            var viewingWeek = bindingContext.TeamWeeks.Where(x => x.Week == viewingWeekID).FirstOrDefault();
+            if(bindingContext.ViewingWeekId > 0 && viewingWeek != null)
             {
                 var weekStarters = viewingWeek.Starters.Where(x => x.Type == SlotType.Active);
                 foreach (var slot in weekStarters)
