@@ -361,7 +361,7 @@ namespace Guillotine.ViewModels
 
         private async Task Appearing()
         {
-            networkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
+            NetworkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
             Xamarin.Essentials.Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             SetBackgroundImageSource();
@@ -385,12 +385,12 @@ namespace Guillotine.ViewModels
         {
             if (e.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 Refresh();
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
@@ -622,13 +622,21 @@ namespace Guillotine.ViewModels
 
         private void getFilteredReportItems()
         {
+            if (BiddingDataReportPageVM == null)
+            {
+                return;
+            }
+
             FilteredReportItems.Clear();
 
             filteredReportItems = new List<GuillotineBiddingDataReportItemExpanded>();
 
             foreach (GuillotineBiddingDataReportItemExpanded playerReportItem in BiddingDataReportPageVM.ReportItems)
             {
-                if (playerReportItem.MinWinBidLastWeek == 0)
+                if ((SeasonViewMode == 2 ? playerReportItem.MinWinBidLast3Week :
+                    SeasonViewMode == 3 ? playerReportItem.MinWinBidLast6Week :
+                    SeasonViewMode == 4 ? playerReportItem.MinWinBidSeason :
+                    playerReportItem.MinWinBidLastWeek) == 0)
                 {
                     continue;
                 }
