@@ -81,6 +81,7 @@ namespace Guillotine.ViewModels
                 }
 
                 var userOnClock = !InLoadupPhase && DraftRoomVM.DraftState.OnClockTeamID == DraftRoomVM.UsersTeamID;
+                var pickUpdateSkipped = false;
                 
                 //When ever a new pick is made, or when the draft round/pick status has changed, we need to update the UI for the last pick/status as well as the current pick/status.
                 if (UIDraftRound != DraftRoomVM.DraftState.DraftRound || UIDraftRoundPick != DraftRoomVM.DraftState.DraftRoundPick)
@@ -102,6 +103,10 @@ namespace Guillotine.ViewModels
 
                         UpdatingDraftBoard = false;
                         updatePickInformationForUser();
+                    }
+                    else
+                    {
+                        pickUpdateSkipped = true;
                     }
 
                     //Update the user viewed list(s) as necessary for the current view mode.
@@ -173,11 +178,17 @@ namespace Guillotine.ViewModels
 
                 //Update UI Status properties.
                 UIDraftState = DraftRoomVM.DraftState.DraftCurrentState;
-                UIDraftRound = DraftRoomVM.DraftState.DraftRound;
-                UIDraftRoundPick = DraftRoomVM.DraftState.DraftRoundPick;
+                if (!pickUpdateSkipped)
+                {
+                    UIDraftRound = DraftRoomVM.DraftState.DraftRound;
+                    UIDraftRoundPick = DraftRoomVM.DraftState.DraftRoundPick;
+                }
             }
             catch (Exception ex)
             {
+                Console.WriteLine("updateRunningDraft failed: " + ex);
+                UpdatingDraftBoard = false;
+                UpdatingRecentEvents = false;
             }
         }
 
