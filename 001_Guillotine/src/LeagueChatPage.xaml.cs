@@ -41,17 +41,16 @@ namespace Guillotine.Views
                     {
                         previousHerSameMessage = true;
                     }
-                    previous = dateTime.DateTimeSent;
+                    if (!previousHerSameMessage) previous = dateTime.DateTimeSent;
                 }
             }
             TimeSpan hoursSincePosted = DateTimeOffset.Now.DateTime - message.DateTimeSent;
-            if (hoursSincePosted.Hours > 24.0)
+            if (hoursSincePosted.TotalHours > 24.0)
             {
                 TimeSpan hoursSincePreviousMessage = previous - message.DateTimeSent;
                 if (message.Id - 1 < 0 || hoursSincePreviousMessage.Hours >= 24)
                 {
-                    DateTime now = DateTime.Now;
-                    since = now.ToString(DateTimeFormatInfo.CurrentInfo.MonthDayPattern, new CultureInfo("en-US"));
+                    since = message.DateTimeSent.ToString(DateTimeFormatInfo.CurrentInfo.MonthDayPattern, new CultureInfo("en-US"));
                 }
                 else
                 {
