@@ -118,11 +118,11 @@ namespace Guillotine.Views
             };
             var pauseDraftButton = new Button
             {
-                Text = "PauseDraftButtonText",
                 Style = GetResource<Style>("BlueButton"),
                 Margin = new Thickness(0d, 10d, 0d, 0d),
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
+            pauseDraftButton.SetBinding(Button.TextProperty, "PauseDraftButtonText");
             Grid.SetColumn(pauseDraftButton, 0);
             draftRoomButtonsGrid.Children.Add(pauseDraftButton);
             var rewindPickButton = new Button
