@@ -47,7 +47,7 @@ namespace Guillotine.ViewModels
         private async Task Appearing()
         {
 
-            networkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
+            NetworkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
             Xamarin.Essentials.Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             await Refresh();
@@ -60,9 +60,9 @@ namespace Guillotine.ViewModels
         private void Connectivity_ConnectivityChanged(object sender, Xamarin.Essentials.ConnectivityChangedEventArgs e)
         {
             if (e.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             else
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
         }
 
         private async Task Refresh()
