@@ -43,8 +43,8 @@ namespace Guillotine.Views
 				Grid.SetRow(layout, 0);
 				layout.SetOnAppTheme<object>(
 					VisualElement.BackgroundColorProperty,
-					FindThemeResource("BackgroundColorDark"),
-					FindThemeResource("BackgroundColorLight"));
+					FindThemeResource("BackgroundColorLight"),
+					FindThemeResource("BackgroundColorDark"));
 				return layout;
 			});
 		}
