@@ -73,6 +73,7 @@ namespace Guillotine.Controls
                 Date = DateTime.Today
             };
             this._hiddenDatePicker.DateSelected += OnDateSelected;
+            this._hiddenDatePicker.Unfocused += OnPickerUnfocused;
 
             var grid = new Grid();
             grid.Children.Add(this._displayLabel);
@@ -87,6 +88,10 @@ namespace Guillotine.Controls
         {
             if (bindable is CustomDatePicker picker)
             {
+                if (picker.Date != DateTime.MinValue && picker.Date != DateTime.MaxValue)
+                {
+                    picker._hiddenDatePicker.Date = picker.Date;
+                }
                 picker.UpdateDisplayText();
             }
         }
@@ -102,6 +107,12 @@ namespace Guillotine.Controls
         private void OnDateSelected(Object sender, DateChangedEventArgs e)
         {
             this.Date = e.NewDate;
+            UpdateDisplayText();
+        }
+
+        private void OnPickerUnfocused(Object sender, FocusEventArgs e)
+        {
+            this.Date = _hiddenDatePicker.Date;
             UpdateDisplayText();
         }
 
