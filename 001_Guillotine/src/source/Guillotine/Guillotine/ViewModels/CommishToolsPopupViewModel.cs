@@ -297,6 +297,8 @@ namespace Guillotine.ViewModels
 
         async Task Appearing()
         {
+            try
+            {
             CommishToolsVM = await GuillotineWebAPIService.GetDraftRoomCommishToolsVM(new DraftRoomInputModel(App.sessionID, App.ltuid));
 
             UpdateDraftOrderSettingUI();
@@ -316,6 +318,11 @@ namespace Guillotine.ViewModels
             UpdateRoundPickValues();
 
             SetUIButtons();
+            }
+            catch (Exception ex)
+            {
+                await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Operation failed", ex.Message, "OK");
+            }
         }
 
         async Task Disappearing()
