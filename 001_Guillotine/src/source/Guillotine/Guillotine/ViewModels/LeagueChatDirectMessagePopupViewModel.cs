@@ -216,16 +216,19 @@ namespace Guillotine.ViewModels
 
             updatingMessages = true;
 
+            try
+            {
+                ChatStateVM = await GuillotineWebAPIService.GetChatUpdateStatusVM(new ChatInputModel(App.sessionID, App.ltuid));
 
-            ChatStateVM = await GuillotineWebAPIService.GetChatUpdateStatusVM(new ChatInputModel(App.sessionID, App.ltuid));
+                var newDMThreadState = ChatStateVM.NewDMThreadState(DirectMessageThread.OtherTeamID);
 
-            var newDMThreadState = ChatStateVM.NewDMThreadState(DirectMessageThread.OtherTeamID);
-
-            if (newDMThreadState != null)
-                await updateUIWithNewMessages(newDMThreadState, showNewMessageIndicator);
-
-
-            updatingMessages = false;
+                if (newDMThreadState != null)
+                    await updateUIWithNewMessages(newDMThreadState, showNewMessageIndicator);
+            }
+            finally
+            {
+                updatingMessages = false;
+            }
         }
 
         //  Update UI if there are new messages for the DM thread.
