@@ -203,6 +203,8 @@ namespace Guillotine.ViewModels
         private async Task Appearing()
         {
             updatingMessages = true;
+            try
+            {
 
             //  Get the id's of the latest messages in league chat and DMs and use that to set things up for the page.
             ChatStateVM = await GuillotineWebAPIService.GetChatUpdateStatusVM(new ChatInputModel(App.sessionID, LTUID));
@@ -220,11 +222,15 @@ namespace Guillotine.ViewModels
 
             //  Fetch all chat data (league chat messages, direct messages, all league members, other team containers).
             await Refresh();
+            }
+            finally
+            {
+                updatingMessages = false;
+            }
     
 
             //  Indicate to the background thread that periodic updates are allowed and turn away reentrancy.            
             keepRunningTimerFunctions = true;
-            updatingMessages = false;
 
 
             //  Kick off periodic updates.
@@ -376,6 +382,8 @@ namespace Guillotine.ViewModels
 
             updatingMessages = true;
 
+            try
+            {
             ChatStateVM = await GuillotineWebAPIService.GetChatUpdateStatusVM(new ChatInputModel(App.sessionID, LTUID));
 
             if (ShowLeagueChatMessages)
@@ -414,8 +422,11 @@ namespace Guillotine.ViewModels
                 foreach (GuillotineDirectMessage dm in DirectMessages)
                     dm.ShowNewMessageIndicator = ChatStateVM.NewDirectMessageThreadsState.Exists(dmts => dmts.MessageThreadTeamID == dm.OtherTeamID);
             }
-
-            updatingMessages = false;
+            }
+            finally
+            {
+                updatingMessages = false;
+            }
         }
 
         //  RunS when the user has chosen to see League Chat Messages and
