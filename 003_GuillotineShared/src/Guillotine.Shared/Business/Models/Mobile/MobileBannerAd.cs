@@ -25,7 +25,7 @@ namespace Guillotine.Shared.Models
         {
             get
             {
-                TimeSpan difference = this.EffectiveEndDate - this.EffectiveStartDate;
+                TimeSpan difference = this.EffectiveEndDate - DateTime.Now;
 
                 int days = difference.Days;
                 int hours = difference.Hours;
