@@ -7,8 +7,6 @@ namespace Guillotine.Shared.Converters
 {
     public class ImageSourceConverter : Xamarin.Forms.IValueConverter
     {
-        static System.Net.WebClient Client = new System.Net.WebClient();
-        
         public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture) 
         {
 			if (value == null)
@@ -16,8 +14,7 @@ namespace Guillotine.Shared.Converters
 				return null;
 			}
 
-            var byteArray = Client.DownloadData(value.ToString());
-            return ImageSource.FromStream(() => new System.IO.MemoryStream(byteArray));
+            return ImageSource.FromUri(new Uri(value.ToString()));
         }
 
         public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
