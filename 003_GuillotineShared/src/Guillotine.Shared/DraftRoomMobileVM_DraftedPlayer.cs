@@ -163,6 +163,7 @@ namespace Guillotine.Shared.Models
                     NotifyPropertyChanged(nameof(this.StatsSectionExpandCollapseImageSource));
                     NotifyPropertyChanged(nameof(this.ShowPlayerSummarySection));
                     NotifyPropertyChanged(nameof(this.StatsSectionRowHeight));
+                    NotifyPropertyChanged(nameof(this.PlayerSummarySectionRowHeight));
                 }
             }
         }      
