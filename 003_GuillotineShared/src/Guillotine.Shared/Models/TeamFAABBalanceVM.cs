@@ -29,14 +29,14 @@ namespace Guillotine.Shared.Models
 		{
 			get
 			{
-				return !string.IsNullOrEmpty(TeamLogoUrl);
+				return !string.IsNullOrWhiteSpace(TeamLogoFile);
 			}
 		}
 		public bool NoTeamLogo
 		{
 			get
 			{
-				return string.IsNullOrEmpty(TeamLogoUrl);
+				return string.IsNullOrWhiteSpace(TeamLogoFile);
 			}
 		}
 
