@@ -219,7 +219,7 @@ namespace Guillotine.Shared.Models
                 return 2;
             }
             int intPriority = 1;
-            int primaryBidAmount = PrimaryPlayer.BidAmount;
+            int primaryBidAmount = (PrimaryPlayer ?? BidGroupRequestedPlayers[0]).BidAmount;
             foreach(BidGroupRequestedPlayer player in BidGroupRequestedPlayers)
             {
                 if(player.BidAmount < 0 || player.BidAmount > faabBalance)
