@@ -9,7 +9,7 @@ namespace Guillotine.Shared.Models
         public int AuthorTeamID { get; set; }
         public string AuthorTeamName { get; set; }
         public string AuthorTeamLogoFile { get; set; }
-        public string AuthorTeamLogoUrl { get { return SiteSettings.TeamLogosFolder + this.AuthorTeamLogoFile.Trim(); } }
+        public string AuthorTeamLogoUrl { get { return SiteSettings.TeamLogosFolder + (this.AuthorTeamLogoFile ?? String.Empty).Trim(); } }
         public int RecipientTeamID { get; set; }
         public DateTime MessageDate { get; set; }
         public string Topic { get; set; }
