@@ -16,7 +16,7 @@ namespace Guillotine.Shared.Models
         public string OtherTeamOwnerLastName { get; set; }
         public string OtherTeamOwnerEmailAddress { get; set; }
         public string OtherTeamLogoFile { get; set; }
-        public string OtherTeamLogoUrl { get { return SiteSettings.TeamLogosFolder + this.OtherTeamLogoFile.Trim(); } }
+        public string OtherTeamLogoUrl { get { return SiteSettings.TeamLogosFolder + (this.OtherTeamLogoFile ?? String.Empty).Trim(); } }
         public bool ShowOtherTeamLogo { get { return (!String.IsNullOrEmpty(this.OtherTeamLogoFile)); } }
         public bool NoOtherTeamLogo { get { return (String.IsNullOrEmpty(this.OtherTeamLogoFile)); } }
         public string OtherTeamOwnerFullName { get; set; }
