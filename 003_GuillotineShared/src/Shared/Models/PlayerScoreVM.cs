@@ -7,6 +7,7 @@ namespace Guillotine.Shared.Models
     public class PlayerScoreVM : INotifyPropertyChanged
     {
         int recpTD, passYds, passTD, rushTD, recpNo, recpYds;
+        int rushYds, fumblesLost, pass2PtConversions, rush2PtConversions, recp2PtConversions, interceptionTDs, kickoffReturnTDs, puntReturnTDs, fumbleRecoveryTDs;
 
         public event PropertyChangedEventHandler PropertyChanged;
         void OnPropertyChanged(string propertyName)
@@ -282,17 +283,17 @@ namespace Guillotine.Shared.Models
             set { recpYds = value; OnPropertyChanged("RecpYds"); }
         }
 
-        public int RushYds { get; set; }
+        public int RushYds { get { return rushYds; } set { rushYds = value; OnPropertyChanged("RushYds"); } }
         public int PassAtt { get; set; }
         public int PassIntcp { get; set; }
-        public int FumblesLost { get; set; }
+        public int FumblesLost { get { return fumblesLost; } set { fumblesLost = value; OnPropertyChanged("FumblesLost"); } }
 
-        public int Pass2PtConversions { get; set; }
-        public int Rush2PtConversions { get; set; }
-        public int Recp2PtConversions { get; set; }
-        public int InterceptionTDs { get; set; }
-        public int KickoffReturnTDs { get; set; }
-        public int PuntReturnTDs { get; set; }
-        public int FumbleRecoveryTDs { get; set; }
+        public int Pass2PtConversions { get { return pass2PtConversions; } set { pass2PtConversions = value; OnPropertyChanged("Pass2PtConversions"); } }
+        public int Rush2PtConversions { get { return rush2PtConversions; } set { rush2PtConversions = value; OnPropertyChanged("Rush2PtConversions"); } }
+        public int Recp2PtConversions { get { return recp2PtConversions; } set { recp2PtConversions = value; OnPropertyChanged("Recp2PtConversions"); } }
+        public int InterceptionTDs { get { return interceptionTDs; } set { interceptionTDs = value; OnPropertyChanged("InterceptionTDs"); } }
+        public int KickoffReturnTDs { get { return kickoffReturnTDs; } set { kickoffReturnTDs = value; OnPropertyChanged("KickoffReturnTDs"); } }
+        public int PuntReturnTDs { get { return puntReturnTDs; } set { puntReturnTDs = value; OnPropertyChanged("PuntReturnTDs"); } }
+        public int FumbleRecoveryTDs { get { return fumbleRecoveryTDs; } set { fumbleRecoveryTDs = value; OnPropertyChanged("FumbleRecoveryTDs"); } }
     }
 }
