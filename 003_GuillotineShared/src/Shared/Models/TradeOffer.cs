@@ -368,7 +368,11 @@ namespace Guillotine.Shared.Models
 
         public TradeOffer DeepCopy()
         {
-            return (TradeOffer)this.MemberwiseClone();
+            TradeOffer copy = (TradeOffer)this.MemberwiseClone();
+            copy.PlayersTradedAwayByOfferingTeam = this.PlayersTradedAwayByOfferingTeam?.ToList();
+            copy.PlayersTradedAwayByOtherTeam = this.PlayersTradedAwayByOtherTeam?.ToList();
+            copy.DropPlayers = this.DropPlayers?.ToList();
+            return copy;
         }
         public void SortPlayersByPriority()
         {
