@@ -282,7 +282,7 @@ namespace Guillotine.ViewModels
 
         async Task Appearing()
         {
-            networkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
+            NetworkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
             Xamarin.Essentials.Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             await GetData();
@@ -301,7 +301,7 @@ namespace Guillotine.ViewModels
         {
             if (e.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 UpdateUI();
             }
             else networkConnectionFound = false;

@@ -102,7 +102,7 @@ namespace Guillotine.ViewModels
         async Task Appearing()
         {
             // Check network availability
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             SetAddPlayersButtonState();
@@ -237,11 +237,11 @@ namespace Guillotine.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 return;
             }
 
-            networkConnectionFound = false;
+            NetworkConnectionFound = false;
         }
         #endregion
     }

@@ -680,7 +680,7 @@ namespace Guillotine.ViewModels
         #region Lifecycle Handlers
         private async Task Appearing()
         {
-            networkConnectionFound = (Connectivity.NetworkAccess == NetworkAccess.Internet);
+            NetworkConnectionFound = (Connectivity.NetworkAccess == NetworkAccess.Internet);
 
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
@@ -743,11 +743,11 @@ namespace Guillotine.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
         #endregion

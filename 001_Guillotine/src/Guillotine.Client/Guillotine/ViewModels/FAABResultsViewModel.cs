@@ -45,7 +45,7 @@ namespace Guillotine.ViewModels
 
         async Task Appearing()
         {
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
             Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
@@ -68,11 +68,11 @@ namespace Guillotine.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 Refresh();
             }
             else
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
         }
 
         async Task Refresh()

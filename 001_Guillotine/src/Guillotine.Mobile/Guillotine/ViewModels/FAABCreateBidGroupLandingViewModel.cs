@@ -190,7 +190,7 @@ namespace Guillotine.ViewModels
                 return;
             }
 
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
             
             CurrentBidGroupObject = new BidGroup(BidGroupSerialized);                                    
 
@@ -211,7 +211,7 @@ namespace Guillotine.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 if (FAABCreateBidGroupLandingVMObject == null)
                 {
                     await GetData();
@@ -220,7 +220,7 @@ namespace Guillotine.ViewModels
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 

@@ -126,7 +126,7 @@ namespace Guillotine.ViewModels
             {
             try
                 {
-                networkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
+                NetworkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
                 Xamarin.Essentials.Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
                 SetBackgroundImageSource();
@@ -173,12 +173,12 @@ namespace Guillotine.ViewModels
             {
             if (e.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
                 {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 Refresh();
                 }
             else
                 {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
                 }
             }
 

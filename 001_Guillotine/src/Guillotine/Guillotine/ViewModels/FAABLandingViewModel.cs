@@ -678,7 +678,7 @@ namespace Guillotine.ViewModels
 
         async Task Appearing()
         {
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet ? true : false;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet ? true : false;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             if (returningFromDropListAsOfferingTeam || returningFromDropListAsEvaluatingTeam)

@@ -55,7 +55,7 @@ namespace Guillotine.ViewModels
         
         async Task Appearing()
         {
-            networkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
+            NetworkConnectionFound = Xamarin.Essentials.Connectivity.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet;
             Xamarin.Essentials.Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
             Xamarin.Essentials.Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
@@ -75,7 +75,7 @@ namespace Guillotine.ViewModels
         {
             if (e.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     if (connectivityRefreshRunning)
@@ -99,7 +99,7 @@ namespace Guillotine.ViewModels
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 

@@ -103,7 +103,7 @@ namespace Guillotine.ViewModels
         }
         private async Task Appearing()
         {
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
             SetBackgroundImageSource();
             if (firstLoad)
@@ -128,10 +128,10 @@ namespace Guillotine.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
         }
 
         private async Task Close()

@@ -93,7 +93,7 @@ namespace Guillotine.ViewModels
 
 		async Task Appearing()
 		{
-			networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+			NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
 			Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
 			await Refresh();
@@ -245,12 +245,12 @@ namespace Guillotine.ViewModels
 		{
 			if (e.NetworkAccess == NetworkAccess.Internet)
 			{
-				networkConnectionFound = true;
+				NetworkConnectionFound = true;
 				return;
 			}
 			else
 			{
-				networkConnectionFound = false;
+				NetworkConnectionFound = false;
 			}
 		}
 

@@ -107,7 +107,7 @@ namespace Guillotine.ViewModels
         async Task Appearing()
         {
             // Set initial value for network connection
-            networkConnectionFound = (Connectivity.NetworkAccess == NetworkAccess.Internet) ? true : false;
+            NetworkConnectionFound = (Connectivity.NetworkAccess == NetworkAccess.Internet) ? true : false;
 
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 

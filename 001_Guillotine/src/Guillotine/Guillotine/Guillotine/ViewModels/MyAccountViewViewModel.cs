@@ -73,7 +73,7 @@ namespace Guillotine.ViewModels
 
         async Task Appearing()
         {
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
             await Refresh();
         }
@@ -87,11 +87,11 @@ namespace Guillotine.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 

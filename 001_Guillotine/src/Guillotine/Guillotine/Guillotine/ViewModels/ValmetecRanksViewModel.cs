@@ -123,7 +123,7 @@ namespace Guillotine.ViewModels
 
         async private Task Appearing()
         {
-            networkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet ? true : false;
+            NetworkConnectionFound = Connectivity.NetworkAccess == NetworkAccess.Internet ? true : false;
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
 
             if (!firstLoad)
@@ -145,13 +145,13 @@ namespace Guillotine.ViewModels
         {
             if (e.NetworkAccess == NetworkAccess.Internet)
             {
-                networkConnectionFound = true;
+                NetworkConnectionFound = true;
 
                 UpdateRankings();
             }
             else
             {
-                networkConnectionFound = false;
+                NetworkConnectionFound = false;
             }
         }
 
