@@ -6,7 +6,7 @@ namespace Guillotine.Tests
 {
     public class AccountTests
     {
-        // J1: a wrong password or an unknown email shows the server's message; the right one routes on to the lineup.
+        // A wrong password or an unknown email shows the server's message; the right one routes on to the lineup.
         [Fact]
         public void LogInShowsTheServersRefusalThenRoutesOn()
         {
@@ -24,7 +24,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J2: states and countries come from the server; with the five acknowledgements the account is created,
+        // States and countries come from the server; with the five acknowledgements the account is created,
         // the app goes to the lobby, and the new user can sign in again after logging out.
         [Fact]
         public void RegisterCreatesAnAccountThatCanLogIn()
@@ -58,7 +58,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J3: a known email gets the reset link, an unknown one the server's refusal.
+        // A known email gets the reset link, an unknown one the server's refusal.
         [Fact]
         public void ForgotPasswordAcceptsAKnownEmailOnly()
         {
@@ -73,7 +73,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J4: logging out from the account view ends the session and shows the LoginPage.
+        // Logging out from the account view ends the session and shows the LoginPage.
         [Fact]
         public void LogOutFromTheAccountViewEndsTheSession()
         {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Guillotine.Tests
 {
-    // Issue 14: league chat and direct messages, the inbox and the message board of league 301 (alice 3011, bob 3012).
+    // League chat and direct messages, the inbox and the message board of league 301 (alice 3011, bob 3012).
     public class ChatTests
     {
         static string OpenChat(AppHarness app)
@@ -14,7 +14,7 @@ namespace Guillotine.Tests
             return app.Do("tap Chat");
         }
 
-        // J32: a league chat message sent by alice shows for bob in the same league.
+        // A league chat message sent by alice shows for bob in the same league.
         [Fact]
         public void LeagueChatMessageShowsForAnotherUser()
         {
@@ -109,7 +109,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J33: a new thread and a reply on the message board show for the league.
+        // A new thread and a reply on the message board show for the league.
         [Fact]
         public void MessageBoardTakesANewThreadAndAReply()
         {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Guillotine.Tests
 {
-    // The draft (issue 9): the draft room, the draft board, the draft-room chat and the commissioner's tools.
+    // The draft: the draft room, the draft board, the draft-room chat and the commissioner's tools.
     // Seed: league 401 "Draft Night Live" is drafting (order carol, alice, bob, Robo; carol took H. Tate; alice is
     // on the clock, 30 s picks); league 402 "Commish Draft Club" is private, alice its commissioner, not started.
     public class DraftTests
@@ -19,7 +19,7 @@ namespace Guillotine.Tests
 
         static League League(AppHarness app, int id) => app.Server.State.LeagueById(id);
 
-        // J12: alice filters the available players, drafts one while on the clock, and sees bob's pick follow.
+        // Alice filters the available players, drafts one while on the clock, and sees bob's pick follow.
         [Fact]
         public void DraftRoomFiltersPlayersDraftsOneOnTheClockAndShowsTheNextPicks()
         {
@@ -114,7 +114,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J13: from the league menu, the draft board shows the picks made so far by round and team.
+        // From the league menu, the draft board shows the picks made so far by round and team.
         [Fact]
         public void DraftBoardShowsThePicksSoFarByRoundAndTeam()
         {
@@ -132,7 +132,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J14: the draft-room chat shows the league's messages, sends one to the league and polls for new ones.
+        // The draft-room chat shows the league's messages, sends one to the league and polls for new ones.
         [Fact]
         public void DraftRoomChatSendsToTheLeagueAndShowsNewMessages()
         {
@@ -156,7 +156,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J15: the commissioner drags Dave's Club to the top and saves the order, turns on randomizing, sets the draft
+        // The commissioner drags Dave's Club to the top and saves the order, turns on randomizing, sets the draft
         // time, sees the new order in the draft room and the league settings page, then starts the draft.
         [Fact]
         public void CommissionerSetsOrderAndTimeThenStartsTheDraft()
@@ -200,7 +200,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J15: in a running draft the commissioner pauses it, takes back the last pick and resumes it.
+        // In a running draft the commissioner pauses it, takes back the last pick and resumes it.
         [Fact]
         public void CommissionerPausesRewindsAndResumesTheDraft()
         {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Guillotine.Tests
 {
-    // Issue 13: live scoring, standings, graveyard, transactions, news and expert ranks of league 301 (alice's Alice's Axes).
+    // Live scoring, standings, graveyard, transactions, news and expert ranks of league 301 (alice's Alice's Axes).
     public class LeagueInfoTests
     {
         static AppHarness LoggedIn()
@@ -14,7 +14,7 @@ namespace Guillotine.Tests
             return app;
         }
 
-        // J24: the league's teams and scores for a week; a team opens its scoreboard.
+        // The league's teams and scores for a week; a team opens its scoreboard.
         [Fact]
         public void LiveScoringShowsTheTeamsScoresByWeek()
         {
@@ -91,7 +91,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J25: the league menu's standings: the remaining and the eliminated teams.
+        // The league menu's standings: the remaining and the eliminated teams.
         [Fact]
         public void StandingsListRemainingAndEliminatedTeams()
         {
@@ -153,7 +153,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J26: the graveyard: each week's chopped team, its score, and its roster with the chop week's points when opened.
+        // The graveyard: each week's chopped team, its score, and its roster with the chop week's points when opened.
         [Fact]
         public void GraveyardListsChoppedTeamsByWeek()
         {
@@ -169,7 +169,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J20: on a fresh server the FAAB Report shows the latest FAAB run the seed records.
+        // On a fresh server the FAAB Report shows the latest FAAB run the seed records.
         [Fact]
         public void FaabReportShowsTheSeededLatestRun()
         {
@@ -195,7 +195,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J27: the transactions the other jobs made, filtered by team.
+        // The transactions the other jobs made, filtered by team.
         [Fact]
         public void TransactionsListAddsDropsAndTradesByTeam()
         {
@@ -224,7 +224,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J30: the News+ tab: player news, articles, videos and rankings.
+        // The News+ tab: player news, articles, videos and rankings.
         [Fact]
         public void NewsTabShowsNewsArticlesAndRankings()
         {
@@ -243,7 +243,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J31: the expert ranks by position; a position not yet published says so.
+        // The expert ranks by position; a position not yet published says so.
         [Fact]
         public void ExpertRanksShowEachPositionOnceItIsPublished()
         {

@@ -4,10 +4,10 @@ using Xunit;
 
 namespace Guillotine.Tests
 {
-    // Issue 7: the contest lobby, joining public leagues, verification, the account, funds and payment methods.
+    // The contest lobby, joining public leagues, verification, the account, funds and payment methods.
     public class LobbyAccountTests
     {
-        // J6: the Lobby tab lists the open public leagues under the banners; the views switch and the filters narrow the list.
+        // The Lobby tab lists the open public leagues under the banners; the views switch and the filters narrow the list.
         [Fact]
         public void LobbyListsOpenLeaguesWithBannersViewsAndFilters()
         {
@@ -75,7 +75,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J7: a free league joins outright and opens the new team's draft room, whose order holds every team.
+        // A free league joins outright and opens the new team's draft room, whose order holds every team.
         [Fact]
         public void JoinAFreePublicLeagueOpensItsDraftRoom()
         {
@@ -123,7 +123,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J8: the verification form saves the details; the verifier confirms only a user whose stored details make it so.
+        // The verification form saves the details; the verifier confirms only a user whose stored details make it so.
         [Fact]
         public void VerificationSavesTheDetailsAndShowsTheVerifiersAnswer()
         {
@@ -149,7 +149,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J36: the account view shows the user; Edit saves the profile (the server refuses a taken email) and
+        // The account view shows the user; Edit saves the profile (the server refuses a taken email) and
         // the confirmation popup asks the server to send the email-change link.
         [Fact]
         public void AccountEditSavesTheProfileAndRequestsAnEmailChange()
@@ -191,7 +191,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J37: the card processor declines: the popup shows that the deposit failed and the balance stays.
+        // The card processor declines: the popup shows that the deposit failed and the balance stays.
         [Fact]
         public void AddFundsIsDeclinedAndTheBalanceStays()
         {
@@ -217,7 +217,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J38: from a private league's renewal the saved card is added, listed and deleted in the server's state.
+        // From a private league's renewal the saved card is added, listed and deleted in the server's state.
         [Fact]
         public void PaymentMethodsAreAddedListedAndDeleted()
         {

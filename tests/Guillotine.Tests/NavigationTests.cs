@@ -6,7 +6,7 @@ namespace Guillotine.Tests
 {
     public class NavigationTests
     {
-        // J5: after log-in the header opens the My Teams flyout by itself; tapping a team whose draft is not complete
+        // After log-in the header opens the My Teams flyout by itself; tapping a team whose draft is not complete
         // remembers it as the last viewed league and goes to its draft room.
         [Fact]
         public void FlyoutOpensAfterLogInAndSwitchesToADraftRoom()
@@ -76,7 +76,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J35: the league menu popup shows the viewed league and opens the league menu page, whose tiles open the jobs.
+        // The league menu popup shows the viewed league and opens the league menu page, whose tiles open the jobs.
         [Fact]
         public void LeagueMenuOpensTheLeaguesJobs()
         {
@@ -115,7 +115,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J34: the header bell lists the activity feed; leaving the page marks the newest activity read.
+        // The header bell lists the activity feed; leaving the page marks the newest activity read.
         [Fact]
         public void BellListsTheActivityFeedAndMarksItRead()
         {
@@ -178,7 +178,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J39: the league menu's My Teams opens the page: the admin message, the teams and the withdrawal status;
+        // The league menu's My Teams opens the page: the admin message, the teams and the withdrawal status;
         // the confirmation email can be sent again; a drafting team's row opens its draft room.
         [Fact]
         public void MyTeamsPageShowsTeamsAndWithdrawalStatus()

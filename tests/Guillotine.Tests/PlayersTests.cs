@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Guillotine.Tests
 {
-    // Issue 11: the Players tab (FAAB bid groups, results, chop data) and first come, first served pickups, in league 301.
+    // The Players tab (FAAB bid groups, results, chop data) and first come, first served pickups, in league 301.
     public class PlayersTests
     {
         static void AddBidGroup(AppHarness app, int teamId, string playerId, int amount, params string[] drops)
@@ -22,7 +22,7 @@ namespace Guillotine.Tests
             return app.Do("tap Add #2");
         }
 
-        // J18: the hub shows the week's top chops and lists the team's bid groups with their links; its free agents
+        // The hub shows the week's top chops and lists the team's bid groups with their links; its free agents
         // filter by position and show all players; it turns on the FAAB run notices.
         [Fact]
         public void PlayersHubListsBidGroupsAndTurnsOnFaabRunNotices()
@@ -108,7 +108,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J19: pick the player, bid, pick a drop, save: the group shows on the hub and the server keeps it.
+        // Pick the player, bid, pick a drop, save: the group shows on the hub and the server keeps it.
         [Fact]
         public void PlaceFaabBidGroup()
         {
@@ -153,7 +153,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J20: after a FAAB round the results list who won whom for how much, and the chop data the winning bids.
+        // After a FAAB round the results list who won whom for how much, and the chop data the winning bids.
         [Fact]
         public void FaabRoundResultsAndChopData()
         {
@@ -178,7 +178,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J21: league menu > Players > the player > DROP > Submit: the player joins the roster and the dropped one leaves.
+        // League menu > Players > the player > DROP > Submit: the player joins the roster and the dropped one leaves.
         // Among all players a rostered player's row takes no tap.
         [Fact]
         public void FcfsPickupJoinsTheRosterAndDropsThePlayer()

@@ -3,10 +3,10 @@ using Xunit;
 
 namespace Guillotine.Tests
 {
-    // Issue 8: private leagues: create and pay, join by invitation, renew.
+    // Private leagues: create and pay, join by invitation, renew.
     public class PrivateLeagueTests
     {
-        // J9: the lobby's private view opens the league setup; the payment step charges the fee from the balance
+        // The lobby's private view opens the league setup; the payment step charges the fee from the balance
         // and the created popup shows the invitation link.
         [Fact]
         public void CreateAPrivateLeagueAndPayFromTheBalance()
@@ -70,7 +70,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J10: the invitation link opens the league's join page; joining goes to the new team's draft room.
+        // The invitation link opens the league's join page; joining goes to the new team's draft room.
         [Fact]
         public void JoinAPrivateLeagueByItsInvitationLink()
         {
@@ -112,7 +112,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J11: in the pre-season the flyout's Renewals lists last season's leagues; the commissioner renews one
+        // In the pre-season the flyout's Renewals lists last season's leagues; the commissioner renews one
         // (the fee comes from the balance) and invites its owners.
         [Fact]
         public void RenewAPrivateLeagueAndInviteItsOwners()

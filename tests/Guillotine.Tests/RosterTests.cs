@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Guillotine.Tests
 {
-    // The roster jobs (issue 10): set lineup, drop a player, rosters, player card, team settings, info pages.
+    // The roster jobs: set lineup, drop a player, rosters, player card, team settings, info pages.
     // Alice's team in league 301 (draft complete): starters QB Irving, RB Tate, RB Gill, WR Rivers, WR Hardy, TE Reed,
     // FLEX York; bench Upton (QB), Marsh, Payne, Ford; IR Webb.
     public class RosterTests

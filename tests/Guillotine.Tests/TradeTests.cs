@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Guillotine.Tests
 {
-    // Issue 12: proposing trades and answering offers in league 301 (alice 3011, bob 3012; seed offer 6001: bob's
+    // Proposing trades and answering offers in league 301 (alice 3011, bob 3012; seed offer 6001: bob's
     // Ray Jensen (P46) and $50 for alice's Van Hardy (P49)).
     public class TradeTests
     {
@@ -56,7 +56,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J22: the offer goes to bob and shows on both teams' trade pages.
+        // The offer goes to bob and shows on both teams' trade pages.
         [Fact]
         public void ProposedTradeShowsForBothTeams()
         {
@@ -105,7 +105,7 @@ namespace Guillotine.Tests
             }
         }
 
-        // J23: accepting on the league menu's trade page swaps players and FAAB; both rosters show it.
+        // Accepting on the league menu's trade page swaps players and FAAB; both rosters show it.
         [Fact]
         public void AcceptedTradeSwapsBothRosters()
         {
