@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // The row template of the bid group map (bidGroupMap), which the page's code-built layout (FAABCreateBidGroupLandingPage.2.xaml.cs)
+    // The row template of the bid group map (bidGroupMap), which the page's code-built layout (FAABCreateBidGroupLandingPage.Layout.xaml.cs)
     // lists without one: each BidGroupMapItem shows the part its ItemType asks for (header, player with its bid, or "add" link).
     public partial class FAABCreateBidGroupLandingPage
     {

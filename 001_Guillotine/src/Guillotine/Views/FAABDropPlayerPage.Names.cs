@@ -6,7 +6,7 @@ namespace Guillotine.Views
     // the loader of the roster rows it hands to the roster list.
     public partial class FAABDropPlayerPage : ContentPage
     {
-        // One rostered player, with its drop button: the page's roster template (Guillotine/Views/FAABDropPlayerPageOBSOLETE.2.xaml.cs).
+        // One rostered player, with its drop button: the page's roster template (Guillotine/Views/FAABDropPlayerPageOBSOLETE.LoadDataTemplate.xaml.cs).
         private object LoadRosterPlayerTemplate()
         {
             return new bk { root = this, parentValues = new object[] { this } }.LoadDataTemplate();

@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // What the page's code-built layout (FCFSDropPlayerPage.2.xaml.cs) leaves out: the row template of its roster list,
+    // What the page's code-built layout (FCFSDropPlayerPage.BuildContent.xaml.cs) leaves out: the row template of its roster list,
     // whose DROP button runs the view model's DropPlayerCommand, and the button that adds the free agent without a drop
     // (AddFreeAgentWithoutDroppingPlayerCommand) when no player needs to be dropped.
     public partial class FCFSDropPlayerPage

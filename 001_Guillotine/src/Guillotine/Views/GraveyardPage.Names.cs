@@ -2,13 +2,13 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // What InitializeComponent (Guillotine/Views/GraveyardPageObsolete.2.xaml.cs) builds in code:
+    // What InitializeComponent (Guillotine/Views/GraveyardPageObsolete.InitializeComponent.xaml.cs) builds in code:
     // the page's named element, and the loader of the weekly-chop rows it hands to the chops list.
     public partial class GraveyardPage : ContentPage
     {
         private GraveyardPage GuillotineGraveyardPage;
 
-        // One week's chopped team: the page's weekly-chop template (Guillotine/Views/GraveyardPageObsolete.3.xaml.cs).
+        // One week's chopped team: the page's weekly-chop template (Guillotine/Views/GraveyardPageObsolete.WeeklyChopTemplate.xaml.cs).
         private sealed class WeeklyChopTemplateLoader
         {
             internal GraveyardPage root;

@@ -18,7 +18,7 @@ namespace Guillotine.Views
             TeamsPicker.Focus();
         }
 
-        // One transaction row: the page's transaction template (Guillotine/Views/LeagueTransactionsPopup.2.xaml.cs).
+        // One transaction row: the page's transaction template (Guillotine/Views/LeagueTransactionsPopup.TransactionItemTemplate.xaml.cs).
         private sealed class dh
         {
             internal LeagueTransactionsPopup root;

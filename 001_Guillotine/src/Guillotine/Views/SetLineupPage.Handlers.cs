@@ -6,8 +6,8 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // The handlers of the page's "MOVE" buttons (named by the swipe templates Guillotine/Guillotine/Views/SetLineupPage.3.xaml.cs
-    // and Guillotine/Views/SetLineupPage.2.xaml.cs) and of its "EDIT LINEUP" button: MOVE puts the
+    // The handlers of the page's "MOVE" buttons (named by the swipe templates Guillotine/Guillotine/Views/SetLineupPage.RightSwipeTemplate.xaml.cs
+    // and Guillotine/Views/SetLineupPage.MoveStartingPlayerView.xaml.cs) and of its "EDIT LINEUP" button: MOVE puts the
     // row's player in action mode (his possible targets are then tapped), EDIT LINEUP opens the "EditLineupPage" route that
     // AppShell registers. The page also hands its view model the LineupChangeScrollUp action the view model calls.
     public partial class SetLineupPage : ContentPage

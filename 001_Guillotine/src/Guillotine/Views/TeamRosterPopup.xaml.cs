@@ -17,7 +17,7 @@ namespace Guillotine.Views
         {
             InitializeComponent ();
 
-            // The rows are the page's own roster-slot cell (TeamRosterPopup.2.xaml.cs).
+            // The rows are the page's own roster-slot cell (TeamRosterPopup.RosterSlotCell.xaml.cs).
             StartersListView.ItemTemplate = new DataTemplate(CreateRosterSlotCell);
             BenchListView.ItemTemplate = new DataTemplate(CreateRosterSlotCell);
 

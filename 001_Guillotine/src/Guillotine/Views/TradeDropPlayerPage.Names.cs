@@ -2,7 +2,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // The named element that InitializeComponent (Guillotine/Guillotine/Views/TradeDropPlayerPage.2.xaml.cs) builds in
+    // The named element that InitializeComponent (Guillotine/Guillotine/Views/TradeDropPlayerPage.InitializeComponent.xaml.cs) builds in
     // code and assigns; the page has no .xaml to declare it.
     public partial class TradeDropPlayerPage : ContentPage
     {
