@@ -3,7 +3,7 @@ using Xamarin.Forms;
 
 namespace Guillotine.Views
 {
-    // What the popup's C# InitializeComponent (BELSANEX.1/Guillotine/Views/FAABDropPlayerPopup.xaml.cs) uses:
+    // What the popup's C# InitializeComponent (Guillotine/Views/FAABDropPlayerPopup.xaml.cs) uses:
     // its two named elements and the row template of its roster list.
     public partial class FAABDropPlayerPopup
     {
