@@ -14,7 +14,7 @@ namespace Guillotine.Views
             BindingContext = new LeagueScoreboardViewModel();
 
             StandingsList.ItemTemplate = CreateAliveTeamStandingsTemplate();
-            var choppedTeamTemplateLoader = new cx();
+            var choppedTeamTemplateLoader = new ChoppedTeamRowLoader();
             var choppedTeamTemplate = new DataTemplate(choppedTeamTemplateLoader.LoadDataTemplate);
             choppedTeamTemplateLoader.parentValues = new object[] { choppedTeamTemplate, ChoppedTeamsList, this };
             choppedTeamTemplateLoader.root = this;

@@ -6,7 +6,7 @@ namespace Guillotine.Views
     // the chain of parent elements the team-row template (Views/MyTeamsPage.cs) looks names and resources up in.
     public partial class MyTeamsPage : ContentPage
     {
-        private sealed partial class dx
+        private sealed partial class LiveTeamRowLoader
         {
             internal object[] parentValues;
         }

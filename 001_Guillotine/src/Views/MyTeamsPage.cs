@@ -8,7 +8,7 @@ namespace Guillotine.Views
 {
     public partial class MyTeamsPage : ContentPage
     {
-        private sealed partial class dx
+        private sealed partial class LiveTeamRowLoader
         {
             internal object LoadDataTemplate()
             {

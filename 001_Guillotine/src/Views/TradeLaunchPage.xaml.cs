@@ -15,7 +15,7 @@ namespace Guillotine.Views
             TradeLaunchLayout.Children.Insert(0, CreateCloseButton());
             TradeLaunchLayout.Children.Insert(1, CreateFilterBar());
             TradeLaunchLayout.Children.Insert(2, CreateSearchPanel());
-            AvailablePlayersList.ItemTemplate = new DataTemplate(new fn { root = this, parentValues = new object[] { AvailablePlayersList, TradeLaunchLayout, this } }.LoadDataTemplate);
+            AvailablePlayersList.ItemTemplate = new DataTemplate(new AvailablePlayerRowLoader { root = this, parentValues = new object[] { AvailablePlayersList, TradeLaunchLayout, this } }.LoadDataTemplate);
         }
     }
 }

@@ -9,7 +9,7 @@ using ios = Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 namespace Guillotine.Views {
     public partial class DraftRoomPage : global::Xamarin.Forms.ContentPage {
         
-        private sealed partial class ax {
+        private sealed partial class QueuedPlayerSwipeTemplateLoader {
             
             internal object LoadDataTemplate() {
                 var headerRow = new RowDefinition { Height = new GridLength(54) };

@@ -4,7 +4,7 @@ namespace Guillotine.Views
 
     public partial class DraftRoomPage : ContentPage
     {
-        private sealed partial class av
+        private sealed partial class AvailablePlayerSwipeTemplateLoader
         {
             internal object LoadDataTemplate()
             {

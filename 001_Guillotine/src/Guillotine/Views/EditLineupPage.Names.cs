@@ -10,7 +10,7 @@ namespace Guillotine.Views
         private Frame feConnection;
 
         // Starters: one starting slot, built by the page's LoadDataTemplate (Guillotine/Guillotine/Views/EditLineupPage.xaml.cs).
-        private sealed class bd
+        private sealed class StarterRowLoader
         {
             internal EditLineupPage root;
             internal object[] parentValues;
@@ -23,7 +23,7 @@ namespace Guillotine.Views
 
         // Bench: one bench player (RosteredPlayerViewModel), laid out in the table columns of the starters
         // (as the bench rows of Views/EditLineupPage.xaml): slot, MOVE/HERE, name (taps open the player card), stats.
-        private sealed class be
+        private sealed class BenchRowLoader
         {
             internal EditLineupPage root;
             internal object[] parentValues;

@@ -108,7 +108,7 @@ namespace Guillotine.Views
             };
             startingLineupStack.SetBinding(BindableLayout.ItemsSourceProperty, "StartingLineup");
             var startingLineupTemplate = new DataTemplate();
-            var startingLineupLoader = new bd { root = this };
+            var startingLineupLoader = new StarterRowLoader { root = this };
             startingLineupLoader.parentValues = new object[]
             {
                 startingLineupTemplate, startingLineupStack, contentStack, innerScroll, card, outerScroll, mainGrid, rootLayout, this
@@ -158,7 +158,7 @@ namespace Guillotine.Views
             };
             benchStack.SetBinding(BindableLayout.ItemsSourceProperty, "Bench");
             var benchTemplate = new DataTemplate();
-            var benchLoader = new be { root = this };
+            var benchLoader = new BenchRowLoader { root = this };
             benchLoader.parentValues = new object[]
             {
                 benchTemplate, benchStack, contentStack, innerScroll, card, outerScroll, mainGrid, rootLayout, this

@@ -7,14 +7,14 @@ namespace Guillotine.Views
     public partial class FAABAddPlayerPage : ContentPage
     {
         // One player of the pool, with its add button (Guillotine/Views/FAABAddPlayerPage.RowTemplate.cs).
-        private sealed partial class bg
+        private sealed partial class PlayerPoolRowLoader
         {
             internal FAABAddPlayerPage root;
             internal object[] parentValues;
         }
 
         // One contingency player, with the bid and the up, down and remove buttons (Guillotine/Guillotine/Guillotine/Views/FAABAddPlayerPageOBSOLETE.xaml.cs).
-        private sealed partial class bf
+        private sealed partial class ContingencyPlayerRowLoader
         {
             internal FAABAddPlayerPage root;
             internal object[] parentValues;

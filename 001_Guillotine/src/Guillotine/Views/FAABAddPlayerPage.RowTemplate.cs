@@ -6,7 +6,7 @@ namespace Guillotine.Views
 {
     public partial class FAABAddPlayerPage : ContentPage
     {
-        private sealed partial class bg
+        private sealed partial class PlayerPoolRowLoader
         {
             internal object LoadDataTemplate()
             {

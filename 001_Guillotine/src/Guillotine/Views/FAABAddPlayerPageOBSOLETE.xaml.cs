@@ -19,8 +19,8 @@ namespace Guillotine.Views
         public FAABAddPlayerPage()
         {
             this.InitializeComponent();
-            BindableLayout.SetItemTemplate(ContingencyPlayersLayout, new DataTemplate(new bf { root = this, parentValues = new object[] { ContingencyPlayersLayout, this } }.LoadDataTemplate));
-            PlayerPoolList.ItemTemplate = new DataTemplate(new bg { root = this, parentValues = new object[] { PlayerPoolList, this } }.LoadDataTemplate);
+            BindableLayout.SetItemTemplate(ContingencyPlayersLayout, new DataTemplate(new ContingencyPlayerRowLoader { root = this, parentValues = new object[] { ContingencyPlayersLayout, this } }.LoadDataTemplate));
+            PlayerPoolList.ItemTemplate = new DataTemplate(new PlayerPoolRowLoader { root = this, parentValues = new object[] { PlayerPoolList, this } }.LoadDataTemplate);
         }
     }
 }

@@ -9,10 +9,10 @@ namespace Guillotine.Views
         // One rostered player, with its drop button: the page's roster template (Guillotine/Views/FAABDropPlayerPageOBSOLETE.LoadDataTemplate.xaml.cs).
         private object LoadRosterPlayerTemplate()
         {
-            return new bk { root = this, parentValues = new object[] { this } }.LoadDataTemplate();
+            return new RosterPlayerRowLoader { root = this, parentValues = new object[] { this } }.LoadDataTemplate();
         }
 
-        private sealed partial class bk
+        private sealed partial class RosterPlayerRowLoader
         {
             internal FAABDropPlayerPage root;
             internal object[] parentValues;

@@ -6,7 +6,7 @@ namespace Guillotine.Views
 {
     public partial class FAABDropPlayerPage : ContentPage
     {
-        private sealed partial class bk
+        private sealed partial class RosterPlayerRowLoader
         {
             internal object LoadDataTemplate()
             {

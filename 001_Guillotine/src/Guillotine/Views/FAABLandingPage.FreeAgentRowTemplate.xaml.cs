@@ -4,9 +4,9 @@ namespace Guillotine.Views
 {
     public partial class FAABLandingPage : ContentPage
     {
-        private sealed partial class bt
+        private sealed partial class FreeAgentListTemplate
         {
-            internal sealed partial class bv
+            internal sealed partial class FreeAgentRowLoader
             {
                 internal object LoadDataTemplate()
                 {

@@ -4,7 +4,7 @@ namespace Guillotine.Views
 {
     public partial class FAABLandingPage : ContentPage
     {
-        private sealed partial class br
+        private sealed partial class FreeAgentSwipeTemplateLoader
         {
             internal object LoadDataTemplate()
             {

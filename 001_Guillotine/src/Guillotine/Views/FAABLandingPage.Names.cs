@@ -7,16 +7,16 @@ namespace Guillotine.Views
     // template), and the page's sections filled from the view builders.
     public partial class FAABLandingPage : ContentPage
     {
-        private sealed partial class bt
+        private sealed partial class FreeAgentListTemplate
         {
-            internal sealed partial class bv
+            internal sealed partial class FreeAgentRowLoader
             {
                 internal FAABLandingPage root;
                 internal object[] parentValues;
             }
         }
 
-        private sealed partial class br
+        private sealed partial class FreeAgentSwipeTemplateLoader
         {
             internal FAABLandingPage root;
             internal object[] parentValues;
@@ -25,7 +25,7 @@ namespace Guillotine.Views
         // A free agent's row (name, position, team logo), for a list held by the given elements.
         private DataTemplate CreateFreeAgentRowTemplate(params object[] holders)
         {
-            var rowLoader = new bt.bv();
+            var rowLoader = new FreeAgentListTemplate.FreeAgentRowLoader();
             var rowTemplate = new DataTemplate(rowLoader.LoadDataTemplate);
             rowLoader.parentValues = new object[] { rowTemplate }.Concat(holders).Concat(new object[] { this }).ToArray();
             rowLoader.root = this;
@@ -45,7 +45,7 @@ namespace Guillotine.Views
             }));
 
             sflvFCFSAvailablePlayers.ItemTemplate = CreateFreeAgentRowTemplate(sflvFCFSAvailablePlayers);
-            var addLoader = new br();
+            var addLoader = new FreeAgentSwipeTemplateLoader();
             sflvFCFSAvailablePlayers.LeftSwipeTemplate = new DataTemplate(addLoader.LoadDataTemplate);
             addLoader.parentValues = new object[] { sflvFCFSAvailablePlayers.LeftSwipeTemplate, sflvFCFSAvailablePlayers, FAABLandingRoot, this };
             addLoader.root = this;

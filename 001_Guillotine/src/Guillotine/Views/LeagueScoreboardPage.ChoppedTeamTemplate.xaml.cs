@@ -6,7 +6,7 @@ namespace Guillotine.Views
     
     public partial class LeagueScoreboardPage : global::Xamarin.Forms.ContentPage
     {
-        private sealed partial class cx
+        private sealed partial class ChoppedTeamRowLoader
         {
             internal object LoadDataTemplate()
             {

@@ -6,7 +6,7 @@ namespace Guillotine.Views
     // the page and the elements above the template, where its resources are looked up first.
     public partial class LeagueScoreboardPage : ContentPage
     {
-        private sealed partial class cx
+        private sealed partial class ChoppedTeamRowLoader
         {
             internal LeagueScoreboardPage root;
             internal object[] parentValues;

@@ -19,7 +19,7 @@ namespace Guillotine.Views
         }
 
         // One transaction row: the page's transaction template (Guillotine/Views/LeagueTransactionsPopup.TransactionItemTemplate.xaml.cs).
-        private sealed class dh
+        private sealed class TransactionRowLoader
         {
             internal LeagueTransactionsPopup root;
             internal object[] parentValues;

@@ -253,7 +253,7 @@ namespace Guillotine.Views
             transactionsList.SetBinding(ListView.ItemsSourceProperty, "Transactions", BindingMode.TwoWay);
 
             var transactionTemplate = new DataTemplate();
-            var templateLoader = new dh();
+            var templateLoader = new TransactionRowLoader();
             templateLoader.parentValues = new object[]
             {
                 transactionTemplate,

@@ -6,7 +6,7 @@ namespace Guillotine.Views
     // the page, and the elements its list sits in, which the constructor hands it when it makes the list's DataTemplate.
     public partial class TradeLaunchPage : ContentPage
     {
-        private sealed partial class fn
+        private sealed partial class AvailablePlayerRowLoader
         {
             internal TradeLaunchPage root;
             internal object[] parentValues;

@@ -5,7 +5,7 @@ namespace Guillotine.Views
 
     public partial class TradeLaunchPage : ContentPage
     {
-        private sealed partial class fn
+        private sealed partial class AvailablePlayerRowLoader
         {
             internal object LoadDataTemplate()
             {

@@ -11,7 +11,7 @@ namespace Guillotine.Views
     {
         private void InitializeComponent()
         {
-            var draftOrderTemplate = new DataTemplate(new ap().LoadDataTemplate);
+            var draftOrderTemplate = new DataTemplate(new DraftOrderTeamTemplateLoader().LoadDataTemplate);
             Resources = new ResourceDictionary
             {
                 { "DraftOrderTemplate", draftOrderTemplate }

@@ -7,7 +7,7 @@ namespace Guillotine.Views
 {
     public partial class DraftBoardPage : ContentPage
     {
-        private sealed partial class ap
+        private sealed partial class DraftOrderTeamTemplateLoader
         {
             internal object LoadDataTemplate()
             {

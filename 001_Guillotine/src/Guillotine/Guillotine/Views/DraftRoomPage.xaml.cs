@@ -37,8 +37,8 @@ namespace Guillotine.Views
                 InitializeComponent();
                 draftHeader.Content = BuildDraftHeader();
                 sflvAvailablePlayers.ItemTemplate = CreateRankedPlayerTemplate();
-                sflvAvailablePlayers.LeftSwipeTemplate = new DataTemplate(new av { root = this }.LoadDataTemplate);
-                sflvQueuedPlayers.LeftSwipeTemplate = new DataTemplate(new ax { root = this }.LoadDataTemplate);
+                sflvAvailablePlayers.LeftSwipeTemplate = new DataTemplate(new AvailablePlayerSwipeTemplateLoader { root = this }.LoadDataTemplate);
+                sflvQueuedPlayers.LeftSwipeTemplate = new DataTemplate(new QueuedPlayerSwipeTemplateLoader { root = this }.LoadDataTemplate);
                 draftBoard.ItemTemplate = new DataTemplate(LoadDraftBoardPickTemplate);
                 starters.ItemTemplate = new DataTemplate(new RosterSlotTemplate().LoadDataTemplate);
                 bench.ItemTemplate = new DataTemplate(new BenchSlotTemplate().LoadDataTemplate);

@@ -9,7 +9,7 @@ namespace Guillotine.Views
 {
     public partial class FAABAddPlayerPage : ContentPage
     {
-        private sealed partial class bf
+        private sealed partial class ContingencyPlayerRowLoader
         {
             private const string PageName = "GuillotineFAABAddPlayerPage";
 

@@ -282,7 +282,7 @@ namespace Guillotine.Views
                 BackgroundColor = Color.Transparent,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
-                ItemTemplate = new DataTemplate(new dx { parentValues = new object[] { this } }.LoadDataTemplate)
+                ItemTemplate = new DataTemplate(new LiveTeamRowLoader { parentValues = new object[] { this } }.LoadDataTemplate)
             };
             teamsListView.SetBinding(ListView.ItemsSourceProperty, new Binding("Teams", BindingMode.OneWay));
             teamsListView.SetBinding(VisualElement.HeightRequestProperty, "LiveTeamsListViewHeight");

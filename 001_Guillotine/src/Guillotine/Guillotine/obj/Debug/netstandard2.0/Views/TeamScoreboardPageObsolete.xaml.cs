@@ -17,7 +17,7 @@ namespace Guillotine.Views {
     [XamlFilePathAttribute("Views\\TeamScoreboardPageObsolete.xaml")]
     [XamlCompilationAttribute(XamlCompilationOptions.Compile)]
     public partial class TeamScoreboardPage : global::Xamarin.Forms.ContentPage {
-        private sealed partial class fd {
+        private sealed partial class PlayerScoreRowLoader {
             internal object LoadDataTemplate() {
                 Xamarin.Forms.RowDefinition _RowDefinition;
                 Xamarin.Forms.Xaml.Diagnostics.VisualDiagnostics.RegisterSourceInfo(_RowDefinition = new Xamarin.Forms.RowDefinition(), new global::System.Uri("Views\\TeamScoreboardPageObsolete.xaml;assembly=Guillotine", global::System.UriKind.RelativeOrAbsolute), 179, 46);
@@ -146,7 +146,7 @@ namespace Guillotine.Views {
                 xmlNamespaceResolver.Add("local", "clr-namespace:Guillotine");
                 xmlNamespaceResolver.Add("ffimageloading", "clr-namespace:FFImageLoading.Forms;assembly=FFImageLoading.Forms");
                 xmlNamespaceResolver.Add("controls", "clr-namespace:Guillotine.Controls");
-                serviceProvider2.Add(IXamlTypeResolvertype, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.fd)).Assembly));
+                serviceProvider2.Add(IXamlTypeResolvertype, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.PlayerScoreRowLoader)).Assembly));
                 serviceProvider.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), (object)new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider((global::System.Xml.IXmlLineInfo)new global::Xamarin.Forms.Xaml.XmlLineInfo(187, 107)));
                 object returnValue = staticResourceExtension.ProvideValue(serviceProvider);
                 _Label.Style = (Xamarin.Forms.Style)returnValue;
@@ -209,7 +209,7 @@ namespace Guillotine.Views {
                 xmlNamespaceResolver1.Add("local", "clr-namespace:Guillotine");
                 xmlNamespaceResolver1.Add("ffimageloading", "clr-namespace:FFImageLoading.Forms;assembly=FFImageLoading.Forms");
                 xmlNamespaceResolver1.Add("controls", "clr-namespace:Guillotine.Controls");
-                serviceProvider5.Add(IXamlTypeResolvertype1, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver1, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.fd)).Assembly));
+                serviceProvider5.Add(IXamlTypeResolvertype1, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver1, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.PlayerScoreRowLoader)).Assembly));
                 serviceProvider3.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), (object)new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider((global::System.Xml.IXmlLineInfo)new global::Xamarin.Forms.Xaml.XmlLineInfo(199, 103)));
                 object returnValue1 = staticResourceExtension1.ProvideValue(serviceProvider3);
                 _Label_1.Style = (Xamarin.Forms.Style)returnValue1;
@@ -244,7 +244,7 @@ namespace Guillotine.Views {
                 xmlNamespaceResolver2.Add("local", "clr-namespace:Guillotine");
                 xmlNamespaceResolver2.Add("ffimageloading", "clr-namespace:FFImageLoading.Forms;assembly=FFImageLoading.Forms");
                 xmlNamespaceResolver2.Add("controls", "clr-namespace:Guillotine.Controls");
-                serviceProvider8.Add(IXamlTypeResolvertype2, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver2, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.fd)).Assembly));
+                serviceProvider8.Add(IXamlTypeResolvertype2, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver2, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.PlayerScoreRowLoader)).Assembly));
                 serviceProvider6.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), (object)new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider((global::System.Xml.IXmlLineInfo)new global::Xamarin.Forms.Xaml.XmlLineInfo(201, 95)));
                 object returnValue2 = referenceExtension.ProvideValue(serviceProvider6);
                 _BindingExtension_3.Source = returnValue2;
@@ -282,7 +282,7 @@ namespace Guillotine.Views {
                 xmlNamespaceResolver3.Add("local", "clr-namespace:Guillotine");
                 xmlNamespaceResolver3.Add("ffimageloading", "clr-namespace:FFImageLoading.Forms;assembly=FFImageLoading.Forms");
                 xmlNamespaceResolver3.Add("controls", "clr-namespace:Guillotine.Controls");
-                serviceProvider11.Add(IXamlTypeResolvertype3, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver3, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.fd)).Assembly));
+                serviceProvider11.Add(IXamlTypeResolvertype3, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver3, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.PlayerScoreRowLoader)).Assembly));
                 serviceProvider9.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), (object)new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider((global::System.Xml.IXmlLineInfo)new global::Xamarin.Forms.Xaml.XmlLineInfo(202, 94)));
                 object returnValue3 = referenceExtension1.ProvideValue(serviceProvider9);
                 _BindingExtension_4.Source = returnValue3;
@@ -317,7 +317,7 @@ namespace Guillotine.Views {
                 xmlNamespaceResolver4.Add("local", "clr-namespace:Guillotine");
                 xmlNamespaceResolver4.Add("ffimageloading", "clr-namespace:FFImageLoading.Forms;assembly=FFImageLoading.Forms");
                 xmlNamespaceResolver4.Add("controls", "clr-namespace:Guillotine.Controls");
-                serviceProvider14.Add(IXamlTypeResolvertype4, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver4, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.fd)).Assembly));
+                serviceProvider14.Add(IXamlTypeResolvertype4, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver4, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.PlayerScoreRowLoader)).Assembly));
                 serviceProvider12.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), (object)new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider((global::System.Xml.IXmlLineInfo)new global::Xamarin.Forms.Xaml.XmlLineInfo(210, 52)));
                 object returnValue4 = staticResourceExtension2.ProvideValue(serviceProvider12);
                 _Label_2.Style = (Xamarin.Forms.Style)returnValue4;
@@ -364,7 +364,7 @@ namespace Guillotine.Views {
                 xmlNamespaceResolver5.Add("local", "clr-namespace:Guillotine");
                 xmlNamespaceResolver5.Add("ffimageloading", "clr-namespace:FFImageLoading.Forms;assembly=FFImageLoading.Forms");
                 xmlNamespaceResolver5.Add("controls", "clr-namespace:Guillotine.Controls");
-                serviceProvider17.Add(IXamlTypeResolvertype5, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver5, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.fd)).Assembly));
+                serviceProvider17.Add(IXamlTypeResolvertype5, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver5, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.PlayerScoreRowLoader)).Assembly));
                 serviceProvider15.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), (object)new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider((global::System.Xml.IXmlLineInfo)new global::Xamarin.Forms.Xaml.XmlLineInfo(212, 56)));
                 object returnValue5 = staticResourceExtension3.ProvideValue(serviceProvider15);
                 _Label_3.Style = (Xamarin.Forms.Style)returnValue5;
@@ -404,7 +404,7 @@ namespace Guillotine.Views {
                 xmlNamespaceResolver6.Add("local", "clr-namespace:Guillotine");
                 xmlNamespaceResolver6.Add("ffimageloading", "clr-namespace:FFImageLoading.Forms;assembly=FFImageLoading.Forms");
                 xmlNamespaceResolver6.Add("controls", "clr-namespace:Guillotine.Controls");
-                serviceProvider20.Add(IXamlTypeResolvertype6, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver6, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.fd)).Assembly));
+                serviceProvider20.Add(IXamlTypeResolvertype6, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver6, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.PlayerScoreRowLoader)).Assembly));
                 serviceProvider18.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), (object)new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider((global::System.Xml.IXmlLineInfo)new global::Xamarin.Forms.Xaml.XmlLineInfo(213, 56)));
                 object returnValue6 = staticResourceExtension4.ProvideValue(serviceProvider18);
                 _Label_4.Style = (Xamarin.Forms.Style)returnValue6;
@@ -438,7 +438,7 @@ namespace Guillotine.Views {
                 xmlNamespaceResolver7.Add("local", "clr-namespace:Guillotine");
                 xmlNamespaceResolver7.Add("ffimageloading", "clr-namespace:FFImageLoading.Forms;assembly=FFImageLoading.Forms");
                 xmlNamespaceResolver7.Add("controls", "clr-namespace:Guillotine.Controls");
-                serviceProvider23.Add(IXamlTypeResolvertype7, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver7, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.fd)).Assembly));
+                serviceProvider23.Add(IXamlTypeResolvertype7, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver7, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.PlayerScoreRowLoader)).Assembly));
                 serviceProvider21.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), (object)new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider((global::System.Xml.IXmlLineInfo)new global::Xamarin.Forms.Xaml.XmlLineInfo(214, 56)));
                 object returnValue7 = staticResourceExtension5.ProvideValue(serviceProvider21);
                 _Label_5.Style = (Xamarin.Forms.Style)returnValue7;
@@ -493,7 +493,7 @@ namespace Guillotine.Views {
                 xmlNamespaceResolver8.Add("local", "clr-namespace:Guillotine");
                 xmlNamespaceResolver8.Add("ffimageloading", "clr-namespace:FFImageLoading.Forms;assembly=FFImageLoading.Forms");
                 xmlNamespaceResolver8.Add("controls", "clr-namespace:Guillotine.Controls");
-                serviceProvider26.Add(IXamlTypeResolvertype8, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver8, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.fd)).Assembly));
+                serviceProvider26.Add(IXamlTypeResolvertype8, (object)new global::Xamarin.Forms.Xaml.Internals.XamlTypeResolver((global::System.Xml.IXmlNamespaceResolver)xmlNamespaceResolver8, global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(global::Guillotine.Views.TeamScoreboardPage.PlayerScoreRowLoader)).Assembly));
                 serviceProvider24.Add(typeof(global::Xamarin.Forms.Xaml.IXmlLineInfoProvider), (object)new global::Xamarin.Forms.Xaml.Internals.XmlLineInfoProvider((global::System.Xml.IXmlLineInfo)new global::Xamarin.Forms.Xaml.XmlLineInfo(217, 124)));
                 object returnValue8 = staticResourceExtension6.ProvideValue(serviceProvider24);
                 _Label_6.Style = (Xamarin.Forms.Style)returnValue8;
