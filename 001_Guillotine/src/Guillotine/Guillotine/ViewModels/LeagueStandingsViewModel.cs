@@ -19,7 +19,7 @@ namespace Guillotine.ViewModels
 
         bool networkConnectionFound = true;
 
-        bool connectivityRefreshRunning = false;
+        bool refreshing = false;
 
         string backgroundImageSourceFile = "guillotine_background_full.png";
 
@@ -71,31 +71,19 @@ namespace Guillotine.ViewModels
             Xamarin.Essentials.Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
         }
 
-        private void Connectivity_ConnectivityChanged(object sender, Xamarin.Essentials.ConnectivityChangedEventArgs e)
+        private async void Connectivity_ConnectivityChanged(object sender, Xamarin.Essentials.ConnectivityChangedEventArgs e)
         {
             if (e.NetworkAccess == Xamarin.Essentials.NetworkAccess.Internet)
             {
                 NetworkConnectionFound = true;
-                Device.BeginInvokeOnMainThread(async () =>
+                try
                 {
-                    if (connectivityRefreshRunning)
-                    {
-                        return;
-                    }
-                    connectivityRefreshRunning = true;
-                    try
-                    {
-                        await Refresh();
-                    }
-                    catch (Exception ex)
-                    {
-                        System.Diagnostics.Debug.WriteLine(ex);
-                    }
-                    finally
-                    {
-                        connectivityRefreshRunning = false;
-                    }
-                });
+                    await Refresh();
+                }
+                catch (Exception ex)
+                {
+                    System.Diagnostics.Debug.WriteLine(ex);
+                }
             }
             else
             {
@@ -105,11 +93,14 @@ namespace Guillotine.ViewModels
 
         async Task Refresh()
         {
-            if (!networkConnectionFound)
+            if (!networkConnectionFound || refreshing)
             {
                 return;
             }
 
+            refreshing = true;
+            try
+            {
             AliveTeams.Clear();
             ChoppedTeams.Clear();
 
@@ -156,6 +147,11 @@ namespace Guillotine.ViewModels
 
             AliveTeams.AddRange(aliveTeamStandingRecords, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
             ChoppedTeams.AddRange(choppedTeamStandingRecords, System.Collections.Specialized.NotifyCollectionChangedAction.Add);
+            }
+            finally
+            {
+                refreshing = false;
+            }
         }
 
         async Task Back()
