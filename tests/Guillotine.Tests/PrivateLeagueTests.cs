@@ -54,6 +54,21 @@ namespace Guillotine.Tests
             }
         }
 
+        // The Zombie format is the league type that the settings are saved with.
+        [Fact]
+        public void ZombieFormatIsSavedWithTheSettings()
+        {
+            using (var app = new AppHarness())
+            {
+                OpenLeagueSetup(app, "bob@example.com");
+                app.Do("type League Name Bobs Horde");
+                app.Do("type Team Name Bobcats");
+                app.Do("tap Zombie");
+                Assert.Contains("Not enough funds", app.Do("tap Proceed to Payment"));
+                Assert.Equal(204, app.Server.State.PrivateLeagueRequests.Single(p => p.LeagueName == "Bobs Horde").LeagueTypeId);
+            }
+        }
+
         // After NFL week 9 the lobby no longer opens the league setup.
         [Fact]
         public void LeagueCreationClosesAfterWeekNine()

@@ -574,6 +574,9 @@ namespace Guillotine.ViewModels
             LastManStandingLeagueFormatFrameStyle = (Style)Application.Current.Resources["ButtonFrameUnselected"];
             FinalFourLeagueFormatFrameStyle = (Style)Application.Current.Resources["ButtonFrameUnselected"];
             ZombieFormatFrameStyle = (Style)Application.Current.Resources["ButtonFrameSelected"];
+            LastManStandingLabelStyle = (Style)Application.Current.Resources["ButtonFrameLabelUnselected"];
+            FinalFourLabelStyle = (Style)Application.Current.Resources["ButtonFrameLabelUnselected"];
+            LeagueTypeID = 204;
         }
 
         private void ShowStartWeekSettings()
