@@ -32,14 +32,16 @@ namespace Guillotine.Tests
                 AddBidGroup(app, 3011, "P02", 45, "P13");
                 app.LogInAndCloseMyTeams();
                 var hub = app.Do("tab Players").Replace("\r", "");
-                Assert.Contains("WEEK 3\n  - Marcus Dalton", hub);
+                Assert.Contains("WEEK 3\n  - Marcus Dalton\n  QB", hub);
                 Assert.Contains("[Marcus Dalton]\nQB\nHector Tate\nQ\nRB\n[45]\n[COPY]\n[DELETE]", hub);
                 Assert.Contains("[FAAB RESULTS]", hub);
 
                 var freeAgents = app.Do("tap FREE AGENTS");
                 Assert.Contains("(o) Free agents only\n( ) All players", freeAgents.Replace("\r", ""));
                 Assert.DoesNotContain("Hector Tate", app.Do("tap FLEX"));
-                Assert.Contains("Hector Tate", app.Do("tap All players"));
+                var allPlayers = app.Do("tap All players").Replace("\r", "");
+                Assert.Contains("- Hector Tate\n  Q\n  RB", allPlayers);
+                Assert.Contains("- Troy Archer\n  D\n  WR", allPlayers);
                 app.Do("tap WAIVERS");
 
                 var after = app.Do("tap NOTIFY ME OF FAAB RUNS");

@@ -39,11 +39,11 @@ namespace Guillotine.Views
 
                     var questionableLabel = new Label
                     {
-                        Text = "Q",
                         TextColor = Color.Red,
                         FontSize = 12,
                         Margin = new Thickness(2, 0, 0, 4)
                     };
+                    questionableLabel.SetBinding(Label.TextProperty, "InjuryStatus");
                     mainStack.Children.Add(questionableLabel);
 
                     var infoGrid = new Grid

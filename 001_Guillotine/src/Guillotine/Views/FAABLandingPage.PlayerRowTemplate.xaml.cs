@@ -46,11 +46,11 @@ namespace Guillotine.Views
 
                 var fantasyTeamAbbrev = new Label()
                 {
-                    Text = "Q",
                     FontSize = 12,
                     TextColor = Color.Red,
                     Margin = new Thickness(2, 0, 0, 4)
                 };
+                fantasyTeamAbbrev.SetBinding(Label.TextProperty, new Binding("InjuryStatus"));
                 stackLayout.Children.Add(fantasyTeamAbbrev);
                 var grid = new Grid
                 {
