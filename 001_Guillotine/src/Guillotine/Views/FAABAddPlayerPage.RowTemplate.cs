@@ -78,6 +78,7 @@ namespace Guillotine.Views
                 };
                 Grid.SetRow(selectedButtonFrame, 0);
                 Grid.SetColumn(selectedButtonFrame, 0);
+                selectedButtonFrame.SetBinding(VisualElement.IsVisibleProperty, "AddedToBidGroup");
                 var selectedButtonCircle = new Frame
                 {
                     Style = (Style)FindResource("PlayerImageCircleFrame"),

@@ -254,8 +254,8 @@ namespace Guillotine.ViewModels
 
         private async Task Refresh()
         {
-            // Update the display prop based on the passed serialized bid group            
-            BidGroup deserialized = new BidGroup(BidGroupSerialized);
+            // Update the display prop based on the bid group being edited, else the passed serialized bid group
+            BidGroup deserialized = new BidGroup(CurrentBidGroup?.BidGroupSerialized ?? BidGroupSerialized);
             deserialized.SortPlayersByPriority();
             foreach (BidGroupRequestedPlayer rp in deserialized.BidGroupRequestedPlayers)
             {
