@@ -27,6 +27,7 @@ namespace Guillotine.Views
                 playerCard.SetBinding(BindableObject.BindingContextProperty, ".");
 
                 var playerDetailsTap = new TapGestureRecognizer();
+                playerDetailsTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardCommand", source: this));
                 playerDetailsTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
                 playerCard.GestureRecognizers.Add(playerDetailsTap);
 

@@ -75,6 +75,7 @@ namespace Guillotine.Views
             row.Children.Add(bidAmount, 2, 0);
 
             var tap = new TapGestureRecognizer();
+            tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardCommand", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(FAABResultsPage))));
             tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
             row.GestureRecognizers.Add(tap);
 

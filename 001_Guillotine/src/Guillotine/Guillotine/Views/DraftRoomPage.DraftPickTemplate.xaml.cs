@@ -24,12 +24,14 @@ namespace Guillotine.Views
                 var firstNameLabel = new Label();
                 firstNameLabel.SetBinding(Label.TextProperty, nameof(DraftRoomVMModelDraftPick.FirstName));
                 var firstNameTap = new TapGestureRecognizer();
+                firstNameTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardFromDraftBoardCommand", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(DraftRoomPage))));
                 firstNameTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
                 firstNameLabel.GestureRecognizers.Add(firstNameTap);
 
                 var lastNameLabel = new Label();
                 lastNameLabel.SetBinding(Label.TextProperty, nameof(DraftRoomVMModelDraftPick.LastName));
                 var lastNameTap = new TapGestureRecognizer();
+                lastNameTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.PlayerCardFromDraftBoardCommand", source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(DraftRoomPage))));
                 lastNameTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
                 lastNameLabel.GestureRecognizers.Add(lastNameTap);
 

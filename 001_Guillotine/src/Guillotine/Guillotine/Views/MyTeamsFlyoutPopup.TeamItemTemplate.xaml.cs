@@ -28,7 +28,7 @@ namespace Guillotine.Views
 
                 var favoriteImage = new Image();
                 favoriteImage.SetBinding(Image.SourceProperty, "FavoriteImageSource");
-                favoriteImage.GestureRecognizers.Add(CreateTeamTap());
+                favoriteImage.GestureRecognizers.Add(CreateTeamTap("BindingContext.SetTeamFavoriteStateCommand"));
                 row.Children.Add(favoriteImage, 2, 0);
 
                 return new ViewCell { View = row };
@@ -50,9 +50,10 @@ namespace Guillotine.Views
             players.Children.Add(frame);
         }
 
-        private static TapGestureRecognizer CreateTeamTap()
+        private static TapGestureRecognizer CreateTeamTap(string commandPath = "BindingContext.TeamTappedCommand")
         {
             var tap = new TapGestureRecognizer();
+            tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding(commandPath, source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestor, typeof(MyTeamsFlyoutPopup))));
             tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
             return tap;
         }
