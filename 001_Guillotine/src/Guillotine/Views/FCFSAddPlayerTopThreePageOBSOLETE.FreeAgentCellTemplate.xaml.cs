@@ -86,7 +86,7 @@ namespace Guillotine.Views
                 nameStackLayout.Children.Add(injuryStatusLabel);
                 grid.Children.Add(nameStackLayout);
 
-                grid.Children.Add(CreateColumnLabel(2, "NFLTeamAndPositionLabel", "PlayerTeam"));
+                nameStackLayout.Children.Add(CreateColumnLabel(2, "NFLTeamAndPositionLabel", "PlayerTeam"));
                 var gameStackLayout = new StackLayout { Spacing = 0 };
                 Grid.SetColumn(gameStackLayout, 3);
                 gameStackLayout.Children.Add(CreateColumnLabel(3, "NextGameOpponent", "PlayerOpp"));

@@ -89,7 +89,7 @@ namespace Guillotine.Views
             nameStack.Children.Add(injuryLabel);
             grid.Children.Add(nameStack);
 
-            AddStyledLabel(grid, 2, "NFLTeamAndPositionLabel", "PlayerTeam");
+            AddStyledLabel(nameStack, 2, "NFLTeamAndPositionLabel", "PlayerTeam");
             AddStyledLabel(grid, 3, "NextGameOpponent", "PlayerOpp");
             AddStyledLabel(grid, 3, "NextGameKickoff", "PlayerGameTime");
             AddStyledLabel(grid, 4, "ByeWeek", "TableData");
@@ -104,7 +104,7 @@ namespace Guillotine.Views
             return new ViewCell { View = grid };
         }
 
-        private void AddStyledLabel(Grid grid, int column, string path, string styleKey)
+        private void AddStyledLabel(Layout<View> grid, int column, string path, string styleKey)
         {
             var label = new Label
             {
