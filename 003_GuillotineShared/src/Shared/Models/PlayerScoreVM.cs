@@ -81,7 +81,7 @@ namespace Guillotine.Shared.Models
                 }
                 else if (this.MatchStarted)
                 {
-                    styledText.Spans.Add(new Span() { Text = "Q4 ", FontSize = 11});
+                    styledText.Spans.Add(new Span() { Text = "Q" + (4 - Math.Max(this.PlayerMinutesRemaining - 1, 0) / 15) + " ", FontSize = 11});
                     styledText.Spans.Add(new Span() { Text = this.PlayerMinutesRemaining.ToString(), FontSize = 11, TextColor = (Color)Application.Current.Resources["SystemGrayLight"] });
                 }
                 else
