@@ -104,7 +104,7 @@ namespace Guillotine.Views
             return new ViewCell { View = grid };
         }
 
-        private void AddStyledLabel(Layout<View> grid, int column, string path, string styleKey)
+        private void AddStyledLabel(Layout<View> layout, int column, string path, string styleKey)
         {
             var label = new Label
             {
@@ -112,7 +112,7 @@ namespace Guillotine.Views
             };
             Grid.SetColumn(label, column);
             label.SetBinding(Label.TextProperty, new Binding(path));
-            grid.Children.Add(label);
+            layout.Children.Add(label);
         }
 
         private Style GetStyle(string key)
