@@ -12,7 +12,6 @@ using static Guillotine.Constant;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ContestLobbyPage : ContentPage
     {        
     }

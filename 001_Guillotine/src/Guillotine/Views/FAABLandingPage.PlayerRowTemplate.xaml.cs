@@ -13,7 +13,6 @@ using Guillotine.Shared.Models;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
 
     public partial class FAABLandingPage : ContentPage
     {

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     [XamlFilePath("Views\\FAABLandingPage.xaml")]
     public partial class FAABLandingPage : ContentPage
     {

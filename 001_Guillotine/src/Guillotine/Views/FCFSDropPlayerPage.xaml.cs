@@ -4,7 +4,6 @@ namespace Guillotine.Views
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FCFSDropPlayerPage : ContentPage
     {
         public FCFSDropPlayerPage()

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace Guillotine.Views {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ContestLobbyPage : ContentPage {
 	}
 }

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Guillotine.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ContestLobbyPage : ContentPage
     {
     }

@@ -14,7 +14,6 @@ namespace Guillotine.Views
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ContestLobbyPage : ContentPage
     {
         public ContestLobbyPage()
